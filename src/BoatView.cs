@@ -1,0 +1,9 @@
+using Acme.Helpers;
+using UnityEngine;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class BoatView : MonoBehaviour
+{
+}

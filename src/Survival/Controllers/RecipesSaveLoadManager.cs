@@ -1,0 +1,12 @@
+namespace Survival.Controllers
+{
+    /// <summary>
+    /// Has no state or behaviour.
+    /// </summary>
+    public class RecipesSaveLoadManager
+    {
+        public RecipesSaveLoadManager()
+        {
+        }
+    }
+}
