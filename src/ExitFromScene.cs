@@ -5,7 +5,6 @@ using Save.Models;
 using Survival.Windows;
 using UnityEngine;
 using Zenject;
-using Movement;
 using Survival.Controllers;
 
 /// <summary>

@@ -8,7 +8,7 @@ using Adrvertise;
 using Containers.Controllers;
 using DefaultNamespace.NewYear.InfoPop;
 using ItemsPurchase;
-using ItemsPurchase.Signals;
+using static ItemsPurchase.Signals;
 using Survival.Controllers;
 using Survival.Signals;
 using Survival.Windows;

@@ -15,7 +15,7 @@ namespace ModernShop.Cells
         /// Only the width is set; the height is kept from the current rect.
         /// </summary>
         public void Set(string name, string description, string icon, TypeRibbon typeRibbon, float width,
-            string buttonName, bool enabled)
+            string buttonName, bool enabled = false)
         {
             var rectTransform = GetComponent<RectTransform>();
             rectTransform.sizeDelta = new Vector2(width, rectTransform.sizeDelta.y);

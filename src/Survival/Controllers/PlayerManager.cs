@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Containers.Controllers;
 using Containers.Models;
-using Movement;
 using Save.Models;
 using Things.Models;
 

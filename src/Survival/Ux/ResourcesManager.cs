@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Survival.Containers.Controllers;
+using Containers.Controllers;
 using Survival.Spreadsheets.Stepables;
 using Things.Enums;
 using Things.Models;

@@ -9,6 +9,7 @@ namespace Survival.GlobalMap.Data
         Anchor,
         Island,
         ToIsland,
-        ToAnchor
+        ToAnchor,
+        FreeWater
     }
 }
