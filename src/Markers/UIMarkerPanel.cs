@@ -1,4 +1,3 @@
-using ApplicationContext.Interfaces;
 using DG.Tweening;
 using Other;
 using Other.UISupport;

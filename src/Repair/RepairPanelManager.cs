@@ -8,7 +8,6 @@ using static ItemsPurchase.Signals;
 using Other;
 using Survival;
 using Survival.Controllers;
-using Things.Interfaces;
 using Things.Models;
 using static Things.Signals;
 using UnityEngine;

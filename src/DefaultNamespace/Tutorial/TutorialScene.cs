@@ -14,8 +14,6 @@ using Stories.Signals;
 using Quests.Signals;
 using Survival.GlobalMap;
 using Survival.Shared.InteractableQuests;
-using Survival.Shared.Interactables;
-using Survival.Shared.Windows;
 using Survival.Windows;
 using UnityEngine;
 using UnityEngine.UI;

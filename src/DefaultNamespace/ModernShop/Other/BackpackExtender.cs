@@ -1,6 +1,5 @@
 using Containers;
 using Containers.Controllers;
-using Survival.Drag;
 using Zenject;
 
 namespace DefaultNamespace.ModernShop.Other

@@ -1,0 +1,9 @@
+namespace Acme.Gui.Interfaces
+{
+    /// <summary>
+    /// A panel of the crafting window.
+    /// </summary>
+    public interface ICrafting : IPanel
+    {
+    }
+}

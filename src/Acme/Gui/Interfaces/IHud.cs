@@ -1,0 +1,9 @@
+namespace Acme.Gui.Interfaces
+{
+    /// <summary>
+    /// A panel of the HUD window.
+    /// </summary>
+    public interface IHud : IPanel
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Construct.Model
+{
+    /// <summary>
+    /// A buildable raft element; Uid names it and the item it is built from.
+    /// </summary>
+    [Serializable]
+    public class Construction
+    {
+        public string Uid;
+        public Air Orientation;
+    }
+}

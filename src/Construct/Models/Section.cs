@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+namespace Construct.Models
+{
+    /// <summary>
+    /// One built element of the raft at grid cell (X, Y) and level Z.
+    /// </summary>
+    [Serializable]
+    public class Section
+    {
+        public string Uid;
+        public string Element;
+        public Air Orientation;
+        public Vector3 Position;
+        public int X;
+        public int Y;
+        public int Z;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Observer.Interfaces
+{
+    /// <summary>
+    /// Read side of a shared live value.
+    /// </summary>
+    public interface IObserverLite<T>
+    {
+        T Value { get; }
+    }
+}

@@ -1,0 +1,20 @@
+using Things.Models;
+using UnityEngine;
+
+namespace Survival.Components
+{
+    /// <summary>
+    /// Marks an object as a station the player can open by looking at it.
+    /// </summary>
+    public class UIStationComponent : MonoBehaviour
+    {
+        [SerializeField]
+        private StationUid _station;
+
+        public StationUid Station
+        {
+            get { return _station; }
+            set { _station = value; }
+        }
+    }
+}

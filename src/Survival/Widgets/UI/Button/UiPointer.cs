@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Survival.Widgets.UI.Button
+{
+    /// <summary>
+    /// Screen-space helper for HUD markers: the screen centre and the main camera's projection.
+    /// </summary>
+    public class UiPointer
+    {
+        /// <summary>
+        /// Centre of the screen in pixels, z = 0.
+        /// </summary>
+        public Vector3 UiPosition
+        {
+            get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); }
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            return Camera.main.WorldToScreenPoint(position);
+        }
+
+        /// <summary>
+        /// Clamps each component between the matching components of min and max.
+        /// </summary>
+        public static Vector3 ClampVector(Vector3 vector3, Vector3 vector3Min, Vector3 vector3Max)
+        {
+            return new Vector3(
+                Mathf.Clamp(vector3.x, vector3Min.x, vector3Max.x),
+                Mathf.Clamp(vector3.y, vector3Min.y, vector3Max.y),
+                Mathf.Clamp(vector3.z, vector3Min.z, vector3Max.z));
+        }
+    }
+}

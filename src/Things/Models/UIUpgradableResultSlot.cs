@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Things.Models
+{
+    /// <summary>
+    /// One item slot of a panel or shop cell: keeps the item and the amount it shows.
+    /// </summary>
+    public class UIUpgradableResultSlot : MonoBehaviour
+    {
+        public Item Item { get; private set; }
+        public int Amount { get; private set; }
+        public bool ShowAmountProgress { get; private set; }
+
+        /// <summary>
+        /// Icon name of the shown item, or null when empty.
+        /// </summary>
+        public string Icon
+        {
+            get { return Item == null ? null : Item.Icon; }
+        }
+
+        public string AmountText
+        {
+            get { return Amount.ToString(); }
+        }
+
+        public void Set(Item item, int amount, bool showAmountProgress = false)
+        {
+            Item = item;
+            Amount = amount;
+            ShowAmountProgress = showAmountProgress;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the engine's Handheld (used by helper A2's GameSettings): no device here, so a vibration is logged.
+namespace UnityEngine
+{
+    public static partial class Handheld
+    {
+        public static void Vibrate()
+        {
+            Debug.Log("[device] vibrate");
+        }
+    }
+}

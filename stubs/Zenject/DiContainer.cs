@@ -1,0 +1,237 @@
+// Stand-in for Zenject's DiContainer: a small working container (bindings, constructor/member injection,
+// scopes) covering what the game and its installers call. Our own implementation of Zenject's public shape.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Zenject
+{
+    public class DiContainer
+    {
+        private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
+            | BindingFlags.DeclaredOnly;
+
+        private readonly List<BindInfo> _bindings = new List<BindInfo>();
+        /// <summary>AsSingle instances, one per concrete type whatever contract asked for it.</summary>
+        private readonly Dictionary<Type, object> _singles = new Dictionary<Type, object>();
+        private readonly HashSet<Type> _constructing = new HashSet<Type>();
+
+        public DiContainer()
+        {
+            BindInstance(this);
+        }
+
+        #region Bindings
+
+        public ConcreteBinder Bind<T>() => Bind(typeof(T));
+
+        public ConcreteBinder Bind(params Type[] contracts)
+        {
+            var info = new BindInfo(contracts);
+            _bindings.Add(info);
+            return new ConcreteBinder(info);
+        }
+
+        public ConcreteBinder BindInterfacesTo<T>() => Bind(typeof(T).GetInterfaces()).To<T>();
+
+        public ConcreteBinder BindInterfacesAndSelfTo<T>() =>
+            Bind(typeof(T).GetInterfaces().Append(typeof(T)).ToArray()).To<T>();
+
+        public ConcreteBinder BindInstance<T>(T instance) => Bind<T>().FromInstance(instance);
+
+        /// <summary>Old-style signal: one shared instance of the signal class.</summary>
+        public ConcreteBinder DeclareSignal<T>() where T : SignalBase => Bind<T>().AsSingle();
+
+        public void Install<TInstaller>() where TInstaller : InstallerBase => Instantiate<TInstaller>().InstallBindings();
+
+        public bool HasBinding<T>() => Find(typeof(T), null).Any();
+
+        internal IEnumerable<BindInfo> NonLazyBindings => _bindings.Where(b => b.NonLazy).ToList();
+
+        #endregion
+
+        #region Resolving
+
+        public T Resolve<T>() => (T)Resolve(typeof(T), null, false, null);
+
+        public T ResolveId<T>(object id) => (T)Resolve(typeof(T), id, false, null);
+
+        public T TryResolve<T>() where T : class => (T)Resolve(typeof(T), null, true, null);
+
+        public List<T> ResolveAll<T>() => ResolveAll(typeof(T), null).Cast<T>().ToList();
+
+        internal void ResolveNonLazy(BindInfo info)
+        {
+            foreach (Type contract in info.Concrete != null ? info.Contracts.Take(1) : info.Contracts) GetInstance(info, contract);
+        }
+
+        private IEnumerable<BindInfo> Find(Type contract, object id) =>
+            _bindings.Where(b => b.Contracts.Contains(contract) && Equals(b.Id, id));
+
+        private IEnumerable<object> ResolveAll(Type contract, object id) =>
+            Find(contract, id).ToList().Select(b => GetInstance(b, contract)).ToList();
+
+        private object Resolve(Type contract, object id, bool optional, Type into)
+        {
+            List<BindInfo> matches = Find(contract, id).ToList();
+            if (matches.Count == 1) return GetInstance(matches[0], contract);
+            if (matches.Count == 0 && contract.IsGenericType && contract.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                // As Zenject does: a List<T> gets every binding of T, empty when there is none.
+                var list = (IList)Activator.CreateInstance(contract);
+                foreach (object item in ResolveAll(contract.GetGenericArguments()[0], id)) list.Add(item);
+                return list;
+            }
+            if (matches.Count == 0 && optional) return null;
+            string what = $"'{contract.FullName}'" + (id != null ? $" with id '{id}'" : "")
+                + (into != null ? $" while injecting into '{into.FullName}'" : "");
+            throw new ZenjectException(matches.Count == 0
+                ? $"Unable to resolve {what}: no binding"
+                : $"Found {matches.Count} bindings for {what} when only one was expected");
+        }
+
+        private object GetInstance(BindInfo info, Type contract)
+        {
+            if (info.Source == BindSource.Instance) return info.Instance;
+            Type concrete = info.Concrete ?? contract;
+            bool shared = info.Scope == BindScope.Single && info.Source == BindSource.New;
+            Dictionary<Type, object> cache = shared ? _singles : info.Cache;
+            if (info.Scope != BindScope.Transient && cache.TryGetValue(concrete, out object cached)) return cached;
+
+            object obj;
+            if (info.Source == BindSource.Method) obj = info.Method(this);
+            else if (info.Source == BindSource.Hierarchy) obj = FindInHierarchy(concrete);
+            else obj = Construct(concrete, new List<object>());
+            // Stored before member injection, so circular field injection finds the instance.
+            if (info.Scope != BindScope.Transient) cache[concrete] = obj;
+            if (info.Source == BindSource.New) Inject(obj);
+            return obj;
+        }
+
+        private static object FindInHierarchy(Type type)
+        {
+            Component found = Object.FindObjectsOfType<Component>(true).FirstOrDefault(type.IsInstanceOfType);
+            if (found == null) throw new ZenjectException($"Unable to find a component of type '{type.FullName}' in the scene");
+            return found;
+        }
+
+        #endregion
+
+        #region Creating and injecting
+
+        public T Instantiate<T>(params object[] extraArgs)
+        {
+            var extras = new List<object>(extraArgs);
+            object obj = Construct(typeof(T), extras);
+            Inject(obj, extras);
+            return (T)obj;
+        }
+
+        public T InstantiateComponent<T>(GameObject gameObject) where T : Component
+        {
+            T component = gameObject.AddComponent<T>();
+            Inject(component);
+            return component;
+        }
+
+        /// <summary>Injects every MonoBehaviour of the object's tree, inactive ones too.</summary>
+        public void InjectGameObject(GameObject gameObject)
+        {
+            foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true)) Inject(behaviour);
+        }
+
+        public void Inject(object injectable) => Inject(injectable, new List<object>());
+
+        /// <summary>Fields and properties with [Inject] (base classes first, private ones too), then [Inject] methods.</summary>
+        private void Inject(object obj, List<object> extras)
+        {
+            var types = new List<Type>();
+            for (Type t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType) types.Insert(0, t);
+            foreach (Type t in types)
+            {
+                foreach (FieldInfo field in t.GetFields(Declared))
+                {
+                    var attr = field.GetCustomAttribute<InjectAttribute>();
+                    if (attr == null) continue;
+                    object value = Value(field.FieldType, attr, false, extras, t);
+                    if (value != null) field.SetValue(obj, value);
+                }
+                foreach (PropertyInfo property in t.GetProperties(Declared))
+                {
+                    var attr = property.GetCustomAttribute<InjectAttribute>();
+                    if (attr == null || !property.CanWrite) continue;
+                    object value = Value(property.PropertyType, attr, false, extras, t);
+                    if (value != null) property.SetValue(obj, value);
+                }
+            }
+            foreach (Type t in types)
+            {
+                foreach (MethodInfo method in t.GetMethods(Declared).Where(m => m.IsDefined(typeof(InjectAttribute))))
+                {
+                    Invoke(() => method.Invoke(obj, Arguments(method.GetParameters(), extras, t)));
+                }
+            }
+        }
+
+        private object Construct(Type concrete, List<object> extras)
+        {
+            if (typeof(Object).IsAssignableFrom(concrete))
+                throw new ZenjectException($"'{concrete.FullName}' is an engine object: bind it FromInstance or FromComponentInHierarchy");
+            ConstructorInfo[] ctors = concrete.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            ConstructorInfo ctor = ctors.FirstOrDefault(c => c.IsDefined(typeof(InjectAttribute)))
+                ?? ctors.Where(c => c.IsPublic).OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+            if (ctor == null || concrete.IsAbstract)
+                throw new ZenjectException($"Unable to construct '{concrete.FullName}': no public constructor or not a concrete class");
+            if (!_constructing.Add(concrete))
+                throw new ZenjectException($"Circular dependency: constructing '{concrete.FullName}' requires '{concrete.FullName}' through constructors");
+            try
+            {
+                return Invoke(() => ctor.Invoke(Arguments(ctor.GetParameters(), extras, concrete)));
+            }
+            finally
+            {
+                _constructing.Remove(concrete);
+            }
+        }
+
+        private object[] Arguments(ParameterInfo[] parameters, List<object> extras, Type into) =>
+            parameters.Select(p =>
+            {
+                object value = Value(p.ParameterType, p.GetCustomAttribute<InjectAttribute>(), p.HasDefaultValue, extras, into);
+                return value == null && p.HasDefaultValue ? p.DefaultValue : value;
+            }).ToArray();
+
+        /// <summary>An extra argument of a matching type first, else the binding (honouring Id and Optional).</summary>
+        private object Value(Type type, InjectAttribute attr, bool optional, List<object> extras, Type into)
+        {
+            object extra = extras.FirstOrDefault(type.IsInstanceOfType);
+            if (extra != null)
+            {
+                extras.Remove(extra);
+                return extra;
+            }
+            return Resolve(type, attr?.Id, optional || (attr != null && attr.Optional), into);
+        }
+
+        /// <summary>Rethrows what the invoked constructor or method threw, not the reflection wrapper.</summary>
+        private static object Invoke(Func<object> call)
+        {
+            try
+            {
+                return call();
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        #endregion
+    }
+}
