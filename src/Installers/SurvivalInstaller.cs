@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Acme.Analytics;
 using Acme.Cloud.DataService.Interfaces;
@@ -29,7 +30,9 @@ using Dublons.Signals;
 using ItemsPurchase;
 using ItemsPurchase.IosItemsPurchase;
 using Localization.Signals;
+using LocalPushNotification.StationPush;
 using Observer;
+using Push.Local;
 using Quests;
 using Quests.Models;
 using Quests.Views;
@@ -54,6 +57,7 @@ using Survival.Widgets.UI.Button;
 using Survival.Windows;
 using Survival.Windows.Panels;
 using Things.Models;
+using Tutorial;
 using UnityEngine;
 using Zenject;
 
@@ -66,6 +70,8 @@ namespace Installers
     public class SurvivalInstaller : MonoInstaller, IInitializable
     {
         public static event Action OnQuit;
+
+        private List<GameObject> _tutorial;
 
         public override void InstallBindings()
         {
@@ -80,11 +86,26 @@ namespace Installers
         }
 
         /// <summary>
-        /// Loads the save and opens the HUD once the scene is injected.
+        /// Wakes the scene objects, loads the save, starts the tutorial on a first launch and opens
+        /// the HUD, once the scene is injected.
         /// </summary>
         public void Initialize()
         {
+            var markers = Container.Resolve<Markers.UIHudMarkerView>();
+            Container.Resolve<Markers.Signals.ListenMarker>().Listen(markers.OnCreate);
+            Container.Resolve<Markers.Signals.UnlistenMarker>().Listen(markers.OnRemove);
+            markers.gameObject.SetActive(true);
+            Container.Resolve<StatusManager>().Listen();
+            _tutorial.ForEach(go => go.SetActive(true));
+            // The event window loads the New Year skin flag that the constructions poll.
+            Container.Resolve<NewYearWindowManager>();
             Container.Resolve<SaveGameManager>().Load();
+            if (UITutorialView.IsStart)
+            {
+                var tutorial = Container.Resolve<UITutorialView>();
+                tutorial.Listen();
+                tutorial.StartTutorial();
+            }
             Container.Resolve<WindowsController>().Window<PanelWindow<IHud>>().Fire();
         }
 
@@ -122,6 +143,7 @@ namespace Installers
             Data<IAPsDataBase>();
             Data<NewYearSettings>();
             Data<ResOnIslandData>();
+            Data<Survival.Ux.ResourcesDataBase>();
             Data<WeaponModels>();
             Data<EnemyModels>();
             Data<ArmsData>();
@@ -162,17 +184,32 @@ namespace Installers
             Container.Bind<StationManager>().AsSingle();
             Container.Bind<CraftStudiedInfoManager>().AsSingle();
             Container.Bind<JourneyManager>().AsSingle();
+            Container.Bind<PushManager>().AsSingle();
+            Container.Bind<LocalPushController>().FromMethod(c => (LocalPushController) c.Resolve<PushManager>().Controller).AsSingle();
+            Container.Bind<LocalPushManager>().AsSingle();
             Container.Bind<DublonSignals>().AsSingle();
+            Container.Bind<Dublons.DublonWallet>().AsSingle().NonLazy();
             Container.Bind<TextMessageSignals>().AsSingle();
+            Container.Bind<Quests.Signals.QuestSignals>().AsSingle();
+            Container.Bind<Survival.GlobalMap.GlobalMapSignals>().AsSingle();
             Container.Bind<DamageManager>().AsSingle();
             Container.Bind<HealthBarManager>().AsSingle();
             Container.Bind<EnemyFabric>().AsSingle();
             Container.Bind<ArmsDrawer>().AsSingle();
-            Container.Bind<AudioPlayer>().AsSingle();
+            Container.BindInstance(Prefabs.View<AudioPlayer>("AudioPlayer", true));
             Container.Bind<Caster>().AsSingle();
             Container.Bind<PickableSpawner>().AsSingle();
             Container.Bind<IslandsGenerator>().AsSingle();
             Container.Bind<ResOnIslandPrefabs>().AsSingle();
+            Container.Bind<Survival.Islands.ResOnIsland.SpawingResOnIslandManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Survival.Ux.ResourcesManager>().AsSingle();
+            Container.Bind<HelperRaycastForPickRes>().AsSingle();
+            Container.Bind<ActivityController>().AsSingle();
+            Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.PickWithPickaxe)).To<Survival.Activities.PickWithPickaxe>().AsSingle();
+            Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.Station)).To<Survival.Activities.Station>().AsSingle();
+            Container.BindInstance(new Survival.Activities.Station.Settings {RayCastLayer = LayerMask.GetMask("Default")});
+            Container.Bind<Survival.Activities.Weapon>().AsSingle();
+            Container.Bind<Survival.Activities.Swimming>().AsSingle().NonLazy();
             Container.Bind<UiPointer>().AsSingle();
             Container.Bind<MovementController>().AsSingle();
             Container.Bind<MailManager>().AsSingle();
@@ -188,6 +225,7 @@ namespace Installers
             Container.Bind<StatusManager>().AsSingle();
             Container.Bind<WindowsController>().AsSingle();
             Container.Bind<PauseManager.Transitions>().AsSingle();
+            Container.Bind<Construct.Replace.Signals.ReplaceSignals>().AsSingle();
             Container.Bind<StatusStorageManager.Transitions>().AsSingle();
             Container.Bind<UpgradeStationManager.Transitions>().AsSingle();
             Container.Bind<HealthManager.Transitions>().AsSingle();
@@ -224,7 +262,7 @@ namespace Installers
         {
             Container.BindInstance(Prefabs.View<UIHudStatusBar>("UIHudStatusBar"));
             Container.BindInstance(Prefabs.View<UIHudBeltPanel>("UIHudBeltPanel"));
-            Container.BindInstance(Prefabs.View<ModernShopView>("ModernShopView"));
+            Container.BindInstance(ShopPrefabs.Cells(Prefabs.View<ModernShopView>("ModernShopView")));
             Container.BindInstance(Prefabs.View<RepairPanelView>("RepairPanelView"));
             Container.BindInstance(Prefabs.View<UIPanels.UIStatusStoragePanel>("UIStatusStoragePanel"));
             Container.BindInstance(Prefabs.View<UIPanels.UIUpgradeStationPanel>("UIUpgradeStationPanel"));
@@ -239,6 +277,8 @@ namespace Installers
             PanelWindow<IBank>("Bank");
             PanelWindow<IBackpack>("Backpack");
             PanelWindow<ICrafting>("Crafting");
+            PanelWindow<RepairPanelManager>("Repair");
+            PanelWindow<StatusStorageManager>("StatusStorage");
         }
 
         private void PanelWindow<T>(string name) where T : IPanel
@@ -283,6 +323,25 @@ namespace Installers
             player.tag = "Player";
             player.AddComponent<CharacterController>();
             Container.BindInstance(player.AddComponent<Movement>());
+            // A construction with an ordinary and a New Year look.
+            Prefabs.View<NewYearConstructionChanger>("NewYearConstructionChanger", true);
+            // The ground the enemies walk on: its top is half a unit below the player.
+            var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("Island") };
+            ground.transform.position = Vector3.down;
+            ground.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
+            _tutorial = TutorialPrefabs.Build();
+            Container.BindInstance(_tutorial[0].GetComponent<UITutorialView>());
+            Container.BindInstance("Quest1");
+            new GameObject("StationPushListener").AddComponent<StationPushListener>();
+            // The HUD's markers: a panel per announced marker, cloned from a prefab, under the controls.
+            Container.BindInstance(Prefabs.View<UIHudControlsPanel>("UIHudControlsPanel", true));
+            var markers = Prefabs.View<Markers.UIHudMarkerView>("UIHudMarkerView");
+            var panel = markers.GetComponentInChildren<Markers.UIMarkerPanel>(true).gameObject;
+            panel.AddComponent<InteractableInterface.StandartView.InteractableComponentMarker>();
+            panel.AddComponent<UISimpleButton>();
+            FrameDriver.RegisterResource("Prefabs/UIMarkerPanel", panel);
+            Container.BindInstance(markers);
+            new GameObject("Water").AddComponent<Other.UISupport.WaterMove>();
         }
     }
 }

@@ -381,11 +381,10 @@ namespace ItemsPurchase
         {
             if (forStatus)
             {
-                // The status path charges _cost, which OnTryRemoveStatus does not set, so the
-                // charge is whatever the last item request left there.
+                // The status path charges the status price OnTryRemoveStatus left in _cost.
                 _dublonSignals.DublonDelayedSubtract.Fire(_cost, (x) =>
                 {
-                    OnEnoughDublonsForStatus(_deltaH, _deltaT, _iData.OnEnough);
+                    OnEnoughDublonsForStatus(_deltaH, _deltaT, x);
                 }, _iData.OnEnough, _placement);            
             }
             else
@@ -467,9 +466,10 @@ namespace ItemsPurchase
                     onEnough();
                 else
                 {
-                    // This reuses the ingredient window with the stored _iData and _deltas, not
-                    // the status deltas computed above.
-                    OpenWindowItemPurchase(false);
+                    // The status request becomes the one in progress, priced by the deltas above.
+                    _cost = cost;
+                    _iData = new IngredientData {OnEnough = onEnough};
+                    StartItemPurchaseWindow(new List<Ingredient>(), true);
                 }
             }
         }

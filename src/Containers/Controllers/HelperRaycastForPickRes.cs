@@ -1,10 +1,10 @@
-using Survival.Ux;
+using Markers.Models;
 using UnityEngine;
 
 namespace Containers.Controllers
 {
     /// <summary>
-    /// Casts a ray through the screen centre and reports the resource it hits and the use that
+    /// Casts a ray through the screen centre and reports the island resource it hits and the use that
     /// resource needs.
     /// </summary>
     public class HelperRaycastForPickRes
@@ -20,7 +20,7 @@ namespace Containers.Controllers
         public bool IsRayCast()
         {
             var ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
-            _isHit = Physics.Raycast(ray, out _hit, Distance) && _hit.collider.GetComponent<ResourcesId>() != null;
+            _isHit = Physics.Raycast(ray, out _hit, Distance) && _hit.collider.GetComponent<ResOnIslandComponentMarker>() != null;
             return _isHit;
         }
 
@@ -40,7 +40,7 @@ namespace Containers.Controllers
         /// </summary>
         public string GetUseItem()
         {
-            return _isHit ? _hit.collider.GetComponent<ResourcesId>().Resource : string.Empty;
+            return _isHit ? _hit.collider.GetComponent<ResOnIslandComponentMarker>().Tool : string.Empty;
         }
     }
 }

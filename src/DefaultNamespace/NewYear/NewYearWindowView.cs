@@ -45,6 +45,8 @@ namespace DefaultNamespace.NewYear
             {
                 _infoButtons[i].Unlisten();
             }
+
+            _closeButton.Unlisten();
         }
 
         public void SetButtonPurchased(int index)

@@ -44,7 +44,7 @@ namespace Markers.Models
         public bool IsPulse { get; }
         public Action OnClick { get; }
 
-        public string NewRomb { get; set; }
+        public string NewRomb { get; set; } = string.Empty;
         public Type MarkerType { get; protected set; } = Type.Normal;
         public Action<string> OnClickWithUID { get; set; }
         public bool IsAlwaysSelect { get; set; }

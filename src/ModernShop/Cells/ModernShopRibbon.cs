@@ -19,9 +19,9 @@ namespace ModernShop.Cells
             if(typeRibbon == TypeRibbon.None) return;
             // Child image and text are looked up lazily on first use and cached.
             if (_image == null)
-                _image = GetComponentInChildren<UnityEngine.UI.Image>();
+                _image = GetComponentInChildren<UnityEngine.UI.Image>(true);
             if (_text == null)
-                _text = GetComponentInChildren<UnityEngine.UI.Text>();
+                _text = GetComponentInChildren<UnityEngine.UI.Text>(true);
 
             _image.color = color;
             _text.text = typeRibbon.ToString().ToUpper();

@@ -11,12 +11,12 @@ using UnityEngine;
 namespace Survival.Controllers
 {
     /// <summary>
-    /// Puts groups of items into the player's containers when there is room: the belt first, then
-    /// the backpack, or only the container a request names.
+    /// Puts groups of items into the player's containers when there is room: the backpack first,
+    /// then the belt, or only the container a request names.
     /// </summary>
     public class InventoryObserver
     {
-        private static readonly string[] Inventory = {"Belt", "Backpack"};
+        private static readonly string[] Inventory = {"Backpack", "Belt"};
 
         /// <summary>
         /// A group to add: OnSpaceEnough runs after everything was put; when it does not fit,

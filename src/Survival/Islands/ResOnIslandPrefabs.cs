@@ -1,13 +1,17 @@
 using System.Collections.Generic;
+using Containers.Controllers;
+using Installers;
 using Survival.Islands.ResOnIsland.Model;
+using Survival.Views;
 using UnityEngine;
 
 namespace Survival.Islands
 {
     /// <summary>
     /// The prefabs of island resources, one per kind, named after the kind. Each is built the first
-    /// time it is asked for (a box collider on the "ResOnIsland" layer under an inactive holder) and
-    /// counted per spawn; Dispose releases one spawn and drops the prefab when none is left.
+    /// time it is asked for (a box collider on the "ResOnIsland" layer, its depleted look and its hit
+    /// spark, under an inactive holder) and counted per spawn; Dispose releases one spawn and drops
+    /// the prefab when none is left.
     /// </summary>
     public class ResOnIslandPrefabs
     {
@@ -60,10 +64,11 @@ namespace Survival.Islands
                 _holder.SetActive(false);
             }
 
-            var prefab = new GameObject(name);
+            var prefab = Prefabs.View<ResChangerView>(name, true).gameObject;
             prefab.transform.SetParent(_holder.transform, false);
             prefab.layer = LayerMask.NameToLayer("ResOnIsland");
             prefab.AddComponent<BoxCollider>();
+            Prefabs.View<Spark>("Spark", true).transform.SetParent(prefab.transform, false);
             return prefab;
         }
     }

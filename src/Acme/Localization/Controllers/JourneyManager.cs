@@ -19,7 +19,7 @@ namespace Acme.Localization.Controllers
         /// </summary>
         public int GetTripRemainingTime()
         {
-            return (int) ((_arrivalTicks - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond);
+            return (int) Math.Max(0, (_arrivalTicks - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond);
         }
     }
 }

@@ -69,7 +69,16 @@ namespace Survival.Ai.Enemy
                 _animator.Pause = value;
                 _mover.Pause = value;
                 _locator.Pause = value;
-                ((IPause)_attacker).Pause = value;
+                // A ranged attacker's own Pause also reaches its bullets.
+                var range = _attacker as RangeAttacker;
+                if (range != null)
+                {
+                    range.Pause = value;
+                }
+                else
+                {
+                    _attacker.Pause = value;
+                }
             }
         }
 

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
+using Acme.Gui.Signals;
+using Installers;
 using Survival.Ai.Components;
 using Survival.Ai.Components.Behaviour;
+using Survival.Ai.Components.Interfaces;
 using Survival.Ai.Enemy.Models;
 using UnityEngine;
 using Zenject;
@@ -8,7 +12,7 @@ using Zenject;
 namespace Survival.Ai.Enemy
 {
     /// <summary>
-    /// Builds enemies from their models and keeps the ones still alive in the scene.
+    /// Builds enemies from their models and pauses the ones still in the scene with the game.
     /// </summary>
     public class EnemyFabric
     {
@@ -18,28 +22,18 @@ namespace Survival.Ai.Enemy
         private const float WALK_INTERVAL = 10f;
 
         private readonly DiContainer _container;
-        private readonly List<GameObject> _enemies = new List<GameObject>();
+        private readonly Dictionary<GameObject, EnemyController> _enemies = new Dictionary<GameObject, EnemyController>();
 
-        public EnemyFabric(DiContainer container)
+        public EnemyFabric(DiContainer container, Pause pause)
         {
             _container = container;
+            pause.Listen(OnPause);
         }
 
         /// <summary>
-        /// Enemies created here that are not yet destroyed.
-        /// </summary>
-        public List<GameObject> Enemies
-        {
-            get
-            {
-                _enemies.RemoveAll(enemy => enemy == null);
-                return _enemies;
-            }
-        }
-
-        /// <summary>
-        /// A melee enemy of the model's kind: it wanders, chases the player it finds, attacks in
-        /// range, takes damage through its Mortal and leaves a pick-up marker when it dies.
+        /// An enemy of the model's kind: it wanders, chases the player it finds, attacks in range
+        /// (a bullet when the model spits), takes damage through its Mortal and leaves a pick-up
+        /// marker when it dies.
         /// </summary>
         public GameObject Create(EnemyModel model, Vector3 position, Transform parent)
         {
@@ -50,16 +44,24 @@ namespace Survival.Ai.Enemy
             enemy.transform.position = position;
             enemy.layer = LayerMask.NameToLayer("Enemy");
 
-            enemy.AddComponent<CharacterController>();
+            // The pivot is at the feet, where the walker's points on the ground are.
+            enemy.AddComponent<CharacterController>().center = Vector3.up;
             enemy.AddComponent<Animator>().SetBool("Alive", true);
-            enemy.AddComponent<AudioSource>();
             var mortal = enemy.AddComponent<Mortal>();
             var mover = enemy.AddComponent<Mover>();
             var persecutor = enemy.AddComponent<Persecutor>();
             var walker = enemy.AddComponent<WalkerRandom>();
             var locator = enemy.AddComponent<PlayerLocator>();
-            var attacker = enemy.AddComponent<MeleeAttacker>();
             persecutor.enabled = false;
+
+            // The attacker sits on a child of the enemy, with its sound and, when ranged, its
+            // fire point and bullet prefab.
+            AttackerBase attacker = model.RangeSpitting > 0
+                ? (AttackerBase)Prefabs.View<RangeAttacker>("Body")
+                : Prefabs.View<MeleeAttacker>("Body");
+            attacker.gameObject.AddComponent<AudioSource>();
+            attacker.transform.SetParent(enemy.transform, false);
+            attacker.gameObject.SetActive(true);
 
             _container.Inject(mortal);
             _container.Inject(mover);
@@ -73,11 +75,26 @@ namespace Survival.Ai.Enemy
             persecutor.Initialize(mover, REACTION);
             walker.Initialize(mover, WALK_DISTANCE, WALK_INTERVAL);
             locator.InitializeLocator(controller, LOCATE_RADIUS);
-            attacker.Initialize(controller, animator, model, REACTION);
+            ((IAttacker)attacker).Initialize(controller, animator, model, REACTION);
 
             enemy.SetActive(true);
-            _enemies.Add(enemy);
+            _enemies[enemy] = controller;
             return enemy;
+        }
+
+        private void OnPause(bool pause)
+        {
+            foreach (var enemy in _enemies.Keys.ToList())
+            {
+                if (enemy == null)
+                {
+                    _enemies.Remove(enemy);
+                }
+                else
+                {
+                    _enemies[enemy].Pause = pause;
+                }
+            }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Survival.Views.UIView
 {
     /// <summary>
     /// Pause (settings) window: volume and sensitivity sliders, setting toggles and links.
-    /// Social buttons pass the id at the same index of _socialIds.
+    /// Social buttons pass the id at the same index of _socialIds; the VK button passes "VK".
     /// </summary>
     public class UIPauseView : AbstractWindow
     {
@@ -25,7 +25,7 @@ namespace Survival.Views.UIView
         [SerializeField] private UISimpleButton _rateUsButton;
         [SerializeField] private UISimpleButton _vkontakteButton;
         [SerializeField] private UISimpleButton[] _socialButtons;
-        [SerializeField] private string[] _socialIds;
+        [SerializeField] private string[] _socialIds = {"Facebook", "Instagram", "Telegram"};
 
         public void Listen(Action onClose, Action<float> onVolume, Action<float> onSensitivity, Action onLanguage,
             Action onVibrate, Action onGraphics, Action onRestore, Action onNewGame, Action<string> onSocial,
@@ -41,6 +41,7 @@ namespace Survival.Views.UIView
             _restoreButton.Listen(onRestore);
             _newGameButton.Listen(onNewGame);
             _rateUsButton.Listen(onRateUs);
+            _vkontakteButton.Listen(onSocial, "VK");
             for (var i = 0; i < _socialButtons.Length; i++) {
                 _socialButtons[i].Listen(onSocial, _socialIds[i]);
             }
@@ -57,6 +58,7 @@ namespace Survival.Views.UIView
             _restoreButton.Unlisten();
             _newGameButton.Unlisten();
             _rateUsButton.Unlisten();
+            _vkontakteButton.Unlisten();
             foreach (var button in _socialButtons) {
                 button.Unlisten();
             }

@@ -1,0 +1,179 @@
+using System.Collections.Generic;
+using System.Linq;
+using Acme.Gui.Signals;
+using DamageSystem;
+using DamageSystem.HealthBar;
+using Markers;
+using Markers.Models;
+using Markers.Signals;
+using Survival.Activities;
+using Survival.Ai;
+using Survival.Ai.Components.Behaviour;
+using Survival.Ai.Enemy;
+using Survival.Ai.Enemy.Models;
+using Survival.Models;
+using Survival.Signals;
+using Survival.Widgets.UI.Button;
+using Things.Models;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EnemiesTests : SceneTest
+    {
+        private readonly List<(string Kind, int Amount)> _damage = new List<(string, int)>();
+
+        private GameObject Spawn(string kind, float x, float z)
+        {
+            Start();
+            Get<Damage>().Listen((k, a) => _damage.Add((k, a)));
+            return Get<EnemyFabric>().Create(Get<EnemyModels>().Get(kind), new Vector3(x, 0f, z), null);
+        }
+
+        private int Health => Get<PlayerStatus>().Health.Value;
+
+        private int Dealt(string kind) => _damage.Where(d => d.Kind == kind).Sum(d => d.Amount);
+
+        private static Animator Anim(GameObject enemy) => enemy.GetComponent<Animator>();
+
+        private static float Hp(GameObject enemy) => Field<float>(enemy.GetComponent<Mortal>(), "_health");
+
+        private static Bullet StepUntilBullet()
+        {
+            for (int i = 0; i < 150 && Object.FindObjectOfType<Bullet>() == null; i++) FrameDriver.Step();
+            return Object.FindObjectOfType<Bullet>();
+        }
+
+        [Fact]
+        public void Wanders_to_a_point_on_the_island()
+        {
+            var crab = Spawn("Crab", 30f, 0f);
+            bool moved = false;
+            for (int i = 0; i < 600 && !(moved && !Anim(crab).GetBool("Move")); i++)
+            {
+                FrameDriver.Step();
+                moved |= Anim(crab).GetBool("Move");
+            }
+            var point = Field<Vector3>(crab.GetComponent<Mover>(), "_point");
+            Assert.True(moved);
+            Assert.False(Anim(crab).GetBool("Move"));
+            Assert.Equal(-0.5f, point.y, 3);
+            Assert.InRange(Vector3.Distance(point, new Vector3(30f, -0.5f, 0f)), 2f, 10f);
+            Assert.InRange(Vector3.Distance(crab.transform.position, point), 0f, 1f);
+        }
+
+        [Fact]
+        public void Chases_the_located_player_until_lost()
+        {
+            var crab = Spawn("Crab", 0f, 6f);
+            FrameDriver.Run(1f);
+            Assert.True(Anim(crab).GetBool("Alarm"));
+            Assert.True(crab.GetComponent<Persecutor>().enabled);
+            Assert.False(crab.GetComponent<WalkerRandom>().enabled);
+            Assert.InRange(crab.transform.position.z, 2.5f, 5f);
+
+            GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
+            FrameDriver.Run(1f);
+            Assert.False(Anim(crab).GetBool("Alarm"));
+            Assert.True(crab.GetComponent<WalkerRandom>().enabled);
+        }
+
+        [Fact]
+        public void Melee_hits_the_player()
+        {
+            var crab = Spawn("Crab", 0f, 2f);
+            var hits = new List<Vector3>();
+            Get<DamageWithPosition>().Listen((k, a, p) => hits.Add(p));
+            int before = Health;
+            FrameDriver.Run(1.5f);
+            Assert.True(Anim(crab).IsTriggerSet("Hit"));
+            Assert.NotEmpty(hits);
+            Assert.InRange(Dealt("Crab"), 3 * hits.Count, 6 * hits.Count);
+            Assert.Equal(before - Dealt("Crab"), Health);
+        }
+
+        [Fact]
+        public void Attack_is_dropped_when_the_player_leaves_during_the_wind_up()
+        {
+            var crab = Spawn("Crab", 0f, 1.2f);
+            for (int i = 0; i < 60 && !Anim(crab).IsTriggerSet("Hit"); i++) FrameDriver.Step();
+            GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
+            FrameDriver.Run(1f);
+            Assert.True(Anim(crab).IsTriggerSet("Hit"));
+            Assert.Equal(0, Dealt("Crab"));
+        }
+
+        [Fact]
+        public void Ranged_bullet_flies_and_hits()
+        {
+            Spawn("SpittingCrab", 0f, 7f);
+            var bullet = StepUntilBullet();
+            Assert.NotNull(bullet);
+            Assert.Equal(0, Dealt("SpittingCrab"));
+            FrameDriver.Run(1f);
+            Assert.True(bullet == null);
+            Assert.InRange(Dealt("SpittingCrab"), 2, 4);
+        }
+
+        [Fact]
+        public void Pause_stops_bullets_motion_attacks_and_animator()
+        {
+            var spitter = Spawn("SpittingCrab", 0f, 8.5f);
+            var bullet = StepUntilBullet();
+            Get<Pause>().Fire(true);
+            Vector3 shot = bullet.transform.position, at = spitter.transform.position;
+            FrameDriver.Run(3f);
+            Assert.Equal(shot, bullet.transform.position);
+            Assert.Equal(at, spitter.transform.position);
+            Assert.Equal(0f, Anim(spitter).speed);
+            Assert.Equal(0, Dealt("SpittingCrab"));
+
+            Get<Pause>().Fire(false);
+            FrameDriver.Run(1f);
+            Assert.True(bullet == null);
+            Assert.Equal(1f, Anim(spitter).speed);
+            Assert.NotEqual(0, Dealt("SpittingCrab"));
+        }
+
+        [Theory]
+        [InlineData(2.5f, true)]
+        [InlineData(6f, false)]
+        public void Weapon_hits_an_enemy_in_its_range(float z, bool hit)
+        {
+            var crab = Spawn("Crab", 0f, z);
+            Get<Weapon>().Act(Get<Items>().Get("Spear"));
+            FrameDriver.Run(0.5f);
+            var bar = Field<UIHealthBarPanel>(crab.GetComponent<Mortal>(), "_healthBar");
+            Assert.Equal(hit, Hp(crab) < 40f);
+            Assert.Equal(hit, bar.gameObject.activeSelf);
+            Assert.Equal(Hp(crab) / 40f, bar.Value, 3);
+        }
+
+        [Fact]
+        public void Dies_leaves_a_marker_and_is_picked_up()
+        {
+            var crab = Spawn("Crab", 0f, 2f);
+            Marker marker = null;
+            bool removed = false;
+            Get<ListenMarker>().Listen(m => marker = m);
+            Get<UnlistenMarker>().Listen(m => removed = m == marker);
+            Get<DamageManager>().DoDamage(crab.GetComponentInChildren<AttackerBase>().gameObject, 100f);
+            Assert.False(Anim(crab).GetBool("Alive"));
+            Assert.False(Field<UIHealthBarPanel>(crab.GetComponent<Mortal>(), "_healthBar").gameObject.activeSelf);
+
+            Vector3 at = crab.transform.position;
+            FrameDriver.Run(0.9f);
+            Assert.Null(marker);
+            FrameDriver.Run(0.2f);
+            Assert.NotNull(marker);
+            Assert.Equal(at, crab.transform.position);
+            Assert.Equal(0, Dealt("Crab"));
+
+            Field<Dictionary<string, UIMarkerPanel>>(Get<UIHudMarkerView>(), "_objects")[marker.Uid].GetComponent<UISimpleButton>().Click();
+            FrameDriver.Step();
+            Assert.True(removed);
+            Assert.True(crab == null);
+        }
+    }
+}
