@@ -73,6 +73,7 @@ namespace Game.Tests
             var view = Get<UIItemsPurchaseWithVideoView>();
             Assert.IsType<ItemsPurchaseWithVideoManager>(Win.Current);
             Assert.Equal("6", Field<Text>(view, "_cost").text);
+            Assert.Equal("Stone x3", Field<Text>(view, "_items").text);
             Press(view, "_coinsButton");
             Assert.Equal(44, Player.Dublon);
             Assert.Equal(3, Count("Stone"));

@@ -212,21 +212,19 @@ namespace Game.Tests
             Assert.Equal(split, Mail.GetMessages().Select(m => m.Quantity));
         }
 
+        /// <summary>
+        /// The shop inside crafting: filled when the crafting window shows, left as is while hidden.
+        /// </summary>
         private ModernShopBaseCellView[] CraftShop(bool active)
         {
-            var go = new GameObject("ShopInCraftView");
-            go.SetActive(false);
-            var view = go.AddComponent<ShopInCraftView>();
-            var cells = new ModernShopBaseCellView[2];
-            for (var i = 0; i < 2; i++)
+            var shop = Get<UICraftingView>().Shop;
+            if (active) Get<WindowsController>().Window<CraftingStudiedManager, CraftingStudiedManager.CraftOpenValue>().Fire(new CraftingStudiedManager.CraftOpenValue("Shop", ""));
+            else
             {
-                cells[i] = UnityEngine.Object.Instantiate(ShopPrefabs.Cell<ModernShopBigCellView>(), go.transform, false);
-                Container.Inject(cells[i]);
+                shop.gameObject.SetActive(false);
+                Get<ShopInCraftManager>().CreateShop(shop);
             }
-            typeof(ShopInCraftView).GetField("_cells", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, cells);
-            go.SetActive(active);
-            Get<ShopInCraftManager>().CreateShop(view);
-            return cells;
+            return Field<ModernShopBaseCellView[]>(shop, "_cells");
         }
 
         [Theory]

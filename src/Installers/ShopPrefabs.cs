@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using DefaultNamespace.ModernShop;
 using DefaultNamespace.ModernShop.Mail;
+using DefaultNamespace.ModernShop.ShopInCraft;
 using ModernShop.Cells;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +34,19 @@ namespace Installers
             }
             field.SetValue(view, table);
             return view;
+        }
+
+        /// <summary>
+        /// The shop inside crafting holds two big cells.
+        /// </summary>
+        public static void CraftCells(ShopInCraftView view)
+        {
+            var cells = new ModernShopBaseCellView[2];
+            for (var i = 0; i < cells.Length; i++)
+            {
+                cells[i] = UnityEngine.Object.Instantiate(Cell<ModernShopBigCellView>(), view.transform, false);
+            }
+            Prefabs.Set(view, "_cells", cells);
         }
 
         /// <summary>

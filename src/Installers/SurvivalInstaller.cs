@@ -303,6 +303,7 @@ namespace Installers
             Window<ItemsPurchaseWithVideoManager, UIItemsPurchaseWithVideoView>();
             Window<NewYearItemPurchaseManager, UINewYearItemPurchaseView>();
             Window<CraftingStudiedManager, UICraftingView>();
+            ShopPrefabs.CraftCells(Container.Resolve<UICraftingView>().Shop);
             Window<CraftUpgradableManager, UICraftUpgradableView>();
         }
 

@@ -1,12 +1,14 @@
 using Acme.Gui.Abstractions;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
+using DefaultNamespace.ModernShop.ShopInCraft;
 using Survival.Views.UIView;
 
 namespace Survival.Windows
 {
     /// <summary>
-    /// Crafting window of the studied recipes; opens on the tab it is given.
+    /// Crafting window of the studied recipes with the shop inside crafting; opens on the tab it is
+    /// given.
     /// </summary>
     public class CraftingStudiedManager : AbstractWindowManager, IOpen<CraftingStudiedManager.CraftOpenValue>
     {
@@ -27,12 +29,14 @@ namespace Survival.Windows
 
         private readonly UICraftingView _view;
         private readonly OnBack _onBack;
+        private readonly ShopInCraftManager _shopInCraft;
         private CraftOpenValue _value;
 
-        public CraftingStudiedManager(UICraftingView view, OnBack onBack) : base(view)
+        public CraftingStudiedManager(UICraftingView view, OnBack onBack, ShopInCraftManager shopInCraft) : base(view)
         {
             _view = view;
             _onBack = onBack;
+            _shopInCraft = shopInCraft;
         }
 
         public void Open(CraftOpenValue value)
@@ -43,6 +47,7 @@ namespace Survival.Windows
         public override void Show()
         {
             base.Show();
+            _shopInCraft.CreateShop(_view.Shop);
             if (_value != null) {
                 _view.Set(_value.Tab);
             }

@@ -1,5 +1,6 @@
 using System;
 using Acme.Gui.Abstractions;
+using DefaultNamespace.ModernShop.ShopInCraft;
 using Survival.Widgets.UI.Button;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,12 +8,15 @@ using UnityEngine.UI;
 namespace Survival.Views.UIView
 {
     /// <summary>
-    /// Crafting window: the title of the open tab and a close button.
+    /// Crafting window: the title of the open tab, the shop inside crafting and a close button.
     /// </summary>
     public class UICraftingView : AbstractWindow
     {
         [SerializeField] private Text _title;
         [SerializeField] private UISimpleButton _closeButton;
+        [SerializeField] private ShopInCraftView _shop;
+
+        public ShopInCraftView Shop => _shop;
 
         public void Set(string title)
         {
