@@ -110,6 +110,7 @@ namespace Game.Tests
             Of(mushroom).OnClick();
             Assert.True(Of(mushroom) == null && !Full(mushroom.GetComponent<ResChangerView>()));
             Assert.Equal(2, _added.Count);
+            Assert.Equal(2, Get<Containers.Controllers.StackContainer>("Backpack").Count("Mushroom"));
             Restart();
             Begin();
             mushroom = Spawn(4, 0.4f)[ResType.Mushroom];

@@ -11,8 +11,8 @@ using UnityEngine;
 namespace Survival.Controllers
 {
     /// <summary>
-    /// Puts groups of items into the player's containers when there is room: the backpack first,
-    /// then the belt, or only the container a request names.
+    /// Puts single items and groups of items into the player's containers when there is room: the
+    /// backpack first, then the belt, or only the container a request names.
     /// </summary>
     public class InventoryObserver
     {
@@ -57,10 +57,11 @@ namespace Survival.Controllers
         private readonly Items _items;
 
         public InventoryObserver(ContainersFactory containers, Items items, AddItemGroup addItemGroup,
-            AddPurchasedItems addPurchasedItems, RemoveItem removeItem)
+            AddPurchasedItems addPurchasedItems, RemoveItem removeItem, AddItem addItem)
         {
             _containers = containers;
             _items = items;
+            addItem.Listen((uid, amount) => StackContainer.PutInto(Cells(null), _items.Get(uid), amount));
             addItemGroup.Listen(OnAddItemGroup);
             addPurchasedItems.Listen(OnAddPurchasedItems);
             removeItem.Listen(OnRemoveItem);
