@@ -314,7 +314,8 @@ namespace Installers
         }
 
         /// <summary>
-        /// The scene's own objects: the camera and the player.
+        /// The scene's own objects: the camera, the player, a New Year construction, the ground, the
+        /// tutorial, the push listener and the HUD's markers.
         /// </summary>
         private void BuildScene()
         {

@@ -13,8 +13,6 @@ namespace DG.Tweening
         /// <summary>The engine object the tween drives; when destroyed the tween stops. Null for delayed calls.</summary>
         private readonly Object _target;
         private float _elapsed;
-        private bool _active = true;
-        private bool _playing = true;
 
         protected Tween(float duration, bool ignoreTimeScale, Object target)
         {
@@ -22,30 +20,6 @@ namespace DG.Tweening
             _ignoreTimeScale = ignoreTimeScale;
             _target = target;
             DOTweenComponent.Add(this);
-        }
-
-        public bool IsActive() => _active;
-
-        public bool IsPlaying() => _active && _playing;
-
-        public Tween Pause()
-        {
-            _playing = false;
-            return this;
-        }
-
-        public Tween Play()
-        {
-            _playing = true;
-            return this;
-        }
-
-        /// <summary>Stops the tween; with complete it first jumps to the end (and calls its completion).</summary>
-        public void Kill(bool complete = false)
-        {
-            if (!_active) return;
-            _active = false;
-            if (complete) Finish();
         }
 
         /// <summary>Applies the eased progress 0..1 to the target.</summary>
@@ -56,9 +30,7 @@ namespace DG.Tweening
         /// <summary>Advances by the frame's scaled or unscaled time; false once the tween is over.</summary>
         internal bool Step(float scaledDelta, float unscaledDelta)
         {
-            if (_target is object && !_target) _active = false;
-            if (!_active) return false;
-            if (!_playing) return true;
+            if (_target is object && !_target) return false;
             _elapsed += _ignoreTimeScale ? unscaledDelta : scaledDelta;
             if (_elapsed < _duration)
             {
@@ -66,15 +38,9 @@ namespace DG.Tweening
                 Apply(1 - (1 - t) * (1 - t)); // DOTween's default ease, OutQuad
                 return true;
             }
-            _active = false;
-            Finish();
-            return false;
-        }
-
-        private void Finish()
-        {
             Apply(1);
             OnCompleted();
+            return false;
         }
     }
 

@@ -7,11 +7,5 @@ namespace NaughtyAttributes
     [AttributeUsage(AttributeTargets.Method)]
     public class ButtonAttribute : Attribute
     {
-        public string Text { get; }
-
-        public ButtonAttribute(string text = null)
-        {
-            Text = text;
-        }
     }
 }

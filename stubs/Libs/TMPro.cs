@@ -6,8 +6,4 @@ namespace TMPro
     public class TMP_Text : Text
     {
     }
-
-    public class TextMeshProUGUI : TMP_Text
-    {
-    }
 }

@@ -1,18 +1,12 @@
 // Stand-in for Unity's Android Java bridge: no Java runtime here, so each call is written to the log;
 // calls on the local-push plug-in go to StandIns.PushPlugin.
-using System;
 using StandIns;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private readonly string _className;
-
-        public AndroidJavaObject(string className, params object[] args) : this(className)
-        {
-            Debug.Log($"[native] new {className}({string.Join(", ", args)})");
-        }
 
         /// <summary>A reference to the class itself (AndroidJavaClass): nothing is constructed.</summary>
         protected AndroidJavaObject(string className)
@@ -20,13 +14,7 @@ namespace UnityEngine
             _className = className;
         }
 
-        public void Call(string methodName, params object[] args) => Send(methodName, args);
-
-        public void CallStatic(string methodName, params object[] args) => Send(methodName, args);
-
-        public void Dispose() { }
-
-        private void Send(string methodName, object[] args)
+        public void CallStatic(string methodName, params object[] args)
         {
             Debug.Log($"[native] {_className}.{methodName}({string.Join(", ", args)})");
             if (_className == PushPlugin.ClassName) PushPlugin.Call(methodName, args);

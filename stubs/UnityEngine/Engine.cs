@@ -16,13 +16,9 @@ namespace UnityEngine
         private static float _unscaledDeltaTime;
 
         public static float time => (float)_time;
-        public static float unscaledTime => (float)_unscaledTime;
         public static float deltaTime => _deltaTime;
         public static float unscaledDeltaTime => _unscaledDeltaTime;
-        /// <summary>One FixedUpdate runs per frame, so the fixed step is the frame's step.</summary>
-        public static float fixedDeltaTime => _deltaTime;
         public static float realtimeSinceStartup => (float)_unscaledTime;
-        public static float timeSinceLevelLoad => (float)_time;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -48,28 +44,19 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
     public static partial class Application
     {
         public static string productName => "Game";
         public static string version => "1.0";
-        public static bool isPlaying => true;
 
         /// <summary>Opens nothing: writes the address to the log.</summary>
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
-
-        public static void Quit() => FrameDriver.Quit();
     }
 
     public static partial class Screen
@@ -82,10 +69,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -118,17 +101,7 @@ namespace UnityEngine
         }
     }
 
-    public partial struct AnimatorStateInfo
-    {
-        public int fullPathHash => 0;
-        public int shortNameHash => 0;
-        public float normalizedTime => 0f;
-        public float length => 0f;
-        public float speed => 1f;
-        public bool loop => false;
-        public bool IsName(string name) => false;
-        public bool IsTag(string tag) => false;
-    }
+    public partial struct AnimatorStateInfo { }
 
     /// <summary>Keeps its parameters (no animation is played).</summary>
     public partial class Animator : Behaviour
@@ -152,19 +125,8 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => _parameters[StringToHash(name)] = value;
         public void SetBool(int id, bool value) => _parameters[id] = value;
         public bool GetBool(string name) => Get<bool>(StringToHash(name));
-        public bool GetBool(int id) => Get<bool>(id);
-        public void SetFloat(string name, float value) => _parameters[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => _parameters[id] = value;
-        public float GetFloat(string name) => Get<float>(StringToHash(name));
-        public float GetFloat(int id) => Get<float>(id);
-        public void SetInteger(string name, int value) => _parameters[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => _parameters[id] = value;
-        public int GetInteger(string name) => Get<int>(StringToHash(name));
-        public int GetInteger(int id) => Get<int>(id);
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => _parameters[id] = Trigger.Set;
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => _parameters.Remove(id);
 
         /// <summary>Stand-in inspection (not a Unity API): the trigger was set and not reset.</summary>
         public bool IsTriggerSet(string name) => _parameters.TryGetValue(StringToHash(name), out object v) && v is Trigger;
@@ -179,15 +141,7 @@ namespace UnityEngine
     /// <summary>Plays nothing audible.</summary>
     public partial class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool isPlaying => false;
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void Play() { }
-        public void Stop() { }
     }
 
     /// <summary>Blank placeholder art.</summary>
@@ -195,8 +149,6 @@ namespace UnityEngine
 
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
         /// <summary>Creates the asset object and sends it Awake and OnEnable, as the engine does.</summary>
         public static ScriptableObject CreateInstance(Type type)
         {
@@ -212,8 +164,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>
         /// A registered object; a ScriptableObject read from `ResourcesPath/path.json` (null when missing);
@@ -263,13 +213,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
 
-    public partial class WaitForEndOfFrame : YieldInstruction { }
-
     /// <summary>A running coroutine; it ends with its routine, on Stop, or when its object is deactivated/destroyed.</summary>
     public sealed partial class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly IEnumerator _root;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal bool _done;
         internal int _yieldFrame = -1;
@@ -280,7 +227,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _root = routine;
             _stack.Push(routine);
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Handheld (used by helper A2's GameSettings): no device here, so a vibration is logged.
+// Stand-in for the engine's Handheld (used by GameSettings): no device here, so a vibration is logged.
 namespace UnityEngine
 {
     public static partial class Handheld

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -333,13 +332,13 @@ namespace UnityEngine
                 if (entry.Value <= Time._time + 1e-5)
                 {
                     _pendingDestroy.Remove(entry);
-                    DestroyNow(entry.Key, true);
+                    DestroyNow(entry.Key);
                 }
             }
         }
 
-        /// <summary>Destroys at once: OnDisable then OnDestroy (when messages), then the object reads as null.</summary>
-        internal static void DestroyNow(Object obj, bool messages)
+        /// <summary>Destroys at once: OnDisable then OnDestroy, then the object reads as null.</summary>
+        private static void DestroyNow(Object obj)
         {
             if (obj == null)
             {
@@ -349,17 +348,14 @@ namespace UnityEngine
             {
                 List<GameObject> tree = go.Subtree().ToList();
                 List<MonoBehaviour> behaviours = tree.SelectMany(g => g._components.OfType<MonoBehaviour>()).ToList();
-                if (messages)
+                foreach (MonoBehaviour mb in behaviours.Where(mb => mb._onEnabled))
                 {
-                    foreach (MonoBehaviour mb in behaviours.Where(mb => mb._onEnabled))
-                    {
-                        mb._onEnabled = false;
-                        Send(mb, "OnDisable");
-                    }
-                    foreach (MonoBehaviour mb in behaviours.Where(mb => mb._awoken && !mb._destroyed))
-                    {
-                        Send(mb, "OnDestroy");
-                    }
+                    mb._onEnabled = false;
+                    Send(mb, "OnDisable");
+                }
+                foreach (MonoBehaviour mb in behaviours.Where(mb => mb._awoken && !mb._destroyed))
+                {
+                    Send(mb, "OnDestroy");
                 }
                 go.transform.SetParentRaw(null);
                 foreach (GameObject g in tree)
@@ -371,7 +367,7 @@ namespace UnityEngine
             }
             else if (obj is Component component && !(obj is Transform))
             {
-                if (messages && component is MonoBehaviour mb)
+                if (component is MonoBehaviour mb)
                 {
                     if (mb._onEnabled) { mb._onEnabled = false; Send(mb, "OnDisable"); }
                     if (mb._awoken) Send(mb, "OnDestroy");
@@ -406,7 +402,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.ActiveName = sceneName;
             foreach (GameObject go in SceneObjects().Where(g => g.transform._parent == null && !g._dontDestroyOnLoad).ToList())
             {
-                DestroyNow(go, true);
+                DestroyNow(go);
             }
         }
 

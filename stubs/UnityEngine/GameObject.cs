@@ -44,8 +44,6 @@ namespace UnityEngine
         /// <summary>In the scene (not destroyed, not a registered prefab).</summary>
         internal bool InScene => !_destroyed && !transform.root._gameObject._isAsset;
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value)
@@ -92,11 +90,10 @@ namespace UnityEngine
         {
             foreach (RequireComponent require in componentType.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type type in require.Types.Where(t => GetComponent(t) == null))
-                {
-                    if (typeof(RectTransform).IsAssignableFrom(type)) EnsureRectTransform();
-                    else AddComponent(type);
-                }
+                Type type = require.m_Type0;
+                if (GetComponent(type) != null) continue;
+                if (typeof(RectTransform).IsAssignableFrom(type)) EnsureRectTransform();
+                else AddComponent(type);
             }
             if (typeof(UI.UIBehaviour).IsAssignableFrom(componentType))
             {
@@ -139,12 +136,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => _components.FirstOrDefault(c => !c._destroyed && type.IsInstanceOfType(c));
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() => _components.Where(c => !c._destroyed).OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -183,7 +174,6 @@ namespace UnityEngine
             FrameDriver.SceneObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
 
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public partial class Component : Object
@@ -196,9 +186,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => _gameObject.tag == tag;
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => _gameObject.GetComponentInParent<T>(includeInactive);
@@ -218,8 +205,6 @@ namespace UnityEngine
                 (this as MonoBehaviour)?.Sync();
             }
         }
-
-        public bool isActiveAndEnabled => _enabled && _gameObject != null && _gameObject.activeInHierarchy;
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -274,19 +259,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine._owner == this) FrameDriver.Finish(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in FrameDriver.Coroutines.Where(c => c._owner == this && c._root == routine).ToList())
-            {
-                FrameDriver.Finish(c);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in FrameDriver.Coroutines.Where(c => c._owner == this).ToList())
@@ -302,11 +274,5 @@ namespace UnityEngine
         public void CancelInvoke() => FrameDriver.Invokes.RemoveAll(i => i.Owner == this);
 
         public void CancelInvoke(string methodName) => FrameDriver.Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
-
-        public bool IsInvoking() => FrameDriver.Invokes.Any(i => i.Owner == this);
-
-        public bool IsInvoking(string methodName) => FrameDriver.Invokes.Any(i => i.Owner == this && i.Method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -150,20 +150,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
 
-        public static void DeleteKey(string key)
-        {
-            Data.Ints.Remove(key);
-            Data.Floats.Remove(key);
-            Data.Strings.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            Save();
-        }
-
         private static void Set<T>(Dictionary<string, T> target, string key, T value)
         {
             Data.Ints.Remove(key);

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (plain .NET): SceneManagement, Serialization, Rendering, Profiling, Assertions.
+// The game imports the last three but uses none of their types: one empty type keeps each namespace.
 using System;
 
 namespace UnityEngine.SceneManagement
@@ -8,7 +9,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { this.name = name; }
 
         public string name { get; }
-        public bool IsValid() => name != null;
     }
 
     /// <summary>One scene at a time; loading another unloads every object not kept by DontDestroyOnLoad.</summary>
@@ -36,36 +36,15 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode
-    {
-        Off = 0,
-        On = 1,
-        TwoSided = 2,
-        ShadowsOnly = 3
-    }
+    public enum ShadowCastingMode { }
 }
 
 namespace UnityEngine.Profiling
 {
-    public static partial class Profiler
-    {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
-    }
+    public static partial class Profiler { }
 }
 
 namespace UnityEngine.Assertions
 {
-    public static partial class Assert
-    {
-        public static void IsTrue(bool condition, string message = null)
-        {
-            if (!condition) throw new AssertionException("Assertion failed. Value was False", message);
-        }
-    }
-
-    public partial class AssertionException : Exception
-    {
-        public AssertionException(string message, string userMessage) : base(userMessage == null ? message : message + "\n" + userMessage) { }
-    }
+    public static partial class Assert { }
 }

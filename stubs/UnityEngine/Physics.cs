@@ -12,16 +12,7 @@ namespace UnityEngine
     public enum CollisionFlags
     {
         None = 0,
-        Sides = 1,
-        Above = 2,
         Below = 4
-    }
-
-    public enum QueryTriggerInteraction
-    {
-        UseGlobal = 0,
-        Ignore = 1,
-        Collide = 2
     }
 
     public abstract partial class Collider : Component
@@ -144,12 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
-    }
+    public partial class Rigidbody : Component { }
 
     /// <summary>An upright capsule that moves by Move and stands on the first solid collider below it.</summary>
     public partial class CharacterController : Collider
@@ -215,7 +201,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static partial class Physics
@@ -254,20 +239,11 @@ namespace UnityEngine
             return hits.Count > 0;
         }
 
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(ray, out _, maxDistance, layerMask);
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
             Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
-
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
             Hits(ray, maxDistance, layerMask).ToArray();
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
             ActiveColliders(layerMask).Where(c => (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
@@ -355,8 +331,6 @@ namespace UnityEngine
 
         private int _mask;
 
-        public int value { get => _mask; set => _mask = value; }
-
         public static implicit operator int(LayerMask mask) => mask._mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { _mask = intVal };
 
@@ -372,8 +346,6 @@ namespace UnityEngine
         }
 
         public static int NameToLayer(string layerName) => Array.IndexOf(_names, layerName);
-
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? _names[layer] ?? "" : "";
 
         /// <summary>A mask reads from a number (or the engine's {"m_Bits": n}) and writes as a number.</summary>
         private sealed class LayerMaskConverter : JsonConverter<LayerMask>

@@ -25,9 +25,7 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
-        public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
@@ -46,8 +44,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 position) => this.position + rotation * Vector3.Scale(lossyScale, position);
 
@@ -60,9 +56,6 @@ namespace UnityEngine
 
         private static float Div(float a, float b) => Math.Abs(b) < 1e-12f ? 0f : a / b;
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -70,8 +63,6 @@ namespace UnityEngine
             Vector3 dir = worldPosition - position;
             if (dir.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(dir, worldUp);
         }
-
-        public void LookAt(Transform target) => LookAt(target.position);
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
 
@@ -114,11 +105,7 @@ namespace UnityEngine
             parent?._children.Add(this);
         }
 
-        public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
-
-        public int GetSiblingIndex() =>
-            _parent != null ? _parent._children.IndexOf(this) : FrameDriver.SceneObjects().Where(go => go.transform._parent == null).ToList().IndexOf(_gameObject);
 
         public void SetSiblingIndex(int index)
         {
@@ -131,45 +118,16 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        /// <summary>A child by name, or by a path such as "a/b".</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t._children.FirstOrDefault(c => c._gameObject._name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == parent) return true;
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
     }
 
     public partial class RectTransform : Transform
     {
         internal Vector2 _sizeDelta = new Vector2(100f, 100f);
-        internal Vector2 _anchoredPosition;
-        internal Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-        internal Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
-        internal Vector2 _pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get => _sizeDelta; set => _sizeDelta = value; }
-        public Vector2 anchoredPosition { get => _anchoredPosition; set => _anchoredPosition = value; }
-        public Vector2 anchorMin { get => _anchorMin; set => _anchorMin = value; }
-        public Vector2 anchorMax { get => _anchorMax; set => _anchorMax = value; }
-        public Vector2 pivot { get => _pivot; set => _pivot = value; }
 
-        /// <summary>The rectangle in local space: sizeDelta around the pivot (anchors are not stretched).</summary>
-        public Rect rect => new Rect(-_pivot.x * _sizeDelta.x, -_pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y);
+        /// <summary>The rectangle in local space: sizeDelta around the centre pivot (anchors are not stretched).</summary>
+        public Rect rect => new Rect(-_sizeDelta.x / 2f, -_sizeDelta.y / 2f, _sizeDelta.x, _sizeDelta.y);
     }
 }

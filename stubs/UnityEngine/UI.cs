@@ -5,34 +5,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract partial class UnityEventBase { }
 
     /// <summary>Runtime listeners, called in the order they were added.</summary>
     [Serializable]
-    public partial class UnityEvent : UnityEventBase
-    {
-        private readonly List<UnityAction> _listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
-        public void RemoveAllListeners() => _listeners.Clear();
-
-        public void Invoke()
-        {
-            foreach (UnityAction listener in _listeners.ToArray()) listener();
-        }
-    }
-
-    [Serializable]
     public partial class UnityEvent<T0> : UnityEventBase
     {
         private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
         public void RemoveAllListeners() => _listeners.Clear();
 
         public void Invoke(T0 arg0)
@@ -56,22 +39,9 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public partial interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
+    public partial class BaseEventData { }
 
-    public partial class BaseEventData
-    {
-        public bool used { get; private set; }
-        public void Use() => used = true;
-    }
-
-    public partial class PointerEventData : BaseEventData
-    {
-        public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
-    }
+    public partial class PointerEventData : BaseEventData { }
 
     public abstract partial class UIBehaviour : MonoBehaviour { }
 }
@@ -87,7 +57,6 @@ namespace UnityEngine.UI
         private Color _color = Color.white;
 
         public virtual Color color { get => _color; set => _color = value; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -96,10 +65,8 @@ namespace UnityEngine.UI
     public partial class Image : MaskableGraphic
     {
         private Sprite _sprite;
-        private float _fillAmount = 1f;
 
         public Sprite sprite { get => _sprite; set => _sprite = value; }
-        public float fillAmount { get => _fillAmount; set => _fillAmount = Mathf.Clamp01(value); }
     }
 
     public partial class Text : MaskableGraphic
@@ -109,23 +76,7 @@ namespace UnityEngine.UI
         public virtual string text { get => _text; set => _text = value; }
     }
 
-    public partial class Selectable : UIBehaviour
-    {
-        private bool _interactable = true;
-
-        public bool interactable { get => _interactable; set => _interactable = value; }
-    }
-
-    /// <summary>A click is onClick.Invoke() (a test may call it as a player's press).</summary>
-    public partial class Button : Selectable
-    {
-        [Serializable]
-        public partial class ButtonClickedEvent : UnityEvent { }
-
-        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick { get => _onClick; set => _onClick = value; }
-    }
+    public partial class Selectable : UIBehaviour { }
 
     public partial class Slider : Selectable
     {
@@ -133,21 +84,17 @@ namespace UnityEngine.UI
         public partial class SliderEvent : UnityEvent<float> { }
 
         private float _value;
-        private float _minValue;
-        private float _maxValue = 1f;
         private SliderEvent _onValueChanged = new SliderEvent();
 
-        public float minValue { get => _minValue; set { _minValue = value; this.value = _value; } }
-        public float maxValue { get => _maxValue; set { _maxValue = value; this.value = _value; } }
         public SliderEvent onValueChanged { get => _onValueChanged; set => _onValueChanged = value; }
 
-        /// <summary>Clamped to [minValue, maxValue]; a change is reported to onValueChanged.</summary>
+        /// <summary>Clamped to the default range [0, 1]; a change is reported to onValueChanged.</summary>
         public virtual float value
         {
             get => _value;
             set
             {
-                float v = Mathf.Clamp(value, _minValue, _maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == _value) return;
                 _value = v;
                 _onValueChanged.Invoke(v);
@@ -157,10 +104,6 @@ namespace UnityEngine.UI
 
     public partial class ScrollRect : UIBehaviour
     {
-        private Vector2 _normalizedPosition;
-
-        public float verticalNormalizedPosition { get => _normalizedPosition.y; set => _normalizedPosition.y = value; }
-        public float horizontalNormalizedPosition { get => _normalizedPosition.x; set => _normalizedPosition.x = value; }
-        public Vector2 normalizedPosition { get => _normalizedPosition; set => _normalizedPosition = value; }
+        public float verticalNormalizedPosition { get; set; }
     }
 }

@@ -9,14 +9,12 @@ namespace Zenject
     public class InjectAttribute : Attribute
     {
         public object Id { get; set; }
-        public bool Optional { get; set; }
     }
 
     /// <summary>Thrown when the container cannot satisfy a request (missing binding, circular constructor chain).</summary>
     public class ZenjectException : Exception
     {
         public ZenjectException(string message) : base(message) { }
-        public ZenjectException(string message, Exception inner) : base(message, inner) { }
     }
 
     /// <summary>Called once by the scene context after all injection is done.</summary>
@@ -27,7 +25,4 @@ namespace Zenject
 
     /// <summary>Called by the scene context every LateUpdate.</summary>
     public interface ILateTickable { void LateTick(); }
-
-    /// <summary>Called by the scene context every FixedUpdate.</summary>
-    public interface IFixedTickable { void FixedTick(); }
 }

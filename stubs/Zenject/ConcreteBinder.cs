@@ -5,15 +5,15 @@ using System.Linq;
 
 namespace Zenject
 {
-    internal enum BindSource { New, Instance, Method, Hierarchy }
+    internal enum BindSource { New, Instance, Method }
 
-    internal enum BindScope { Transient, Cached, Single }
+    internal enum BindScope { Transient, Single }
 
     /// <summary>One Bind statement: its contracts and how and how often the instance is made.</summary>
     internal class BindInfo
     {
         public readonly List<Type> Contracts;
-        /// <summary>Instances kept by AsCached (and by AsSingle for methods and hierarchy lookups), per concrete type.</summary>
+        /// <summary>Instances kept by AsSingle for methods, per concrete type.</summary>
         public readonly Dictionary<Type, object> Cache = new Dictionary<Type, object>();
         public Type Concrete;
         public object Id;
@@ -58,34 +58,21 @@ namespace Zenject
             return this;
         }
 
-        /// <summary>Finds a live component of the concrete type in the scene (inactive ones too).</summary>
-        public ConcreteBinder FromComponentInHierarchy()
-        {
-            _info.Source = BindSource.Hierarchy;
-            return this;
-        }
-
         public ConcreteBinder WithId(object id)
         {
             _info.Id = id;
             return this;
         }
 
-        public ConcreteBinder AsSingle() => Scoped(BindScope.Single);
-
-        public ConcreteBinder AsCached() => Scoped(BindScope.Cached);
-
-        public ConcreteBinder AsTransient() => Scoped(BindScope.Transient);
+        public ConcreteBinder AsSingle()
+        {
+            _info.Scope = BindScope.Single;
+            return this;
+        }
 
         public ConcreteBinder NonLazy()
         {
             _info.NonLazy = true;
-            return this;
-        }
-
-        private ConcreteBinder Scoped(BindScope scope)
-        {
-            _info.Scope = scope;
             return this;
         }
     }

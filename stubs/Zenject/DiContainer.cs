@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using UnityEngine;
 using Object = UnityEngine.Object;
 
 namespace Zenject
@@ -47,10 +46,6 @@ namespace Zenject
         /// <summary>Old-style signal: one shared instance of the signal class.</summary>
         public ConcreteBinder DeclareSignal<T>() where T : SignalBase => Bind<T>().AsSingle();
 
-        public void Install<TInstaller>() where TInstaller : InstallerBase => Instantiate<TInstaller>().InstallBindings();
-
-        public bool HasBinding<T>() => Find(typeof(T), null).Any();
-
         internal IEnumerable<BindInfo> NonLazyBindings => _bindings.Where(b => b.NonLazy).ToList();
 
         #endregion
@@ -60,8 +55,6 @@ namespace Zenject
         public T Resolve<T>() => (T)Resolve(typeof(T), null, false, null);
 
         public T ResolveId<T>(object id) => (T)Resolve(typeof(T), id, false, null);
-
-        public T TryResolve<T>() where T : class => (T)Resolve(typeof(T), null, true, null);
 
         public List<T> ResolveAll<T>() => ResolveAll(typeof(T), null).Cast<T>().ToList();
 
@@ -105,50 +98,19 @@ namespace Zenject
 
             object obj;
             if (info.Source == BindSource.Method) obj = info.Method(this);
-            else if (info.Source == BindSource.Hierarchy) obj = FindInHierarchy(concrete);
-            else obj = Construct(concrete, new List<object>());
+            else obj = Construct(concrete);
             // Stored before member injection, so circular field injection finds the instance.
             if (info.Scope != BindScope.Transient) cache[concrete] = obj;
             if (info.Source == BindSource.New) Inject(obj);
             return obj;
         }
 
-        private static object FindInHierarchy(Type type)
-        {
-            Component found = Object.FindObjectsOfType<Component>(true).FirstOrDefault(type.IsInstanceOfType);
-            if (found == null) throw new ZenjectException($"Unable to find a component of type '{type.FullName}' in the scene");
-            return found;
-        }
-
         #endregion
 
         #region Creating and injecting
 
-        public T Instantiate<T>(params object[] extraArgs)
-        {
-            var extras = new List<object>(extraArgs);
-            object obj = Construct(typeof(T), extras);
-            Inject(obj, extras);
-            return (T)obj;
-        }
-
-        public T InstantiateComponent<T>(GameObject gameObject) where T : Component
-        {
-            T component = gameObject.AddComponent<T>();
-            Inject(component);
-            return component;
-        }
-
-        /// <summary>Injects every MonoBehaviour of the object's tree, inactive ones too.</summary>
-        public void InjectGameObject(GameObject gameObject)
-        {
-            foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true)) Inject(behaviour);
-        }
-
-        public void Inject(object injectable) => Inject(injectable, new List<object>());
-
         /// <summary>Fields and properties with [Inject] (base classes first, private ones too), then [Inject] methods.</summary>
-        private void Inject(object obj, List<object> extras)
+        public void Inject(object obj)
         {
             var types = new List<Type>();
             for (Type t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType) types.Insert(0, t);
@@ -158,14 +120,14 @@ namespace Zenject
                 {
                     var attr = field.GetCustomAttribute<InjectAttribute>();
                     if (attr == null) continue;
-                    object value = Value(field.FieldType, attr, false, extras, t);
+                    object value = Resolve(field.FieldType, attr.Id, false, t);
                     if (value != null) field.SetValue(obj, value);
                 }
                 foreach (PropertyInfo property in t.GetProperties(Declared))
                 {
                     var attr = property.GetCustomAttribute<InjectAttribute>();
                     if (attr == null || !property.CanWrite) continue;
-                    object value = Value(property.PropertyType, attr, false, extras, t);
+                    object value = Resolve(property.PropertyType, attr.Id, false, t);
                     if (value != null) property.SetValue(obj, value);
                 }
             }
@@ -173,15 +135,15 @@ namespace Zenject
             {
                 foreach (MethodInfo method in t.GetMethods(Declared).Where(m => m.IsDefined(typeof(InjectAttribute))))
                 {
-                    Invoke(() => method.Invoke(obj, Arguments(method.GetParameters(), extras, t)));
+                    Invoke(() => method.Invoke(obj, Arguments(method.GetParameters(), t)));
                 }
             }
         }
 
-        private object Construct(Type concrete, List<object> extras)
+        private object Construct(Type concrete)
         {
             if (typeof(Object).IsAssignableFrom(concrete))
-                throw new ZenjectException($"'{concrete.FullName}' is an engine object: bind it FromInstance or FromComponentInHierarchy");
+                throw new ZenjectException($"'{concrete.FullName}' is an engine object: bind it FromInstance");
             ConstructorInfo[] ctors = concrete.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             ConstructorInfo ctor = ctors.FirstOrDefault(c => c.IsDefined(typeof(InjectAttribute)))
                 ?? ctors.Where(c => c.IsPublic).OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
@@ -191,7 +153,7 @@ namespace Zenject
                 throw new ZenjectException($"Circular dependency: constructing '{concrete.FullName}' requires '{concrete.FullName}' through constructors");
             try
             {
-                return Invoke(() => ctor.Invoke(Arguments(ctor.GetParameters(), extras, concrete)));
+                return Invoke(() => ctor.Invoke(Arguments(ctor.GetParameters(), concrete)));
             }
             finally
             {
@@ -199,24 +161,13 @@ namespace Zenject
             }
         }
 
-        private object[] Arguments(ParameterInfo[] parameters, List<object> extras, Type into) =>
+        /// <summary>The bindings for the parameters (honouring [Inject(Id)]); a parameter with a default may go unbound.</summary>
+        private object[] Arguments(ParameterInfo[] parameters, Type into) =>
             parameters.Select(p =>
             {
-                object value = Value(p.ParameterType, p.GetCustomAttribute<InjectAttribute>(), p.HasDefaultValue, extras, into);
+                object value = Resolve(p.ParameterType, p.GetCustomAttribute<InjectAttribute>()?.Id, p.HasDefaultValue, into);
                 return value == null && p.HasDefaultValue ? p.DefaultValue : value;
             }).ToArray();
-
-        /// <summary>An extra argument of a matching type first, else the binding (honouring Id and Optional).</summary>
-        private object Value(Type type, InjectAttribute attr, bool optional, List<object> extras, Type into)
-        {
-            object extra = extras.FirstOrDefault(type.IsInstanceOfType);
-            if (extra != null)
-            {
-                extras.Remove(extra);
-                return extra;
-            }
-            return Resolve(type, attr?.Id, optional || (attr != null && attr.Optional), into);
-        }
 
         /// <summary>Rethrows what the invoked constructor or method threw, not the reflection wrapper.</summary>
         private static object Invoke(Func<object> call)

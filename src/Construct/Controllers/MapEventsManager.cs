@@ -27,11 +27,6 @@ namespace Construct.Controllers
             _saved = _dataService.GetObject<Saved>(Key) ?? new Saved();
         }
 
-        public IList<EventJson> Events
-        {
-            get { return _saved.Events; }
-        }
-
         /// <summary>
         /// Drops every event, for a new game.
         /// </summary>

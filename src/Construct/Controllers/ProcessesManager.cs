@@ -28,11 +28,6 @@ namespace Construct.Controllers
             _saved = _dataService.GetObject<Saved>(Key) ?? new Saved();
         }
 
-        public IList<LongEntry> Processes
-        {
-            get { return _saved.Processes; }
-        }
-
         public void RemoveAllProcesses()
         {
             _saved.Processes.Clear();

@@ -1,20 +1,14 @@
 namespace DefaultNamespace.RatingRaft
 {
     /// <summary>
-    /// The raft's rating, shown on the status bar.
+    /// The raft's rating, shown on the status bar. Nothing in the game awards rating points, so
+    /// it is 0.
     /// </summary>
     public class RatingRaftManager
     {
-        private int _rating;
-
         public int GetCurrentRating()
         {
-            return _rating;
-        }
-
-        public void Add(int rating)
-        {
-            _rating += rating;
+            return 0;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Markers.Models
 
         public EnvironmentModel(List<Transform> placesForResOnIsland)
         {
-            _placesForResOnIsland = placesForResOnIsland ?? new List<Transform>();
+            _placesForResOnIsland = placesForResOnIsland;
         }
 
         public int GetMaxResOnIslandPlaces()

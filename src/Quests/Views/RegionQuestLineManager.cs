@@ -21,11 +21,6 @@ namespace Quests.Views
             _questDone = questDone;
         }
 
-        public IList<string> Done
-        {
-            get { return _done; }
-        }
-
         /// <summary>
         /// Reads the done quests and records each quest done from now on.
         /// </summary>

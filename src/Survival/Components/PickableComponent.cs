@@ -24,12 +24,6 @@ namespace Survival.Components
             set { _item = value; }
         }
 
-        public int Amount
-        {
-            get { return _amount; }
-            set { _amount = value; }
-        }
-
         public void PickUp()
         {
             _addItem.Fire(_item, _amount);

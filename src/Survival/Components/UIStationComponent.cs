@@ -1,4 +1,3 @@
-using Things.Models;
 using UnityEngine;
 
 namespace Survival.Components
@@ -8,13 +7,5 @@ namespace Survival.Components
     /// </summary>
     public class UIStationComponent : MonoBehaviour
     {
-        [SerializeField]
-        private StationUid _station;
-
-        public StationUid Station
-        {
-            get { return _station; }
-            set { _station = value; }
-        }
     }
 }

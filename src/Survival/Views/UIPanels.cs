@@ -131,7 +131,6 @@ namespace Survival.Views
             [SerializeField] private UISimpleButton _back;
             [SerializeField] private UISimpleButton _upgrade;
 
-            public UISimpleButton BackButton => _back;
             public UISimpleButton UpgradeButton => _upgrade;
 
             public string StationName { get; private set; }

@@ -10,7 +10,7 @@ namespace Survival.Windows
     public class AlertAttentionPopupManager : AlertPopupManager
     {
         public AlertAttentionPopupManager(UIAlertAttentionPopupView view, OnBack onBack,
-            LocalizationManager localization = null) : base(view, onBack, localization)
+            LocalizationManager localization) : base(view, onBack, localization)
         {
         }
     }

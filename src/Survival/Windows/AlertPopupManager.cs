@@ -15,7 +15,7 @@ namespace Survival.Windows
         private readonly OnBack _onBack;
         private readonly LocalizationManager _localization;
 
-        public AlertPopupManager(UIAlertPopupView view, OnBack onBack, LocalizationManager localization = null)
+        public AlertPopupManager(UIAlertPopupView view, OnBack onBack, LocalizationManager localization)
             : this((UIPopupWindow1Button) view, onBack, localization)
         {
         }
@@ -29,11 +29,11 @@ namespace Survival.Windows
         }
 
         /// <summary>
-        /// Shows the key's text, or the key itself when no localization is bound.
+        /// Shows the key's text.
         /// </summary>
         public void Open(string key)
         {
-            _view.SetText(_localization != null ? _localization.Get(key) : key);
+            _view.SetText(_localization.Get(key));
         }
 
         public override void Listen()

@@ -26,7 +26,7 @@ namespace Survival.Windows
         private readonly LocalizationManager _localization;
         private Data _data;
 
-        public YesNoPopupManager(UIYesNoPopupView view, OnBack onBack, LocalizationManager localization = null)
+        public YesNoPopupManager(UIYesNoPopupView view, OnBack onBack, LocalizationManager localization)
             : base(view)
         {
             _view = view;
@@ -37,7 +37,7 @@ namespace Survival.Windows
         public void Open(Data data)
         {
             _data = data;
-            _view.SetText(_localization != null ? _localization.Get(data.Uid) : data.Uid);
+            _view.SetText(_localization.Get(data.Uid));
         }
 
         public override void Listen()

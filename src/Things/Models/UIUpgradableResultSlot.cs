@@ -11,19 +11,6 @@ namespace Things.Models
         public int Amount { get; private set; }
         public bool ShowAmountProgress { get; private set; }
 
-        /// <summary>
-        /// Icon name of the shown item, or null when empty.
-        /// </summary>
-        public string Icon
-        {
-            get { return Item == null ? null : Item.Icon; }
-        }
-
-        public string AmountText
-        {
-            get { return Amount.ToString(); }
-        }
-
         public void Set(Item item, int amount, bool showAmountProgress = false)
         {
             Item = item;

@@ -15,7 +15,7 @@ namespace Acme.Localization.Controllers
         }
 
         /// <summary>
-        /// Seconds until arrival; zero or less when no trip is underway.
+        /// Seconds until arrival; zero when no trip is underway.
         /// </summary>
         public int GetTripRemainingTime()
         {

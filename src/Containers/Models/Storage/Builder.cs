@@ -32,11 +32,6 @@ namespace Containers.Models.Storage
             _dataService = dataService;
         }
 
-        public IList<Section> Sections
-        {
-            get { return _sections; }
-        }
-
         public void Create(Section section, Construction construction)
         {
             section.Element = construction.Uid;

@@ -23,11 +23,6 @@ namespace Containers.Models.Storage
                 _dataService = dataService;
             }
 
-            public IList<string> Done
-            {
-                get { return _done; }
-            }
-
             public void Load()
             {
                 _done.Clear();

@@ -25,7 +25,6 @@ namespace Survival.Views.Panels
         private Action<int> _onBelt;
 
         public UISimpleButton[] CellButtons => _cellButtons;
-        public UIUpgradableResultSlot[] CellSlots => _cellSlots;
         public int Selected { get; private set; } = -1;
 
         /// <summary>
@@ -112,21 +111,24 @@ namespace Survival.Views.Panels
         /// </summary>
         public WeaponModel PressCellWeapon()
         {
-            if (!IsWeapon(Selected))
+            if (!SelectedIsWeapon())
             {
-                var index = Array.FindIndex(_storage.Cells, cell => cell.Thing != null && cell.Thing.Kind == ThingClass.Weapon);
+                var index = Array.FindIndex(_storage.Cells, cell => IsWeapon(cell.Thing));
                 if (index == -1) return null;
                 PressCellButton(index);
-                if (!IsWeapon(Selected)) return null;
+                if (!SelectedIsWeapon()) return null;
             }
 
             return _weaponModels.Get(_storage.Cells[Selected].Thing.Uid.Uid);
         }
 
-        private bool IsWeapon(int index)
+        private bool SelectedIsWeapon()
         {
-            if (index < 0 || index >= _storage.Cells.Length) return false;
-            var thing = _storage.Cells[index].Thing;
+            return Selected >= 0 && IsWeapon(_storage.Cells[Selected].Thing);
+        }
+
+        private static bool IsWeapon(Item thing)
+        {
             return thing != null && thing.Kind == ThingClass.Weapon;
         }
 

@@ -15,9 +15,10 @@ namespace Survival.Views.Panels
     {
         [SerializeField] private UISimpleButton _hungerButton;
         [SerializeField] private UISimpleButton _thirstButton;
+        private bool _hungerLocked;
+        private bool _thirstLocked;
 
         public UISimpleButton HungerButton => _hungerButton;
-        public UISimpleButton ThirstButton => _thirstButton;
 
         public int Hunger { get; private set; }
         public int Thirst { get; private set; }
@@ -37,9 +38,6 @@ namespace Survival.Views.Panels
         /// Status details, toggled by StatusSignals.
         /// </summary>
         public bool StatusShown { get; private set; }
-
-        public bool HungerLocked { get; private set; }
-        public bool ThirstLocked { get; private set; }
 
         public void Listen(Action<RestoringType, UISimpleButton> onRestoringButton)
         {
@@ -71,25 +69,25 @@ namespace Survival.Views.Panels
         /// </summary>
         public void HungerRestoringActive(bool active)
         {
-            if (!active) HungerLocked = false;
-            SetShown(_hungerButton, active && !HungerLocked);
+            if (!active) _hungerLocked = false;
+            SetShown(_hungerButton, active && !_hungerLocked);
         }
 
         public void ThirstRestoringActive(bool active)
         {
-            if (!active) ThirstLocked = false;
-            SetShown(_thirstButton, active && !ThirstLocked);
+            if (!active) _thirstLocked = false;
+            SetShown(_thirstButton, active && !_thirstLocked);
         }
 
         public void HungerRestoringLocked()
         {
-            HungerLocked = true;
+            _hungerLocked = true;
             _hungerButton.Deactivate();
         }
 
         public void ThirstRestoringLocked()
         {
-            ThirstLocked = true;
+            _thirstLocked = true;
             _thirstButton.Deactivate();
         }
 

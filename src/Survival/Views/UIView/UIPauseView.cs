@@ -74,12 +74,12 @@ namespace Survival.Views.UIView
             _sensitivity.value = sensitivity;
         }
 
-        public void SetVibration(object vibration)
+        public void SetVibration(bool vibration)
         {
             _vibration.text = vibration.ToString();
         }
 
-        public void SetGraphics(object graphics)
+        public void SetGraphics(bool graphics)
         {
             _graphics.text = graphics.ToString();
         }

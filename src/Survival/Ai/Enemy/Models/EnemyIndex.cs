@@ -12,11 +12,6 @@ namespace Survival.Ai.Enemy.Models
         [SerializeField]
         private string _uid;
 
-        public EnemyIndex(string uid)
-        {
-            _uid = uid;
-        }
-
         public string Uid
         {
             get { return _uid; }

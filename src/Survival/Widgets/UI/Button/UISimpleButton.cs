@@ -16,11 +16,6 @@ namespace Survival.Widgets.UI.Button
         /// </summary>
         public string Uid { get; private set; }
 
-        /// <summary>
-        /// Index passed by the last index Listen, or -1.
-        /// </summary>
-        public int Index { get; private set; } = -1;
-
         public bool IsListened => _onClick != null;
 
         public void Listen(Action onClick)
@@ -30,7 +25,6 @@ namespace Survival.Widgets.UI.Button
 
         public void Listen(Action<int> onClick, int index)
         {
-            Index = index;
             _onClick += () => onClick(index);
         }
 
@@ -38,12 +32,6 @@ namespace Survival.Widgets.UI.Button
         {
             Uid = uid;
             _onClick += () => onClick(uid);
-        }
-
-        public void Listen(Action onClickWithUID, string uid)
-        {
-            Uid = uid;
-            _onClick += onClickWithUID;
         }
 
         public void Unlisten()
