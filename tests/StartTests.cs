@@ -32,6 +32,7 @@ namespace Game.Tests
         {
             Start();
             Backpack.Put(new ThingType("Stone"), 40);
+            Cells("Chest", 4)[0].Put(Get<Items>().Get("Wood"), 5);
             Player.IsDie = true;
             Player.RespawnType = respawn;
             Player.Level = 2;
@@ -122,8 +123,10 @@ namespace Game.Tests
             Assert.Equal(respawn.Thirst, Vitals.Thirst.Value);
             Assert.Equal(3, Backpack.Count("Coconut"));
             Assert.Equal(0, Backpack.Count("Candle"));
-            // Stone sat past the first five cells: Free and Video clear it, Dublon keeps it.
+            // Stone sat past the first five cells: Free and Video clear it, Dublon keeps it; only
+            // Free empties the chests.
             Assert.Equal(type == RespawnType.Dublon, Backpack.Count("Stone") > 0);
+            Assert.Equal(type != RespawnType.Free, Cells("Chest", 4)[0].Thing != null);
         }
 
         [Fact]
