@@ -61,6 +61,13 @@ namespace Game.Tests
             Assert.Equal(-0.5f, point.y, 3);
             Assert.InRange(Vector3.Distance(point, new Vector3(30f, -0.5f, 0f)), 2f, 10f);
             Assert.InRange(Vector3.Distance(crab.transform.position, point), 0f, 1f);
+            Assert.Equal(-0.5f, crab.transform.position.y, 3);
+
+            for (int i = 0; i < 400 && !Anim(crab).GetBool("Move"); i++) FrameDriver.Step();
+            Assert.NotEqual(point, Field<Vector3>(crab.GetComponent<Mover>(), "_point"));
+            Vector3 from = crab.transform.position;
+            FrameDriver.Step();
+            Assert.Equal(2f * Time.deltaTime, Vector3.Distance(from, crab.transform.position), 3);
         }
 
         [Fact]
@@ -72,11 +79,16 @@ namespace Game.Tests
             Assert.True(crab.GetComponent<Persecutor>().enabled);
             Assert.False(crab.GetComponent<WalkerRandom>().enabled);
             Assert.InRange(crab.transform.position.z, 2.5f, 5f);
+            Assert.False(Anim(crab).IsTriggerSet("Hit"));
 
             GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
             FrameDriver.Run(1f);
             Assert.False(Anim(crab).GetBool("Alarm"));
             Assert.True(crab.GetComponent<WalkerRandom>().enabled);
+
+            var near = Get<EnemyFabric>().Create(Get<EnemyModels>().Get("Crab"), GameObject.Find("Player").transform.position, null);
+            FrameDriver.Step();
+            Assert.False(Anim(near).GetBool("Alarm"));
         }
 
         [Fact]
@@ -98,6 +110,7 @@ namespace Game.Tests
         {
             var crab = Spawn("Crab", 0f, 1.2f);
             for (int i = 0; i < 60 && !Anim(crab).IsTriggerSet("Hit"); i++) FrameDriver.Step();
+            Assert.Equal(-1f, crab.GetComponentInChildren<AttackerBase>().transform.forward.z, 3);
             GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
             FrameDriver.Run(1f);
             Assert.True(Anim(crab).IsTriggerSet("Hit"));

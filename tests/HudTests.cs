@@ -34,23 +34,24 @@ namespace Game.Tests
         private CellContainer Belt => Get<CellContainer>();
         private UIHudBeltPanel BeltBar => Get<UIHudBeltPanel>();
         private UIHudMarkerView View => Get<UIHudMarkerView>();
+        private UISimpleButton ThirstButton => Field<UISimpleButton>(Bar, "_thirstButton");
 
         private UIMarkerPanel Panel(string uid) => Field<Dictionary<string, UIMarkerPanel>>(View, "_objects")[uid];
 
         private static bool Shown(Component c) => c.gameObject.activeSelf;
 
-        private Marker Mark(string uid, float z, bool less = false, bool always = false, string icon = "i")
+        private Marker Mark(string uid, float z, bool less = false, bool always = false, string icon = "i", float x = 0)
         {
-            var marker = new Marker(uid, icon, new Vector3(0, 0, z), 10, Color.white, Color.red, always, less, true, null) {WithArrow = true};
+            var marker = new Marker(uid, icon, new Vector3(x, 0, z), 10, Color.white, Color.red, always, less, true, null) {WithArrow = true};
             Get<ListenMarker>().Fire(marker);
             return marker;
         }
 
-        private void Restore(int hunger)
+        private void Restore(int value, bool thirst = false)
         {
-            Vitals.Hunger.SetValue(hunger);
+            (thirst ? Vitals.Thirst : Vitals.Hunger).SetValue(value);
             FrameDriver.Step();
-            Bar.HungerButton.Click();
+            (thirst ? ThirstButton : Bar.HungerButton).Click();
             Field<UISimpleButton>(Get<UIYesNoPopupView>(), "_yesButton").Click();
         }
 
@@ -74,7 +75,13 @@ namespace Game.Tests
             Assert.Contains("player.status.restore", AnalyticsService.Sent);
             FrameDriver.Step();
             Assert.Equal(70, Bar.Hunger);
+            Assert.Equal(All, new[] {Bar.Hunger, Bar.Thirst, Bar.Health});
+            Assert.True(Bar.RatingShown);
             Assert.False(Shown(Bar.HungerButton));
+            Vitals.Thirst.TimerAdv = 10;
+            Restore(20, true);
+            Assert.Equal(50, Vitals.Thirst.Value);
+            Assert.True(Vitals.Thirst.TimerAdv < 1);
             Vitals.Hunger.TimerAdv = 10;
             Vitals.Hunger.Maximum = 60;
             Restore(50);
@@ -91,6 +98,10 @@ namespace Game.Tests
             FrameDriver.Step();
             Assert.False(Shown(Bar.HungerButton));
             Assert.DoesNotContain("player.status.restore", AnalyticsService.Sent);
+            AdNetwork.FailNextVideo();
+            Restore(40, true);
+            FrameDriver.Step();
+            Assert.False(Shown(ThirstButton));
         }
 
         [Theory]
@@ -139,7 +150,7 @@ namespace Game.Tests
             Vitals.Health.SetValue(50);
             FrameDriver.Run(10);
             Assert.Equal(new[] {79, 73, 51}, All);
-            Assert.True(Vitals.Hunger.TimerAdv > 15);
+            Assert.True(Vitals.Hunger.TimerAdv > 15 && Vitals.Thirst.TimerAdv > 15);
             Get<Pause>().Fire(true);
             FrameDriver.Run(10);
             Assert.Equal(new[] {77, 71, 51}, All);
@@ -232,18 +243,23 @@ namespace Game.Tests
             Start();
             var marker = Mark("Chest", 50);
             Get<ListenMarker>().Fire(marker);
-            FrameDriver.Run(0.1f);
+            Mark("Back", -50, always: true, x: 10);
             var panel = Panel("Chest");
+            FrameDriver.Step();
+            Assert.Equal(Vector3.zero, panel.transform.position);
+            FrameDriver.Step();
             Assert.Equal(new Vector2(960, 540), (Vector2) panel.transform.position);
-            Assert.Single(View.GetComponentsInChildren<UIMarkerPanel>(true));
+            Assert.Equal(new Vector2(1870, 540), (Vector2) Panel("Back").transform.position);
+            Assert.Equal(2, View.GetComponentsInChildren<UIMarkerPanel>(true).Length);
             Assert.True(Field<Image>(panel, "_sprite").enabled);
             Assert.Equal((Color) new Color32(191, 191, 191, 255), Field<Image>(panel, "_romb").color);
+            Assert.Equal(Color.red, Field<Image>(panel, "_circleSprite").color);
             Assert.True(Field<bool>(panel.GetComponent<InteractableComponentMarker>(), "_selected"));
             var arrow = Field<GameObject>(panel, "_arrow");
             Assert.NotNull(arrow.GetComponentInParent<Other.UISupport.WaterMove>());
             Get<UnlistenMarker>().Fire(marker);
             FrameDriver.Step();
-            Assert.Empty(View.GetComponentsInChildren<UIMarkerPanel>(true));
+            Assert.Single(View.GetComponentsInChildren<UIMarkerPanel>(true));
             Assert.True(arrow == null);
         }
 
@@ -298,7 +314,7 @@ namespace Game.Tests
         public void BubbleShowsCraftTimer()
         {
             Start();
-            var stamp = new LongEntry {Key = "Timestamp0", Value = System.DateTime.Now.Ticks};
+            var stamp = new LongEntry {Key = "Timestamp0", Value = System.DateTime.Now.Ticks - 100000000};
             var station = new StationInstance();
             station.Data.AddRange(new[] {new LongEntry {Key = "Recipie"}, new LongEntry {Key = "Duration0", Value = 1000000000}, stamp});
             Get<ListenMarker>().Fire(new StationMarker("Furnace", "i", new Vector3(0, 0, 50), 100, station, null));
@@ -307,6 +323,7 @@ namespace Game.Tests
             var flash = Field<Animator>(panel, "_animator");
             Assert.StartsWith("00:01:", Field<Text>(panel, "_timer").text);
             Assert.False(flash.GetBool("Flash"));
+            Assert.InRange(Field<Slider>(panel, "_slider").value, 0.09f, 0.2f);
             stamp.Value -= 2000000000;
             FrameDriver.Run(0.1f);
             Assert.Equal("", Field<Text>(panel, "_timer").text);

@@ -94,10 +94,15 @@ namespace Game.Tests
             FrameDriver.Run(1);
             Assert.Equal(Vector3.zero, Player.position);
             Pack.Put(new ThingType("Pickaxe"), 1);
+            Eye.position = copper.transform.position + new Vector3(0, 0, -2);
             Of(copper).OnClick();
+            var cell = Pack.Storage.Cells[Pack.GetFirstIndex("Pickaxe")];
+            FrameDriver.Run(1);
+            Assert.Equal(0, cell.Used);
             FrameDriver.Run(20);
             var left = copper.transform.position - Player.position;
             Assert.InRange(new Vector3(left.x, 0, left.z).magnitude, 1.3f, 1.5f);
+            Assert.Equal(1, cell.Used);
         }
 
         [Fact]
@@ -150,6 +155,11 @@ namespace Game.Tests
             Assert.False(copper);
             Hit.Fire(iron);
             Assert.Equal(3, _added.Count);
+            Restart();
+            Begin();
+            iron = Existing(ResType.Iron, new Vector3(-30, 0, 0));
+            Get<SpawingResOnIslandManager>().CreateResFromObjectsOnScene(Vector3.zero);
+            Assert.NotNull(Of(iron));
         }
 
         [Fact]
@@ -187,6 +197,7 @@ namespace Game.Tests
             var button = Get<ActivityController>();
             Assert.False(Get<PickWithPickaxe>().Check());
             Pack.Put(new ThingType("Pickaxe"), 1);
+            Assert.True(Get<PickWithPickaxe>().Check());
             Belt.Put(new ThingType("Pickaxe"), 1);
             button.PressButton(0);
             button.PressButton(0);
@@ -197,7 +208,7 @@ namespace Game.Tests
             Assert.True(Field<GameObject>(copper.GetComponentInChildren<Spark>(), "_effect").activeSelf);
             button.PressButton(0);
             FrameDriver.Run(0.5f);
-            Assert.StartsWith("CopperOre", Assert.Single(_added));
+            Assert.Contains(Assert.Single(_added), new[] {"CopperOre1", "CopperOre2"});
             Eye.position = new Vector3(0, 0, -50);
             Assert.False(Get<PickWithPickaxe>().Check());
         }
@@ -238,6 +249,11 @@ namespace Game.Tests
             weapon.Act(cell.Thing);
             FrameDriver.Run(0.5f);
             Assert.True(target.Hits.Count == 1 && cell.Used == 1);
+            target.transform.position = new Vector3(-100, 1, 2.5f);
+            FrameDriver.Run(1);
+            weapon.Act(cell.Thing);
+            FrameDriver.Run(0.5f);
+            Assert.True(target.Hits.Count == 2 && cell.Used == 2);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using Acme.Gui.Controllers;
 using Acme.Gui.Interfaces;
+using Acme.Localization.Controllers;
 using Containers.Controllers;
 using DefaultNamespace.NewYear;
 using DefaultNamespace.NewYear.InfoPop;
@@ -52,6 +53,10 @@ namespace Game.Tests
             Assert.Equal("50", Text(View, "_textCostButton2"));
             Assert.Equal("30", Text(View, "_textCostButton3"));
             Assert.True(Button(1).gameObject.activeSelf);
+            Get<LocalizationManager>().NextLanguage();
+            Field<UISimpleButton>(View, "_closeButton").Click();
+            Windows.Window<NewYearWindowManager>().Fire();
+            Assert.Matches(@"^-\d+ д -?\d+ ч -?\d+ м$", Text(View, "_textCounterEndAction"));
         }
 
         [Fact]
@@ -89,6 +94,9 @@ namespace Game.Tests
             Field<UISimpleButton>(View, "_closeButton").Click();
             Assert.IsType<PanelWindow<IHud>>(Windows.Current);
             Assert.Equal("ChristmasHook", Get<HudBeltManager>().GetSelectedItem());
+            Restart();
+            Windows.Window<NewYearWindowManager>().Fire();
+            Assert.True(ShowsBought(2));
         }
 
         [Fact]

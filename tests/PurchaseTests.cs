@@ -81,10 +81,15 @@ namespace Game.Tests
             Assert.IsType<PanelWindow<IHud>>(Win.Current);
         }
 
-        [Fact]
-        public void TooFewDublonsChangeNothing()
+        [Theory]
+        [InlineData(30, false)]
+        [InlineData(3, true)]
+        public void TooFewDublonsOrNoRoomChangeNothing(int stones, bool full)
         {
-            Try(("Stone", 30));
+            Try(("Stone", stones));
+            if (full)
+                foreach (var id in new[] {"Backpack", "Belt"})
+                    foreach (var c in Get<ContainersFactory>().Container(new Settings {Uid = id}).Cells.Where(c => c.Thing == null)) c.Put(Get<Items>().Get("Leaves"), 20);
             Press(Get<UIItemsPurchaseWithVideoView>(), "_coinsButton");
             Assert.Equal(50, Player.Dublon);
             Assert.Equal(0, Count("Stone"));
@@ -115,6 +120,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(0, 10, 50)]
+        [InlineData(0, 0, 50)]
         [InlineData(2, 150, 0)]
         public void NewYearOffer(int button, int balls, int dublons)
         {
@@ -123,6 +129,7 @@ namespace Game.Tests
             Assert.IsType<NewYearItemPurchaseManager>(Win.Current);
             Assert.Equal(new[] {"0", "40", "100"}, Field<Text[]>(view, "_costs").Select(t => t.text));
             if (dublons == 0) Player.Dublon = 100;
+            if (balls == 0) AdNetwork.FailNextVideo();
             Field<UISimpleButton[]>(view, "_buttons")[button].Click();
             Assert.Equal(balls, Count("NewYearBall"));
             Assert.Equal(dublons, Player.Dublon);
@@ -130,7 +137,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(50, 50, 0)]
-        [InlineData(90, 80, 45)]
+        [InlineData(90, 80, 50)]
         public void StatusShortfall(int hunger, int thirst, int cost)
         {
             Start();
@@ -187,7 +194,8 @@ namespace Game.Tests
             var view = Get<UIPanels.UIUpgradeStationPanel>();
             Assert.Equal(new[] {0, 10}, view.Bonuses.Select(b => b.Value));
             Assert.Equal("4/2", view.IngredientAmounts[0]);
-            Assert.Equal(string.Format(Get<LocalizationManager>().Get("Crafting.Level"), 2), view.BonusNextLevel);
+            var loc = Get<LocalizationManager>();
+            Assert.Equal(new[] {loc.Get("Workbench.Name"), string.Format(loc.Get("Crafting.Level"), 1), string.Format(loc.Get("Crafting.Level"), 2)}, new[] {view.StationName, view.Level, view.BonusNextLevel});
             view.UpgradeButton.Click();
             Assert.Equal(new long[] {1, 0}, station.Data.Select(d => d.Value));
             Assert.Equal(2, Count("Wood"));
@@ -215,14 +223,16 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(70, 80)]
-        [InlineData(80, 80)]
-        public void CanopyVideoHeals(int health, int after)
+        [InlineData(70, 80, true)]
+        [InlineData(70, 70, false)]
+        [InlineData(80, 80, true)]
+        public void CanopyVideoHeals(int health, int after, bool watched)
         {
             Station("Canopy", 1);
             Vitals.Health.SetValue(health);
             Win.Window<PanelWindow<StatusStorageManager>>().Fire();
             var button = Get<UIPanels.UIStatusStoragePanel>().VideoHealthButton;
+            if (!watched) AdNetwork.FailNextVideo();
             if (button.gameObject.activeInHierarchy) button.Click();
             Assert.Equal(after, Vitals.Health.Value);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Acme.Localization.Controllers;
 using DefaultNamespace;
 using Distribution;
@@ -35,6 +36,8 @@ namespace Game.Tests
         [InlineData(true)]
         public void PauseOrQuitSchedulesPushes(bool quit)
         {
+            // No midnight mid-test.
+            while (DateTime.Now.AddSeconds(5).Date > DateTime.Today) Thread.Sleep(500);
             Start();
             Station("Workbench");
             Station("Radar");

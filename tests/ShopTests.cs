@@ -130,6 +130,7 @@ namespace Game.Tests
         {
             Bank("Dublons");
             var timer = Cells.OfType<ModernShopTimerCellView>().Single();
+            Assert.False(Cells[Cells.IndexOf(timer) - 1].gameObject.activeSelf);
             FrameDriver.Step();
             Assert.Equal("FREE", Text(timer, "_price"));
             Click(timer);

@@ -45,6 +45,7 @@ namespace Game.Tests
             Start();
             var texts = new List<string>();
             Get<TextMessageSignals>().Show.Listen(texts.Add);
+            Get<TextMessageSignals>().Hide.Listen(() => texts.Add("hide"));
             Assert.True(UITutorialView.IsStart);
             Assert.Equal("Quest1", Get<QuestManager>().Current.Uid);
             Assert.True(Shown(Steps[0]));
@@ -54,7 +55,7 @@ namespace Game.Tests
             Get<TutorialStepDone>().Fire("Look");
             Assert.False(Shown(Steps[0]));
             Assert.True(Shown(Steps[1]));
-            Assert.Equal(new[] {"Tutorial.Move"}, texts);
+            Assert.Equal(new[] {"hide", "Tutorial.Move"}, texts);
 
             Get<TutorialStepDone>().Fire("Move");
             Get<TutorialStepDone>().Fire("Jump");
@@ -70,7 +71,11 @@ namespace Game.Tests
             Restart();
             FrameDriver.Run(3.5f);
             Assert.Equal(0, Get<StatisticsManager>().Get("quest.first.start"));
+            Get<UITutorialView>().gameObject.SetActive(false);
             FrameDriver.Run(1f);
+            Assert.Equal(0, Get<StatisticsManager>().Get("quest.first.start"));
+            Get<UITutorialView>().gameObject.SetActive(true);
+            FrameDriver.Step();
             Assert.Equal(1, Get<StatisticsManager>().Get("quest.first.start"));
         }
 
@@ -80,6 +85,7 @@ namespace Game.Tests
             new GameObject("Stray").tag = "Item";
             Start();
             Assert.Null(GameObject.Find("Stray"));
+            Assert.Single(Object.FindObjectsOfType<Survival.Components.PickableComponent>());
             Quest("Quest1");
             Assert.Single(Object.FindObjectsOfType<Survival.Components.PickableComponent>());
             var box = Object.FindObjectOfType<Survival.Components.PickableComponent>();
@@ -88,7 +94,13 @@ namespace Game.Tests
             box.PickUp();
             Assert.Equal(new[] {"Thatch"}, added);
 
+            FrameDriver.Step();
+            var looks = LookAts();
+            var locks = 0;
+            Get<LockInput>().Listen(delay => locks++);
             Quest("Quest1");
+            box = Object.FindObjectOfType<Survival.Components.PickableComponent>();
+            Assert.Equal((1, box.transform.position), (locks, looks.Single()));
             Get<TutorialStepDone>().Fire("PickBox");
             FrameDriver.Step();
             Assert.Null(GameObject.Find("TutorialBox(Clone)"));
@@ -119,6 +131,13 @@ namespace Game.Tests
             var thatch = GameObject.Find("TutorialThatchGroup(Clone)");
             Assert.Equal(3, markers);
             Assert.Equal(thatch.transform.GetChild(0).position, looks.Last());
+
+            Get<QuestDone>().Fire("Quest1");
+            var wall = new GameObject("Wall") {tag = "Build"};
+            wall.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+            wall.transform.position = thatch.transform.GetChild(0).position / 2;
+            Quest("Quest13");
+            Assert.Equal(thatch.transform.GetChild(1).position, looks.Last());
         }
 
         [Fact]
@@ -148,12 +167,16 @@ namespace Game.Tests
             FrameDriver.Run(0.3f);
             var offset = stick.localPosition - Field<Vector3>(finger, "_localCenterStick");
             Assert.Equal(80f, offset.magnitude, 2);
-            Assert.True(offset.y < 0);
+            Assert.Equal(-0.6, System.Math.Atan2(offset.y, offset.x), 1);
 
             Field<UIStick>(finger, "_uiStick").OnPointerDown(null);
             stick.position = new Vector3(7, 8, 0);
             FrameDriver.Step();
             Assert.Equal(stick.position, finger.transform.position);
+            finger.gameObject.SetActive(false);
+            finger.gameObject.SetActive(true);
+            FrameDriver.Step();
+            Assert.Equal(80f, (stick.localPosition - Field<Vector3>(finger, "_localCenterStick")).magnitude, 2);
         }
 
         [Theory]

@@ -83,6 +83,10 @@ namespace Game.Tests
             var s = Get<GameSettings>();
             Assert.Equal((0.3f, 0.7f, false, false), (s.Volume, s.Sensitivity, s.Vibration, s.Graphics));
             view = OpenPause();
+            Click<UIPauseView>("_vibrateButton");
+            Get<OnBack>().Fire();
+            Windows.Window<PauseManager>().Fire();
+            Assert.Equal(("True", "False"), (Ui<Text>(view, "_vibration").text, Ui<Text>(view, "_graphics").text));
             Click<UIPauseView>("_vkontakteButton");
             Assert.Contains("OpenURL: https://vk.com/", _log.ToString());
         }
@@ -105,6 +109,7 @@ namespace Game.Tests
             OpenPause();
             Click<UIPauseView>("_restoreButton");
             Assert.IsType<AlertAttentionPopupManager>(Windows.Current);
+            Assert.Equal("Purchases restored", Ui<Text>(Get<UIAlertAttentionPopupView>(), "_text").text);
             Get<OnBack>().Fire();
             Click<UIPauseView>("_newGameButton");
             Assert.IsType<NewGameManager>(Windows.Current);
@@ -121,6 +126,7 @@ namespace Game.Tests
             Click<UIPauseView>("_rateUsButton");
             Assert.Equal(new[] {"social.in_pause_click", "press_rate_us"}, AnalyticsService.Sent);
             Assert.Contains("OpenURL: https://www.instagram.com/", _log.ToString());
+            Assert.Contains("OpenURL: market://", _log.ToString());
         }
 
         [Fact]
@@ -162,8 +168,8 @@ namespace Game.Tests
             open.Fire(new Goods("DublonsSmall", 199, true, new Valuable(new Product("Dublon"), 7)));
             Assert.Equal(("iap_dublons_small", "100", false), (Ui<Image>(view, "_icon").sprite.name, Ui<Text>(view, "_amount").text, Ui<Text>(view, "_name").gameObject.activeSelf));
             Click<PurchaseDonePopup>("_okButton");
-            open.Fire(new Goods("Pack", 99, true, new Valuable(new Product("Wood"), 10)));
-            Assert.Equal(("wood", "10", true, "Wood"), (Ui<Image>(view, "_icon").sprite.name, Ui<Text>(view, "_amount").text, Ui<Text>(view, "_name").gameObject.activeSelf, Ui<Text>(view, "_name").text));
+            open.Fire(new Goods("Pack", 99, true, new Valuable(new Product("CopperOre"), 10)));
+            Assert.Equal(("copper_ore", "10", true, "Copper ore"), (Ui<Image>(view, "_icon").sprite.name, Ui<Text>(view, "_amount").text, Ui<Text>(view, "_name").gameObject.activeSelf, Ui<Text>(view, "_name").text));
             Click<PurchaseDonePopup>("_closeButton");
             Assert.IsNotType<PurchaseDonePopupManager>(Windows.Current);
         }

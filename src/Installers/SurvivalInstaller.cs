@@ -273,7 +273,7 @@ namespace Installers
             Container.BindInterfacesAndSelfTo<RepairPanelManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StatusStorageManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<UpgradeStationManager>().AsSingle();
-            PanelWindow<IHud>("Hud");
+            PanelWindow<IHud>("PlayerScreen");
             PanelWindow<IBank>("Bank");
             PanelWindow<IBackpack>("Backpack");
             PanelWindow<ICrafting>("Crafting");
