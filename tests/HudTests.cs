@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Acme.Gui.Controllers;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
-using Acme.Localization.Controllers;
+using Survival.Controllers;
 using Containers.Controllers;
 using InteractableInterface.StandartView;
 using LoadLevelManager.Signals;

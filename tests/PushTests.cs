@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Acme.Localization.Controllers;
+using Survival.Controllers;
 using DefaultNamespace;
 using Distribution;
 using Push.Local;

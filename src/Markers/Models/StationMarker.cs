@@ -1,5 +1,5 @@
 using System;
-using Acme.Localization.Controllers;
+using Survival.Controllers;
 using UnityEngine;
 
 namespace Markers.Models

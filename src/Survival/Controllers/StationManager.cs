@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LocalPushNotification.StationPush;
 
-namespace Acme.Localization.Controllers
+namespace Survival.Controllers
 {
     /// <summary>
     /// The player's stations and the one whose window is open.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Survival.Models;
 using Things.Models;
 
-namespace Acme.Localization.Controllers
+namespace Survival.Controllers
 {
     /// <summary>
     /// A built station: its name (an item uid), saved values (Level, ProcessCount, the running

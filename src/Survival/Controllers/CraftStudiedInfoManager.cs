@@ -1,6 +1,6 @@
 using System;
 
-namespace Acme.Localization.Controllers
+namespace Survival.Controllers
 {
     /// <summary>
     /// The recipe being studied and when the study ends.

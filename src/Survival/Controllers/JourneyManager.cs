@@ -1,6 +1,6 @@
 using System;
 
-namespace Acme.Localization.Controllers
+namespace Survival.Controllers
 {
     /// <summary>
     /// The raft's trip to an island and when it arrives.
