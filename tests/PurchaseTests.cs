@@ -128,6 +128,7 @@ namespace Game.Tests
             var view = Get<UINewYearItemPurchaseView>();
             Assert.IsType<NewYearItemPurchaseManager>(Win.Current);
             Assert.Equal(new[] {"0", "40", "100"}, Field<Text[]>(view, "_costs").Select(t => t.text));
+            Assert.Equal(new[] {"10", "50", "150"}, Field<Text[]>(view, "_amounts").Select(t => t.text));
             if (dublons == 0) Player.Dublon = 100;
             if (balls == 0) AdNetwork.FailNextVideo();
             Field<UISimpleButton[]>(view, "_buttons")[button].Click();

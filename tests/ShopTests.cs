@@ -8,6 +8,7 @@ using Acme.Gui.Controllers;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
 using Containers.Controllers;
+using Containers.Models;
 using DefaultNamespace;
 using DefaultNamespace.ModernShop;
 using DefaultNamespace.ModernShop.Mail;
@@ -190,6 +191,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MailTakeWaitsForRoom()
+        {
+            Start();
+            Mail.PutMessage(new MailMessage("Stone", 5));
+            var backpack = Get<ContainersFactory>().Container(new Settings {Uid = "Backpack"}).Cells;
+            foreach (var c in backpack.Where(c => c.Thing == null)) c.Put(Get<Items>().Get("Leaves"), 20);
+            Bank("Mail");
+            var cells = Cells.ToList();
+            Click(Cells.OfType<MailCell>().Single());
+            Assert.Equal(new[] {"Stone5"}, Inbox);
+            Assert.True(cells.SequenceEqual(Cells));
+            Assert.Equal("1", Counter);
+            backpack.Last().Take(20);
+            Click(Cells.OfType<MailCell>().Single());
+            Assert.Equal(5, Get<StackContainer>("Backpack").Count(new ThingType("Stone")));
+            Assert.Equal("0", Counter);
+        }
+
+        [Fact]
         public void MailTakeInactiveOutsideGame()
         {
             Start();
@@ -214,13 +234,18 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The shop inside crafting: filled when the crafting window shows, left as is while hidden.
+        /// The shop inside crafting: filled each time the crafting window shows (opened three times
+        /// here), left as is while hidden.
         /// </summary>
         private ModernShopBaseCellView[] CraftShop(bool active)
         {
             var shop = Get<UICraftingView>().Shop;
-            if (active) Get<WindowsController>().Window<CraftingStudiedManager, CraftingStudiedManager.CraftOpenValue>().Fire(new CraftingStudiedManager.CraftOpenValue("Shop", ""));
-            else
+            for (var i = 0; active && i < 3; i++)
+            {
+                if (i > 0) Get<OnBack>().Fire();
+                Get<WindowsController>().Window<CraftingStudiedManager, CraftingStudiedManager.CraftOpenValue>().Fire(new CraftingStudiedManager.CraftOpenValue("Shop", ""));
+            }
+            if (!active)
             {
                 shop.gameObject.SetActive(false);
                 Get<ShopInCraftManager>().CreateShop(shop);

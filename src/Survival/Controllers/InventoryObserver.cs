@@ -20,8 +20,8 @@ namespace Survival.Controllers
 
         /// <summary>
         /// A group to add: OnSpaceEnough runs after everything was put; when it does not fit,
-        /// nothing is put and BufferedAction (if any) runs after the group went to the "Buffer"
-        /// container.
+        /// nothing is put anywhere and neither callback runs (no buffer container is shown, so
+        /// BufferedAction is not run).
         /// </summary>
         public class Data
         {
@@ -84,11 +84,6 @@ namespace Survival.Controllers
             }
 
             Debug.Log("[InventoryObserver] Not enough space: " + data.Placement);
-            if (data.BufferedAction == null) return;
-            var buffer = _containers.Container(new Settings {Uid = "Buffer"});
-            buffer.Resize(buffer.Cells.Length + data.Cells.Length);
-            Put(buffer.Cells, data.Cells);
-            data.BufferedAction();
         }
 
         private static void Put(IList<Cell> cells, IEnumerable<Cell> group)

@@ -28,6 +28,8 @@ namespace DefaultNamespace.ModernShop.ShopInCraft
             var bigCell = (ModernShopBigCellView)cell;
             bigCell.Set(name, description, items, quantity, price, icon, typeRibbon, true);
             
+            // Show refills the shop each time crafting opens: the old callback goes first.
+            cell.Unlisten();
             cell.Listen(onClick, marketUid);
             cell.gameObject.SetActive(true);
         }

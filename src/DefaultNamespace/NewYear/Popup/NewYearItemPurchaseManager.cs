@@ -38,7 +38,7 @@ namespace DefaultNamespace.NewYear.Popup
         public void Open(Data data)
         {
             _data = data;
-            _view.Set(data.Costs);
+            _view.Set(data.Costs, data.Items);
         }
 
         public override void Listen()
