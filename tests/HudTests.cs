@@ -119,14 +119,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PressDuringActivityDoesNothing()
+        public void PressWhileSwingingPickaxeDoesNothing()
         {
-            Start();
-            Get<ObserverManager>().GetObserver<bool>("UseActivity").Value = true;
-            var hud = Get<WindowsController>().Current;
+            Fill("Pickaxe");
+            var eye = Camera.main.transform;
+            var rock = new GameObject("Rock") {transform = {position = eye.position + eye.forward * 2}};
+            rock.AddComponent<BoxCollider>();
+            rock.AddComponent<ResOnIslandComponentMarker>().Tool = "PickAxe";
+            Get<ActivityController>().PressButton(0);
             Restore(40);
-            Assert.Same(hud, Get<WindowsController>().Current);
             Assert.Equal(40, Vitals.Hunger.Value);
+            FrameDriver.Run(1);
+            Restore(40);
+            Assert.Equal(70, Vitals.Hunger.Value);
         }
 
         [Fact]
@@ -234,7 +239,21 @@ namespace Game.Tests
             Assert.Equal(2, Belt.Selected);
             BeltBar.CellButtons[0].Click();
             manager.PressSelected();
-            Assert.Equal(0, BeltBar.Selected);
+            Assert.Equal(0, Belt.Selected);
+        }
+
+        [Fact]
+        public void PressCellWeaponTakesWeaponWhenQueuedHookIsInHand()
+        {
+            Fill("Axe", "Hook", "Spear");
+            var manager = Get<HudBeltManager>();
+            manager.PressOnItem("Spear");
+            manager.OnBelt(Belt.Storage.Cells[1].Thing);
+            Get<WindowsController>().Window<PauseManager>().Fire();
+            Get<OnBack>().Fire();
+            Assert.Equal("Hook", manager.GetSelectedItem());
+            Assert.Equal("Spear", manager.PressCellWeapon().Uid);
+            Assert.Equal("Spear", manager.GetSelectedItem());
         }
 
         [Fact]

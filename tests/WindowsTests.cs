@@ -6,8 +6,14 @@ using Acme.Gui.Controllers;
 using Acme.Gui.Signals;
 using Acme.Market;
 using Construct.Replace.Signals;
+using Markers;
+using Markers.Models;
+using Markers.Signals;
 using Setting.Models;
 using StandIns;
+using Survival.Ai.Enemy;
+using Survival.Ai.Enemy.Models;
+using Survival.Signals;
 using Survival.Views.UIView;
 using Survival.Widgets.UI.Button;
 using Survival.Windows;
@@ -89,6 +95,25 @@ namespace Game.Tests
             Assert.Equal(("True", "False"), (Ui<Text>(view, "_vibration").text, Ui<Text>(view, "_graphics").text));
             Click<UIPauseView>("_vkontakteButton");
             Assert.Contains("OpenURL: https://vk.com/", _log.ToString());
+        }
+
+        [Fact]
+        public void PauseWindowPausesEnemiesAndMarkers()
+        {
+            Start();
+            var hits = 0;
+            Get<Damage>().Listen((kind, amount) => hits++);
+            Get<ListenMarker>().Fire(new Marker("Chest", "i", new Vector3(0, 0, 50), 10, Color.white, Color.red, false, false, true, null));
+            var marker = Field<Dictionary<string, UIMarkerPanel>>(Get<UIHudMarkerView>(), "_objects")["Chest"].gameObject;
+            OpenPause();
+            Get<EnemyFabric>().Create(Get<EnemyModels>().Get("Crab"), new Vector3(0, 0, 2), null);
+            FrameDriver.Run(3);
+            Assert.Equal(0, hits);
+            Assert.False(marker.activeSelf);
+            Click<UIPauseView>("_closeButton");
+            FrameDriver.Run(3);
+            Assert.NotEqual(0, hits);
+            Assert.True(marker.activeSelf);
         }
 
         [Fact]

@@ -194,7 +194,7 @@ namespace Installers
             Container.Bind<Survival.GlobalMap.GlobalMapSignals>().AsSingle();
             Container.Bind<DamageManager>().AsSingle();
             Container.Bind<HealthBarManager>().AsSingle();
-            Container.Bind<EnemyFabric>().AsSingle();
+            Container.Bind<EnemyFabric>().AsSingle().NonLazy();
             Container.Bind<ArmsDrawer>().AsSingle();
             Container.BindInstance(Prefabs.View<AudioPlayer>("AudioPlayer", true));
             Container.Bind<Caster>().AsSingle();
@@ -204,7 +204,7 @@ namespace Installers
             Container.Bind<Survival.Islands.ResOnIsland.SpawingResOnIslandManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<Survival.Ux.ResourcesManager>().AsSingle();
             Container.Bind<HelperRaycastForPickRes>().AsSingle();
-            Container.Bind<ActivityController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<ActivityController>().AsSingle();
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.PickWithPickaxe)).To<Survival.Activities.PickWithPickaxe>().AsSingle();
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.Station)).To<Survival.Activities.Station>().AsSingle();
             Container.BindInstance(new Survival.Activities.Station.Settings {RayCastLayer = LayerMask.GetMask("Default")});

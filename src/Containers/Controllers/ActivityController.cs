@@ -1,19 +1,29 @@
 using System.Collections.Generic;
 using System.Linq;
+using Observer;
 using Survival.Interfaces;
+using Zenject;
 
 namespace Containers.Controllers
 {
     /// <summary>
-    /// The activity buttons: the activities whose Check passes, highest priority first.
+    /// The activity buttons: the activities whose Check passes, highest priority first. Each frame
+    /// it publishes in the "UseActivity" observer whether one of them is in use.
     /// </summary>
-    public class ActivityController
+    public class ActivityController : ITickable
     {
         private readonly List<IActivityNonThing> _activities;
+        private readonly ObserverLite<bool> _useActivity;
 
-        public ActivityController(List<IActivityNonThing> activities)
+        public ActivityController(List<IActivityNonThing> activities, ObserverManager observerManager)
         {
             _activities = activities;
+            _useActivity = observerManager.GetObserver<bool>("UseActivity");
+        }
+
+        public void Tick()
+        {
+            _useActivity.Value = _activities.Any(a => a.IsUse());
         }
 
         /// <summary>

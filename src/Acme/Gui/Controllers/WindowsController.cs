@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Acme.Gui.Abstractions;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
+using Survival.Windows;
 using Zenject;
 
 namespace Acme.Gui.Controllers
@@ -10,7 +11,7 @@ namespace Acme.Gui.Controllers
     /// <summary>
     /// Opens windows through their open signals and keeps them in a stack: a window replaces the
     /// current one (which is hidden until the new one goes back), a popup opens over it.
-    /// OnBack closes the top window.
+    /// OnBack closes the top window. The game is paused while a window is over the player screen.
     /// </summary>
     public class WindowsController
     {
@@ -23,10 +24,13 @@ namespace Acme.Gui.Controllers
         private readonly DiContainer _container;
         private readonly Dictionary<Type, object> _signals = new Dictionary<Type, object>();
         private readonly List<Entry> _stack = new List<Entry>();
+        private readonly Pause _pause;
+        private bool _paused;
 
-        public WindowsController(DiContainer container, OnBack onBack)
+        public WindowsController(DiContainer container, OnBack onBack, Pause pause)
         {
             _container = container;
+            _pause = pause;
             onBack.Listen(Back);
         }
 
@@ -91,6 +95,7 @@ namespace Acme.Gui.Controllers
             open?.Invoke(window);
             window.Show();
             window.Listen();
+            UpdatePause();
         }
 
         private void Back()
@@ -107,6 +112,7 @@ namespace Acme.Gui.Controllers
 
         private void ShowBelow()
         {
+            UpdatePause();
             if (_stack.Count == 0) {
                 return;
             }
@@ -119,6 +125,22 @@ namespace Acme.Gui.Controllers
             below.Hidden = false;
             below.Window.Show();
             below.Window.Listen();
+        }
+
+        /// <summary>
+        /// Fires Pause(true) when a window opens over the player screen (the HUD window) and
+        /// Pause(false) when the player screen is on top again.
+        /// </summary>
+        private void UpdatePause()
+        {
+            var screen = _stack.FindIndex(e => e.Window is PanelWindow<IHud>);
+            var paused = screen >= 0 && screen < _stack.Count - 1;
+            if (paused == _paused) {
+                return;
+            }
+
+            _paused = paused;
+            _pause.Fire(paused);
         }
     }
 }

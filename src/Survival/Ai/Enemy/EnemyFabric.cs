@@ -12,7 +12,8 @@ using Zenject;
 namespace Survival.Ai.Enemy
 {
     /// <summary>
-    /// Builds enemies from their models and pauses the ones still in the scene with the game.
+    /// Builds enemies from their models and pauses the ones still in the scene with the game; one
+    /// built during a pause starts paused.
     /// </summary>
     public class EnemyFabric
     {
@@ -23,6 +24,7 @@ namespace Survival.Ai.Enemy
 
         private readonly DiContainer _container;
         private readonly Dictionary<GameObject, EnemyController> _enemies = new Dictionary<GameObject, EnemyController>();
+        private bool _isPause;
 
         public EnemyFabric(DiContainer container, Pause pause)
         {
@@ -78,12 +80,17 @@ namespace Survival.Ai.Enemy
             ((IAttacker)attacker).Initialize(controller, animator, model, REACTION);
 
             enemy.SetActive(true);
+            if (_isPause)
+            {
+                controller.Pause = true;
+            }
             _enemies[enemy] = controller;
             return enemy;
         }
 
         private void OnPause(bool pause)
         {
+            _isPause = pause;
             foreach (var enemy in _enemies.Keys.ToList())
             {
                 if (enemy == null)

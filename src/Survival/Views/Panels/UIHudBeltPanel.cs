@@ -1,6 +1,7 @@
 using System;
 using Acme.Gui.Abstractions;
 using Containers;
+using Containers.Controllers;
 using Survival.Weapon.Models;
 using Survival.Widgets.UI.Button;
 using Things.Enums;
@@ -11,12 +12,12 @@ using Zenject;
 namespace Survival.Views.Panels
 {
     /// <summary>
-    /// HUD item belt: one pressable cell per belt cell, each showing its item and amount. The last
-    /// pressed cell is the selected one (-1 for none).
+    /// HUD item belt: one pressable cell per belt cell, each showing its item and amount.
     /// </summary>
     public class UIHudBeltPanel : AbstractPanel
     {
         [Inject] private WeaponModels _weaponModels;
+        [Inject] private CellContainer _belt;
 
         private Storage _storage;
         private GameObject _cellsRoot;
@@ -25,7 +26,6 @@ namespace Survival.Views.Panels
         private Action<int> _onBelt;
 
         public UISimpleButton[] CellButtons => _cellButtons;
-        public int Selected { get; private set; } = -1;
 
         /// <summary>
         /// True while the belt bar is hidden.
@@ -119,12 +119,15 @@ namespace Survival.Views.Panels
                 if (!SelectedIsWeapon()) return null;
             }
 
-            return _weaponModels.Get(_storage.Cells[Selected].Thing.Uid.Uid);
+            return _weaponModels.Get(_storage.Cells[_belt.Selected].Thing.Uid.Uid);
         }
 
+        /// <summary>
+        /// Reads the belt's selection, which HudBeltManager also sets by itself (a queued item).
+        /// </summary>
         private bool SelectedIsWeapon()
         {
-            return Selected >= 0 && IsWeapon(_storage.Cells[Selected].Thing);
+            return _belt.Selected >= 0 && IsWeapon(_storage.Cells[_belt.Selected].Thing);
         }
 
         private static bool IsWeapon(Item thing)
@@ -134,7 +137,6 @@ namespace Survival.Views.Panels
 
         private void OnCell(int index)
         {
-            Selected = index;
             _onBelt?.Invoke(index);
         }
     }
