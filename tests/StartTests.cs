@@ -139,6 +139,13 @@ namespace Game.Tests
             Assert.Equal(77, Player.Dublon);
             Assert.Equal(3, Backpack.Count("Coconut"));
             Assert.Equal(Get<PlayerLevels>().Levels[2].HitPoints, Vitals.Health.Value);
+            // Empty containers, then the kit once and the 3x3 raft with its lottery box.
+            Assert.Equal(0, Backpack.Count("Stone"));
+            Assert.Null(Cells("Chest", 4)[0].Thing);
+            foreach (var item in Get<StartIngridients>().Backpack) Assert.Equal(item.Amount, Backpack.Count(item.Thing));
+            Assert.Equal(1, Get<StackContainer>("Belt").Count("Hook"));
+            Assert.True(Get<Builder>().IsBuild("ThatchFoundation", 9) && !Get<Builder>().IsBuild("ThatchFoundation", 10));
+            Assert.True(Get<Builder>().IsBuild("LotteryBox", 1) && !Get<Builder>().IsBuild("LotteryBox", 2));
         }
 
         [Fact]

@@ -454,6 +454,10 @@ namespace Survival.Controllers
             if (_playerJson != null)
             {
                 _questManager.Clear();
+                // A new game after death starts from empty containers and an empty raft, as a
+                // first start does.
+                _playerManager.RemoveAllContainers();
+                _builder.Clear();
             }
             _regionQuestLine.Load();
 

@@ -68,6 +68,15 @@ namespace Containers.Models.Storage
             _sections = Read(Key);
         }
 
+        /// <summary>
+        /// Drops every section, from the save too.
+        /// </summary>
+        public void Clear()
+        {
+            _sections = new List<Section>();
+            Save();
+        }
+
         public void SaveTutorial()
         {
             _dataService.SetObject(TutorialKey, new Raft {Sections = _sections});
