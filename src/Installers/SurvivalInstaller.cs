@@ -305,12 +305,14 @@ namespace Installers
             Window<CraftingStudiedManager, UICraftingView>();
             ShopPrefabs.CraftCells(Container.Resolve<UICraftingView>().Shop);
             Window<CraftUpgradableManager, UICraftUpgradableView>();
+            // Listens for the player's death from the start.
+            Window<GameOverManager, GameOverView>().NonLazy();
         }
 
-        private void Window<TManager, TView>() where TView : Component
+        private ConcreteBinder Window<TManager, TView>() where TView : Component
         {
             Container.BindInstance(Prefabs.View<TView>(typeof(TView).Name));
-            Container.Bind<TManager>().AsSingle();
+            return Container.Bind<TManager>().AsSingle();
         }
 
         /// <summary>

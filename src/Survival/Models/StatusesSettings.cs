@@ -20,6 +20,10 @@ namespace Survival.Models
             public float Health;
             public int Hunger;
             public int Thirst;
+            /// <summary>
+            /// Dublons the respawn costs.
+            /// </summary>
+            public int Cost;
         }
 
         [SerializeField]
