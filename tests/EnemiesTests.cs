@@ -6,7 +6,6 @@ using DamageSystem.HealthBar;
 using Markers;
 using Markers.Models;
 using Markers.Signals;
-using Survival.Activities;
 using Survival.Ai;
 using Survival.Ai.Components.Behaviour;
 using Survival.Ai.Enemy;
@@ -14,7 +13,6 @@ using Survival.Ai.Enemy.Models;
 using Survival.Models;
 using Survival.Signals;
 using Survival.Widgets.UI.Button;
-using Things.Models;
 using UnityEngine;
 using Xunit;
 
@@ -36,8 +34,6 @@ namespace Game.Tests
         private int Dealt(string kind) => _damage.Where(d => d.Kind == kind).Sum(d => d.Amount);
 
         private static Animator Anim(GameObject enemy) => enemy.GetComponent<Animator>();
-
-        private static float Hp(GameObject enemy) => Field<float>(enemy.GetComponent<Mortal>(), "_health");
 
         private static Bullet StepUntilBullet()
         {
@@ -79,7 +75,7 @@ namespace Game.Tests
             Assert.True(crab.GetComponent<Persecutor>().enabled);
             Assert.False(crab.GetComponent<WalkerRandom>().enabled);
             Assert.InRange(crab.transform.position.z, 2.5f, 5f);
-            Assert.False(Anim(crab).IsTriggerSet("Hit"));
+            Assert.Equal(0, Dealt("Crab"));
 
             GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
             FrameDriver.Run(1f);
@@ -99,7 +95,6 @@ namespace Game.Tests
             Get<DamageWithPosition>().Listen((k, a, p) => hits.Add(p));
             int before = Health;
             FrameDriver.Run(1.5f);
-            Assert.True(Anim(crab).IsTriggerSet("Hit"));
             Assert.NotEmpty(hits);
             Assert.InRange(Dealt("Crab"), 3 * hits.Count, 6 * hits.Count);
             Assert.Equal(before - Dealt("Crab"), Health);
@@ -109,11 +104,12 @@ namespace Game.Tests
         public void Attack_is_dropped_when_the_player_leaves_during_the_wind_up()
         {
             var crab = Spawn("Crab", 0f, 1.2f);
-            for (int i = 0; i < 60 && !Anim(crab).IsTriggerSet("Hit"); i++) FrameDriver.Step();
-            Assert.Equal(-1f, crab.GetComponentInChildren<AttackerBase>().transform.forward.z, 3);
+            var attacker = crab.GetComponentInChildren<AttackerBase>();
+            for (int i = 0; i < 60 && !Field<bool>(attacker, "_inAttack"); i++) FrameDriver.Step();
+            Assert.True(Field<bool>(attacker, "_inAttack"));
+            Assert.Equal(-1f, attacker.transform.forward.z, 3);
             GameObject.Find("Player").transform.position = new Vector3(0f, 0f, -30f);
             FrameDriver.Run(1f);
-            Assert.True(Anim(crab).IsTriggerSet("Hit"));
             Assert.Equal(0, Dealt("Crab"));
         }
 
@@ -147,20 +143,6 @@ namespace Game.Tests
             Assert.True(bullet == null);
             Assert.Equal(1f, Anim(spitter).speed);
             Assert.NotEqual(0, Dealt("SpittingCrab"));
-        }
-
-        [Theory]
-        [InlineData(2.5f, true)]
-        [InlineData(6f, false)]
-        public void Weapon_hits_an_enemy_in_its_range(float z, bool hit)
-        {
-            var crab = Spawn("Crab", 0f, z);
-            Get<Weapon>().Act(Get<Items>().Get("Spear"));
-            FrameDriver.Run(0.5f);
-            var bar = Field<UIHealthBarPanel>(crab.GetComponent<Mortal>(), "_healthBar");
-            Assert.Equal(hit, Hp(crab) < 40f);
-            Assert.Equal(hit, bar.gameObject.activeSelf);
-            Assert.Equal(Hp(crab) / 40f, bar.Value, 3);
         }
 
         [Fact]

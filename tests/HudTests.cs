@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Acme.Gui.Controllers;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
 using Survival.Controllers;
@@ -35,6 +34,9 @@ namespace Game.Tests
         private UIHudBeltPanel BeltBar => Get<UIHudBeltPanel>();
         private UIHudMarkerView View => Get<UIHudMarkerView>();
         private UISimpleButton ThirstButton => Field<UISimpleButton>(Bar, "_thirstButton");
+        private UISimpleButton HungerButton => Field<UISimpleButton>(Bar, "_hungerButton");
+        private UISimpleButton Cell(int i) => Field<UISimpleButton[]>(BeltBar, "_cellButtons")[i];
+        private bool BeltHidden => !Field<GameObject>(BeltBar, "_cellsRoot").activeSelf;
 
         private UIMarkerPanel Panel(string uid) => Field<Dictionary<string, UIMarkerPanel>>(View, "_objects")[uid];
 
@@ -51,7 +53,7 @@ namespace Game.Tests
         {
             (thirst ? Vitals.Thirst : Vitals.Hunger).SetValue(value);
             FrameDriver.Step();
-            (thirst ? ThirstButton : Bar.HungerButton).Click();
+            (thirst ? ThirstButton : HungerButton).Click();
             Field<UISimpleButton>(Get<UIYesNoPopupView>(), "_yesButton").Click();
         }
 
@@ -77,7 +79,7 @@ namespace Game.Tests
             Assert.Equal(70, Bar.Hunger);
             Assert.Equal(All, new[] {Bar.Hunger, Bar.Thirst, Bar.Health});
             Assert.True(Bar.RatingShown);
-            Assert.False(Shown(Bar.HungerButton));
+            Assert.False(Shown(HungerButton));
             Vitals.Thirst.TimerAdv = 10;
             Restore(20, true);
             Assert.Equal(50, Vitals.Thirst.Value);
@@ -96,7 +98,7 @@ namespace Game.Tests
             Restore(40);
             Assert.Equal(40, Vitals.Hunger.Value);
             FrameDriver.Step();
-            Assert.False(Shown(Bar.HungerButton));
+            Assert.False(Shown(HungerButton));
             Assert.DoesNotContain("player.status.restore", AnalyticsService.Sent);
             AdNetwork.FailNextVideo();
             Restore(40, true);
@@ -115,7 +117,7 @@ namespace Game.Tests
             Vitals.Hunger.TimerAdv = timer;
             Get<Pause>().Fire(paused);
             FrameDriver.Step();
-            Assert.False(Shown(Bar.HungerButton));
+            Assert.False(Shown(HungerButton));
         }
 
         [Fact]
@@ -123,9 +125,8 @@ namespace Game.Tests
         {
             Start();
             Get<ObserverManager>().GetObserver<bool>("UseActivity").Value = true;
-            var hud = Get<WindowsController>().Current;
             Restore(40);
-            Assert.Same(hud, Get<WindowsController>().Current);
+            Assert.False(Shown(Get<UIYesNoPopupView>()));
             Assert.Equal(40, Vitals.Hunger.Value);
         }
 
@@ -189,9 +190,9 @@ namespace Game.Tests
             Fill("Axe", "Workbench");
             var places = new List<string>();
             Get<FindConstructionPlace>().Listen(places.Add);
-            BeltBar.CellButtons[first].Click();
+            Cell(first).Click();
             Assert.Equal(first, Belt.Selected);
-            BeltBar.CellButtons[3].Click();
+            Cell(3).Click();
             Assert.Equal(selected, Belt.Selected);
             Assert.Equal(item, Get<HudBeltManager>().GetSelectedItem());
             Assert.Equal(first == 1, places.Contains("Workbench"));
@@ -203,8 +204,8 @@ namespace Game.Tests
             Fill("Axe", "Spear", "Rope");
             Get<HudBeltManager>().OnBelt(Belt.Storage.Cells[1].Thing);
             Get<HideBeltBar>().Fire(true);
-            Assert.True(BeltBar.IsHidden);
-            BeltBar.CellButtons[2].Click();
+            Assert.True(BeltHidden);
+            Cell(2).Click();
             Assert.Equal(0, Belt.Selected);
             Get<HideBeltBar>().Fire(false);
             Assert.Equal(1, Belt.Selected);
@@ -219,7 +220,7 @@ namespace Game.Tests
             var hud = Get<PanelWindow<IHud>>();
             hud.Unlisten();
             hud.Listen();
-            Assert.True(BeltBar.IsHidden);
+            Assert.True(BeltHidden);
         }
 
         [Fact]
@@ -232,7 +233,7 @@ namespace Game.Tests
             Assert.False(manager.PressOnItem("Rope"));
             Assert.Equal("Spear", manager.PressCellWeapon().Uid);
             Assert.Equal(2, Belt.Selected);
-            BeltBar.CellButtons[0].Click();
+            Cell(0).Click();
             manager.PressSelected();
             Assert.Equal(0, BeltBar.Selected);
         }
@@ -248,8 +249,8 @@ namespace Game.Tests
             FrameDriver.Step();
             Assert.Equal(Vector3.zero, panel.transform.position);
             FrameDriver.Step();
-            Assert.Equal(new Vector2(960, 540), (Vector2) panel.transform.position);
-            Assert.Equal(new Vector2(1870, 540), (Vector2) Panel("Back").transform.position);
+            Assert.Equal((960f, 540f), (panel.transform.position.x, panel.transform.position.y));
+            Assert.Equal((1870f, 540f), (Panel("Back").transform.position.x, Panel("Back").transform.position.y));
             Assert.Equal(2, View.GetComponentsInChildren<UIMarkerPanel>(true).Length);
             Assert.True(Field<Image>(panel, "_sprite").enabled);
             Assert.Equal((Color) new Color32(191, 191, 191, 255), Field<Image>(panel, "_romb").color);

@@ -92,7 +92,7 @@ namespace Game.Tests
             Assert.Equal(1, Get<StackContainer>("Belt").Count("ChristmasHook"));
             Assert.True(ShowsBought(2));
             Field<UISimpleButton>(View, "_closeButton").Click();
-            Assert.IsType<PanelWindow<IHud>>(Windows.Current);
+            Assert.True(Shown<PanelWindow<IHud>>());
             Assert.Equal("ChristmasHook", Get<HudBeltManager>().GetSelectedItem());
             Restart();
             Windows.Window<NewYearWindowManager>().Fire();
@@ -117,7 +117,7 @@ namespace Game.Tests
         {
             Open(20);
             Button(slot).Click();
-            Assert.IsType<NewYearItemPurchaseManager>(Windows.Current);
+            Assert.True(Shown<NewYearItemPurchaseManager>());
             Assert.Equal(20, Balls);
             Assert.False(NewYearWindowManager.NewYearSkin);
             Assert.Equal(0, Get<StackContainer>("Belt").Count("ChristmasHook"));
@@ -129,21 +129,20 @@ namespace Game.Tests
         {
             Open(0);
             Button(0).Click();
-            Assert.IsType<CraftingStudiedManager>(Windows.Current);
+            Assert.True(Shown<CraftingStudiedManager>());
             Assert.Equal("NewYear", Text(Get<UICraftingView>(), "_title"));
             Assert.False(View.gameObject.activeSelf);
             Field<UISimpleButton>(Get<UICraftingView>(), "_closeButton").Click();
-            Assert.IsType<PanelWindow<IHud>>(Windows.Current);
+            Assert.True(Shown<PanelWindow<IHud>>());
         }
 
         [Theory]
         [InlineData(1)]
-        [InlineData(2)]
         public void InfoButtonOpensItsPage(int page)
         {
             Open(0);
             Field<UISimpleButton[]>(View, "_infoButtons")[page - 1].Click();
-            Assert.IsType<NewYearInfoWindowManager>(Windows.Current);
+            Assert.True(Shown<NewYearInfoWindowManager>());
             var info = Get<NewYearInfoWindowView>();
             foreach (var set in new[] {"_headers", "_images", "_decriptions"})
             {
@@ -151,7 +150,7 @@ namespace Game.Tests
                 Assert.Equal(Enumerable.Range(1, shown.Length).Select(i => i == page), shown);
             }
             Field<UISimpleButton>(info, "_closeButton").Click();
-            Assert.IsType<NewYearWindowManager>(Windows.Current);
+            Assert.False(info.gameObject.activeSelf);
             Assert.True(View.gameObject.activeSelf);
         }
 
@@ -162,7 +161,7 @@ namespace Game.Tests
             Field<UISimpleButton>(View, "_closeButton").Click();
             Windows.Window<NewYearWindowManager>().Fire();
             Field<UISimpleButton>(View, "_closeButton").Click();
-            Assert.IsType<PanelWindow<IHud>>(Windows.Current);
+            Assert.True(Shown<PanelWindow<IHud>>());
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Game.Tests
         {
             Try(("Wood", 4), ("Rope", 1));
             Assert.True(_enough);
-            Assert.IsType<PanelWindow<IHud>>(Win.Current);
+            Assert.False(Shown<ItemsPurchaseWithVideoManager>());
         }
 
         [Fact]
@@ -71,14 +71,14 @@ namespace Game.Tests
         {
             Try(("Wood", 4), ("Stone", 3));
             var view = Get<UIItemsPurchaseWithVideoView>();
-            Assert.IsType<ItemsPurchaseWithVideoManager>(Win.Current);
+            Assert.True(view.gameObject.activeSelf);
             Assert.Equal("6", Field<Text>(view, "_cost").text);
             Assert.Equal("Stone x3", Field<Text>(view, "_items").text);
             Press(view, "_coinsButton");
             Assert.Equal(44, Player.Dublon);
             Assert.Equal(3, Count("Stone"));
             Assert.True(_enough);
-            Assert.IsType<PanelWindow<IHud>>(Win.Current);
+            Assert.False(view.gameObject.activeSelf);
         }
 
         [Theory]
@@ -113,7 +113,7 @@ namespace Game.Tests
         public void UnbuyableItemAlerts()
         {
             Try(("Stone", 3), ("Candle", 1));
-            Assert.IsType<AlertPopupManager>(Win.Current);
+            Assert.True(Shown<AlertPopupManager>());
             Assert.Equal(Get<LocalizationManager>().Get("NotEnoughProducts"), Field<Text>(Get<UIAlertPopupView>(), "_text").text);
             Assert.False(_enough);
         }
@@ -126,7 +126,7 @@ namespace Game.Tests
         {
             Try(("Wood", 9), ("NewYearBall", 5));
             var view = Get<UINewYearItemPurchaseView>();
-            Assert.IsType<NewYearItemPurchaseManager>(Win.Current);
+            Assert.True(view.gameObject.activeSelf);
             Assert.Equal(new[] {"0", "40", "100"}, Field<Text[]>(view, "_costs").Select(t => t.text));
             if (dublons == 0) Player.Dublon = 100;
             if (balls == 0) AdNetwork.FailNextVideo();
@@ -170,7 +170,7 @@ namespace Game.Tests
             Assert.Equal(watched ? 1f : 0.5f, Hook.DurabilityPercent);
             Assert.Equal(button == "_forIngridients" ? 3 : 4, Count("Wood"));
             Assert.Equal(watched, Get<SelectionManager>().CanSelect(Hook, 0, null));
-            Assert.Equal(watched, Win.Current is PanelWindow<IHud>);
+            Assert.Equal(watched, Shown<PanelWindow<IHud>>());
         }
 
         [Fact]
@@ -183,7 +183,7 @@ namespace Game.Tests
             Assert.Equal(48, Player.Dublon);
             Assert.Equal(0, Count("Wood"));
             Assert.Equal(1f, Hook.DurabilityPercent);
-            Assert.IsType<PanelWindow<IHud>>(Win.Current);
+            Assert.True(Shown<PanelWindow<IHud>>());
         }
 
         [Fact]
@@ -196,11 +196,11 @@ namespace Game.Tests
             Assert.Equal("4/2", view.IngredientAmounts[0]);
             var loc = Get<LocalizationManager>();
             Assert.Equal(new[] {loc.Get("Workbench.Name"), string.Format(loc.Get("Crafting.Level"), 1), string.Format(loc.Get("Crafting.Level"), 2)}, new[] {view.StationName, view.Level, view.BonusNextLevel});
-            view.UpgradeButton.Click();
+            Press(view, "_upgrade");
             Assert.Equal(new long[] {1, 0}, station.Data.Select(d => d.Value));
             Assert.Equal(2, Count("Wood"));
             Assert.Contains("building.upgrade", AnalyticsService.Sent);
-            Assert.IsType<CraftUpgradableManager>(Win.Current);
+            Assert.True(Shown<CraftUpgradableManager>());
         }
 
         [Theory]
@@ -215,11 +215,11 @@ namespace Game.Tests
             var view = Get<UIPanels.UIStatusStoragePanel>();
             Assert.Equal(value, view.StatusValue);
             Assert.Equal(next, view.StatusValueNext);
-            view.UpgradeButton.Click();
+            Press(view, "_upgrade");
             var st = Vitals.GetStatus(status);
             Assert.Equal(status == "Health" ? 100 : 120, st.Maximum);
             if (status == "Health") Assert.Equal(20, st.Regenerate);
-            Assert.Equal(levels > 1, view.UpgradeButton.gameObject.activeSelf);
+            Assert.Equal(levels > 1, Field<UISimpleButton>(view, "_upgrade").gameObject.activeSelf);
         }
 
         [Theory]
@@ -231,7 +231,7 @@ namespace Game.Tests
             Station("Canopy", 1);
             Vitals.Health.SetValue(health);
             Win.Window<PanelWindow<StatusStorageManager>>().Fire();
-            var button = Get<UIPanels.UIStatusStoragePanel>().VideoHealthButton;
+            var button = Field<UISimpleButton>(Get<UIPanels.UIStatusStoragePanel>(), "_videoHealth");
             if (!watched) AdNetwork.FailNextVideo();
             if (button.gameObject.activeInHierarchy) button.Click();
             Assert.Equal(after, Vitals.Health.Value);

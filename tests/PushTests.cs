@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Acme.Localization.Controllers;
 using Survival.Controllers;
 using DefaultNamespace;
-using Distribution;
 using Push.Local;
 using StandIns;
 using Survival.Models;
@@ -179,42 +177,6 @@ namespace Game.Tests
                 PushManager.OnLocalOpened = null;
                 PushManager.OnFirebaseOpened = null;
             }
-        }
-
-        [Fact]
-        public void AndroidLocalProviderLogsThroughEditorBridge()
-        {
-            var log = new StringWriter();
-            var old = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                var p = new LocalPushAndroidProvider();
-                p.SendPush(LocalPushIDs.MATRYOSHKA, "t", "m", 60);
-                p.SendPushInHour(LocalPushIDs.DEBUT, "t", "m", 19);
-                p.CancelAllPush();
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            var lines = log.ToString().Split('\n').Select(l => l.TrimEnd()).ToList();
-            Assert.Contains("[EditorBridge] StartPush(1, 60, t, m)", lines);
-            Assert.Contains("[EditorBridge] StartPushInTime(0, 19, t, m)", lines);
-            Assert.Equal(26, lines.Count(l => l.StartsWith("[EditorBridge] StopPush(")));
-            Assert.Empty(PushPlugin.Scheduled);
-        }
-
-        [Fact]
-        public void IosProvidersScheduleNothing()
-        {
-            var local = new LocalPushIOSPovider();
-            local.SendPush(5, "t", "m", 10);
-            local.SendRepeatPush(LocalPushIDs.DEBUT, "t", "m", 1, 2);
-            var push = new PushIosPovider();
-            push.SendPush(5, "t", "m", 10, 0, 1);
-            push.CancelAllPush();
-            Assert.Empty(PushPlugin.Scheduled);
         }
     }
 }

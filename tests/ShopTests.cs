@@ -8,7 +8,6 @@ using Acme.Gui.Controllers;
 using Acme.Gui.Interfaces;
 using Acme.Gui.Signals;
 using Containers.Controllers;
-using DefaultNamespace;
 using DefaultNamespace.ModernShop;
 using DefaultNamespace.ModernShop.Mail;
 using DefaultNamespace.ModernShop.Other;
@@ -48,7 +47,6 @@ namespace Game.Tests
         }
 
         private void Open() => Get<WindowsController>().Window<PanelWindow<IBank>>().Fire();
-        private object Current => Get<WindowsController>().Current;
         private bool Sel(int i) => On(Rubrics[i], "_selectImage");
         private string Counter => Text(Rubrics[3], "_mailCounter");
         private void Add(int amount, string placement) => _dublons.Add(amount);
@@ -95,7 +93,7 @@ namespace Game.Tests
             Console.SetOut(console);
             Assert.Matches(@"\[Loading\] run(.|\n)*unpaid(.|\n)*\[Loading\] stop", log.ToString());
             Assert.Empty(Inbox.Concat(_dublons.Select(d => "")));
-            Assert.False(Get<AdvertiseShow>().IsDisabled);
+            Assert.Equal(0, PlayerPrefs.GetInt("Advertise.Disabled"));
         }
 
         [Fact]
@@ -106,7 +104,7 @@ namespace Game.Tests
             Click(Cell<ModernShopBigCellView>("BestPack"));
             Assert.Equal(new[] {"Pickaxe1", "Rope100", "Rope100", "Rope50"}, Inbox);
             Assert.Equal(new[] {500}, _dublons);
-            Assert.True(Get<AdvertiseShow>().IsDisabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("Advertise.Disabled"));
             Assert.Equal("4", Counter);
         }
 
@@ -117,11 +115,11 @@ namespace Game.Tests
         {
             Bank("Dublons");
             Click(Cell<ModernShopSmallCellView>("DublonsForVideo"));
-            Assert.IsType<YesNoPopupManager>(Current);
+            Assert.True(Shown<YesNoPopupManager>());
             if (fail) AdNetwork.FailNextVideo();
             Yes();
             Assert.Equal(fail ? new int[0] : new[] {20}, _dublons);
-            Assert.Equal(!fail, Current is PurchaseDonePopupManager);
+            Assert.Equal(!fail, Shown<PurchaseDonePopupManager>());
             if (!fail) Assert.Equal("20", Text(Get<PurchaseDonePopup>(), "_amount"));
         }
 
@@ -199,7 +197,9 @@ namespace Game.Tests
             SceneManager.LoadScene("Menu");
             Bank("Mail");
             var cell = Cells.OfType<MailCell>().Single();
-            Assert.False(On(cell, "_activeButton") || Field<UISimpleButton>(cell, "_button").IsListened);
+            Click(cell);
+            Assert.False(On(cell, "_activeButton"));
+            Assert.Equal(new[] {"Rope30"}, Inbox);
         }
 
         [Theory]

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Acme.Gui.Controllers;
 using Acme.Joys;
 using DefaultNamespace.Tutorial;
 using InteractableInterface.Signals;
@@ -128,16 +127,16 @@ namespace Game.Tests
             var markers = 0;
             Get<ListenMarker>().Listen(marker => markers++);
             Quest("Quest13");
-            var thatch = GameObject.Find("TutorialThatchGroup(Clone)");
+            var thatch = GameObject.Find("TutorialThatchGroup(Clone)").transform.Cast<Transform>().ToArray();
             Assert.Equal(3, markers);
-            Assert.Equal(thatch.transform.GetChild(0).position, looks.Last());
+            Assert.Equal(thatch[0].position, looks.Last());
 
             Get<QuestDone>().Fire("Quest1");
             var wall = new GameObject("Wall") {tag = "Build"};
             wall.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
-            wall.transform.position = thatch.transform.GetChild(0).position / 2;
+            wall.transform.position = thatch[0].position / 2;
             Quest("Quest13");
-            Assert.Equal(thatch.transform.GetChild(1).position, looks.Last());
+            Assert.Equal(thatch[1].position, looks.Last());
         }
 
         [Fact]
@@ -188,10 +187,10 @@ namespace Game.Tests
             Start();
             EventQuestStarter.TutorialDone = done;
             Get<ObserverManager>().GetObserver<Position>("PlayerPosition").Value = position;
-            var player = GameObject.FindWithTag("Player").GetComponent<CharacterController>();
+            var player = GameObject.Find("Player").GetComponent<CharacterController>();
             player.Move(Object.FindObjectOfType<ExitFromScene>().transform.position - player.transform.position);
             FrameDriver.Step();
-            Assert.Equal(opens, Get<WindowsController>().Current is BackToRaftPopupManager);
+            Assert.Equal(opens, Shown<BackToRaftPopupManager>());
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Acme.Cloud.DataService.Interfaces;
 using Acme.Gui.Controllers;
 using Acme.Gui.Signals;
 using Acme.Market;
@@ -54,7 +53,7 @@ namespace Game.Tests
             var reset = 0;
             Get<ReplaceSignals.Reset>().Listen(() => reset++);
             var view = OpenPause();
-            Assert.IsType<PauseManager>(Windows.Current);
+            Assert.True(view.gameObject.activeSelf);
             Assert.Equal(new[] {true}, _paused);
             Assert.Equal(1, reset);
             Assert.Equal("True", Ui<Text>(view, "_vibration").text);
@@ -77,7 +76,7 @@ namespace Game.Tests
             Click<UIPauseView>("_languageButton");
             Assert.Equal("False", Ui<Text>(view, "_vibration").text);
             Click<UIPauseView>("_closeButton");
-            Assert.IsNotType<PauseManager>(Windows.Current);
+            Assert.False(view.gameObject.activeSelf);
             Assert.Equal(new[] {true, false}, _paused);
             Restart();
             var s = Get<GameSettings>();
@@ -108,11 +107,11 @@ namespace Game.Tests
             Start();
             OpenPause();
             Click<UIPauseView>("_restoreButton");
-            Assert.IsType<AlertAttentionPopupManager>(Windows.Current);
+            Assert.True(Shown<AlertAttentionPopupManager>());
             Assert.Equal("Purchases restored", Ui<Text>(Get<UIAlertAttentionPopupView>(), "_text").text);
             Get<OnBack>().Fire();
             Click<UIPauseView>("_newGameButton");
-            Assert.IsType<NewGameManager>(Windows.Current);
+            Assert.True(Shown<NewGameManager>());
         }
 
         [Fact]
@@ -137,11 +136,11 @@ namespace Game.Tests
             Windows.Window<PrivacyUpdateManager>().Fire();
             Click<UIPrivacyUpdateView>("_moreButton");
             Assert.Contains("OpenURL: http://studio.example/terms.php", _log.ToString());
-            Assert.False(Get<IDataService>().GetBool("IsPermissionShow"));
+            Assert.Equal(0, PlayerPrefs.GetInt("IsPermissionShow"));
             Click<UIPrivacyUpdateView>("_acceptButton");
-            Assert.IsNotType<PrivacyUpdateManager>(Windows.Current);
+            Assert.False(Shown<PrivacyUpdateManager>());
             Restart();
-            Assert.True(Get<IDataService>().GetBool("IsPermissionShow"));
+            Assert.Equal(1, PlayerPrefs.GetInt("IsPermissionShow"));
         }
 
         [Fact]
@@ -156,7 +155,7 @@ namespace Game.Tests
             Click<VideoOrDublonsPopup>("_dublonsButton");
             Assert.Equal("vd", pressed);
             Click<VideoOrDublonsPopup>("_closeButton");
-            Assert.IsNotType<VideoOrDublonsPopupManager>(Windows.Current);
+            Assert.False(Shown<VideoOrDublonsPopupManager>());
         }
 
         [Fact]
@@ -171,7 +170,7 @@ namespace Game.Tests
             open.Fire(new Goods("Pack", 99, true, new Valuable(new Product("CopperOre"), 10)));
             Assert.Equal(("copper_ore", "10", true, "Copper ore"), (Ui<Image>(view, "_icon").sprite.name, Ui<Text>(view, "_amount").text, Ui<Text>(view, "_name").gameObject.activeSelf, Ui<Text>(view, "_name").text));
             Click<PurchaseDonePopup>("_closeButton");
-            Assert.IsNotType<PurchaseDonePopupManager>(Windows.Current);
+            Assert.False(view.gameObject.activeSelf);
         }
     }
 }

@@ -26,8 +26,6 @@ namespace DefaultNamespace
         /// </summary>
         public bool IsAdvertiseShowNow { get; set; }
 
-        public bool IsDisabled => _dataService.GetBool(DISABLED_KEY);
-
         /// <summary>
         /// Plays a rewarded video at the placement given in options; reward gets Success when
         /// it was watched to the end, otherwise Failed. onStart runs just before it plays.
@@ -53,12 +51,9 @@ namespace DefaultNamespace
             _dataService.Save();
         }
 
-        /// <summary>
-        /// The stand-in network is always reachable.
-        /// </summary>
         public bool NoInternet()
         {
-            return false;
+            return Application.internetReachability == NetworkReachability.NotReachable;
         }
     }
 }

@@ -164,7 +164,6 @@ namespace Installers
             Container.Bind<AnalyticsRaft>().AsSingle();
             Container.Bind<AdvertiseShow>().AsSingle();
             Container.Bind<AdvertiseManager>().AsSingle();
-            Container.Bind<AdSDKController>().AsSingle();
             Container.Bind<MarketController>().AsSingle();
             Container.Bind<Loading>().AsSingle();
             Container.Bind<GoodsList>().AsSingle();
@@ -275,7 +274,6 @@ namespace Installers
             Container.BindInterfacesAndSelfTo<UpgradeStationManager>().AsSingle();
             PanelWindow<IHud>("PlayerScreen");
             PanelWindow<IBank>("Bank");
-            PanelWindow<IBackpack>("Backpack");
             PanelWindow<ICrafting>("Crafting");
             PanelWindow<RepairPanelManager>("Repair");
             PanelWindow<StatusStorageManager>("StatusStorage");

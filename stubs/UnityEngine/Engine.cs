@@ -55,8 +55,17 @@ namespace UnityEngine
         public static string productName => "Game";
         public static string version => "1.0";
 
+        /// <summary>The network is always reachable.</summary>
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+
         /// <summary>Opens nothing: writes the address to the log.</summary>
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaLocalAreaNetwork = 2
     }
 
     public static partial class Screen
@@ -127,9 +136,6 @@ namespace UnityEngine
         public bool GetBool(string name) => Get<bool>(StringToHash(name));
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => _parameters[id] = Trigger.Set;
-
-        /// <summary>Stand-in inspection (not a Unity API): the trigger was set and not reset.</summary>
-        public bool IsTriggerSet(string name) => _parameters.TryGetValue(StringToHash(name), out object v) && v is Trigger;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
 

@@ -95,7 +95,7 @@ namespace UnityEngine
                 if (typeof(RectTransform).IsAssignableFrom(type)) EnsureRectTransform();
                 else AddComponent(type);
             }
-            if (typeof(UI.UIBehaviour).IsAssignableFrom(componentType))
+            if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(componentType))
             {
                 EnsureRectTransform();
             }
@@ -172,8 +172,6 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             FrameDriver.SceneObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 
     public partial class Component : Object

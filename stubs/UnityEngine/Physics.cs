@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (plain .NET): colliders as spheres, boxes and capsules on GameObjects,
+// Stand-in for the Unity engine (plain .NET): colliders as boxes and capsules on GameObjects,
 // ray casts and overlap tests by layer mask, trigger enter/exit messages, and the fixed layer table.
 using System;
 using System.Collections.Generic;
@@ -70,39 +70,7 @@ namespace UnityEngine
             return tMin <= tMax && tMin >= 0f;
         }
 
-        internal static float MaxAbs(Vector3 v) => Math.Max(Math.Abs(v.x), Math.Max(Math.Abs(v.y), Math.Abs(v.z)));
         internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
-    }
-
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-
-        private Vector3 WorldCenter => transform.TransformPoint(center);
-        private float WorldRadius => radius * MaxAbs(transform.lossyScale);
-
-        public override Vector3 ClosestPoint(Vector3 position)
-        {
-            Vector3 c = WorldCenter, d = position - c;
-            return d.magnitude <= WorldRadius ? position : c + d.normalized * WorldRadius;
-        }
-
-        internal override Vector3[] Core(out float r)
-        {
-            r = WorldRadius;
-            return new[] { WorldCenter };
-        }
-
-        internal override bool Cast(Ray ray, out float distance, out Vector3 normal)
-        {
-            Vector3 oc = ray.origin - WorldCenter;
-            float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius;
-            float disc = b * b - c;
-            distance = -b - (float)Math.Sqrt(Math.Max(disc, 0f));
-            normal = (ray.GetPoint(distance) - WorldCenter).normalized;
-            return disc >= 0f && c > 0f && distance >= 0f;
-        }
     }
 
     public partial class BoxCollider : Collider

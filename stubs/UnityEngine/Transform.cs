@@ -105,8 +105,6 @@ namespace UnityEngine
             parent?._children.Add(this);
         }
 
-        public Transform GetChild(int index) => _children[index];
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;

@@ -49,8 +49,7 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.UI
 {
     using UnityEngine.Events;
-
-    public abstract partial class UIBehaviour : EventSystems.UIBehaviour { }
+    using UnityEngine.EventSystems;
 
     public abstract partial class Graphic : UIBehaviour
     {

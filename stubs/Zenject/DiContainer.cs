@@ -43,9 +43,6 @@ namespace Zenject
 
         public ConcreteBinder BindInstance<T>(T instance) => Bind<T>().FromInstance(instance);
 
-        /// <summary>Old-style signal: one shared instance of the signal class.</summary>
-        public ConcreteBinder DeclareSignal<T>() where T : SignalBase => Bind<T>().AsSingle();
-
         internal IEnumerable<BindInfo> NonLazyBindings => _bindings.Where(b => b.NonLazy).ToList();
 
         #endregion
@@ -53,8 +50,6 @@ namespace Zenject
         #region Resolving
 
         public T Resolve<T>() => (T)Resolve(typeof(T), null, false, null);
-
-        public T ResolveId<T>(object id) => (T)Resolve(typeof(T), id, false, null);
 
         public List<T> ResolveAll<T>() => ResolveAll(typeof(T), null).Cast<T>().ToList();
 

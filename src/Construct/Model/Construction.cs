@@ -9,6 +9,5 @@ namespace Construct.Model
     public class Construction
     {
         public string Uid;
-        public Air Orientation;
     }
 }

@@ -26,11 +26,6 @@ namespace DamageSystem.HealthBar
             }
         }
 
-        public float Value
-        {
-            get { return _value; }
-        }
-
         public void SetNormalizedValue(float value)
         {
             _value = Mathf.Clamp01(value);

@@ -32,9 +32,6 @@ namespace Survival.Views
             [SerializeField] private UISimpleButton _upgrade;
             [SerializeField] private UISimpleButton _videoHealth;
 
-            public UISimpleButton UpgradeButton => _upgrade;
-            public UISimpleButton VideoHealthButton => _videoHealth;
-
             public string StationName { get; private set; }
             public string Level { get; private set; }
             public string Description { get; private set; }
@@ -130,8 +127,6 @@ namespace Survival.Views
         {
             [SerializeField] private UISimpleButton _back;
             [SerializeField] private UISimpleButton _upgrade;
-
-            public UISimpleButton UpgradeButton => _upgrade;
 
             public string StationName { get; private set; }
             public string Level { get; private set; }

@@ -4,7 +4,7 @@ using Acme.Gui.Interfaces;
 namespace Survival.Windows
 {
 	/// <summary>
-	/// The window that hosts every panel of one family (IHud, IBank, IBackpack, ICrafting).
+	/// The window that hosts every panel of one family (IHud, IBank, ICrafting).
 	/// </summary>
 	public class PanelWindow<T> : PanelWindowManager<T> where T : IPanel
 	{

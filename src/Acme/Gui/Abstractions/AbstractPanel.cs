@@ -19,10 +19,6 @@ namespace Acme.Gui.Abstractions
             transform.SetParent(null);
         }
 
-        public virtual void Listen()
-        {
-        }
-
         public virtual void Unlisten()
         {
         }

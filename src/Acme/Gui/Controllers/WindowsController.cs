@@ -31,11 +31,6 @@ namespace Acme.Gui.Controllers
         }
 
         /// <summary>
-        /// The top window, or null when none is open.
-        /// </summary>
-        public AbstractWindowManager Current => _stack.Count == 0 ? null : _stack[_stack.Count - 1].Window;
-
-        /// <summary>
         /// The signal that opens window T; one per window type.
         /// </summary>
         public OpenSignal<T> Window<T>() where T : AbstractWindowManager

@@ -24,13 +24,7 @@ namespace Survival.Views.Panels
         private UIUpgradableResultSlot[] _cellSlots = new UIUpgradableResultSlot[0];
         private Action<int> _onBelt;
 
-        public UISimpleButton[] CellButtons => _cellButtons;
         public int Selected { get; private set; } = -1;
-
-        /// <summary>
-        /// True while the belt bar is hidden.
-        /// </summary>
-        public bool IsHidden => _cellsRoot != null && !_cellsRoot.activeSelf;
 
         /// <summary>
         /// Builds one cell (a button with a slot) per storage cell under a common root.

@@ -18,8 +18,6 @@ namespace Survival.Views.Panels
         private bool _hungerLocked;
         private bool _thirstLocked;
 
-        public UISimpleButton HungerButton => _hungerButton;
-
         public int Hunger { get; private set; }
         public int Thirst { get; private set; }
         public int Health { get; private set; }

@@ -8,7 +8,6 @@ namespace Acme.Cloud.DataService.Interfaces
         bool Has(string key);
         long GetLong(string key);
         void SetLong(string key, long value);
-        bool GetBool(string key);
         void SetBool(string key, bool value);
         string GetString(string key);
         void SetString(string key, string value);

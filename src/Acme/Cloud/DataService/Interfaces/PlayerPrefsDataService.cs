@@ -25,11 +25,6 @@ namespace Acme.Cloud.DataService.Interfaces
             PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public bool GetBool(string key)
-        {
-            return PlayerPrefs.GetInt(key, 0) == 1;
-        }
-
         public void SetBool(string key, bool value)
         {
             PlayerPrefs.SetInt(key, value ? 1 : 0);

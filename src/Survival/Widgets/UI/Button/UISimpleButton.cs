@@ -16,8 +16,6 @@ namespace Survival.Widgets.UI.Button
         /// </summary>
         public string Uid { get; private set; }
 
-        public bool IsListened => _onClick != null;
-
         public void Listen(Action onClick)
         {
             _onClick += onClick;
