@@ -25,13 +25,6 @@ namespace Survival.Views.Panels
         private UIUpgradableResultSlot[] _cellSlots = new UIUpgradableResultSlot[0];
         private Action<int> _onBelt;
 
-        public UISimpleButton[] CellButtons => _cellButtons;
-
-        /// <summary>
-        /// True while the belt bar is hidden.
-        /// </summary>
-        public bool IsHidden => _cellsRoot != null && !_cellsRoot.activeSelf;
-
         /// <summary>
         /// Builds one cell (a button with a slot) per storage cell under a common root.
         /// </summary>
