@@ -221,6 +221,7 @@ namespace Game.Tests
             Get<OpenStation>().Listen(opened.Add);
             Eye.position = new Vector3(100, 1, 0);
             var station = Box("Station", "Default", new Vector3(100, 1, 1.5f)).AddComponent<UIStationComponent>();
+            station.Instance = new Survival.Controllers.StationInstance {Name = "Canopy", Data = {new Survival.Models.LongEntry {Key = "Level"}}};
             var button = Get<ActivityController>();
             button.PressButton(0);
             Assert.Empty(opened);

@@ -163,6 +163,7 @@ namespace Game.Tests
             var view = Get<RepairPanelView>();
             var slots = Field<UIUpgradableResultSlot[]>(view, "_slots");
             Assert.Equal(new[] {1, 1}, slots.Take(2).Select(s => s.Amount));
+            Assert.Equal(new[] {true, true, false}, slots.Select(s => s.gameObject.activeSelf));
             Assert.Equal("hook", Field<Image>(view, "_icon").sprite.name);
             Assert.False(Get<SelectionManager>().CanSelect(Hook, 0, null));
             if (!watched) AdNetwork.FailNextVideo();

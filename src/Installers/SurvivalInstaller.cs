@@ -208,6 +208,7 @@ namespace Installers
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.PickWithPickaxe)).To<Survival.Activities.PickWithPickaxe>().AsSingle();
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.Station)).To<Survival.Activities.Station>().AsSingle();
             Container.BindInstance(new Survival.Activities.Station.Settings {RayCastLayer = LayerMask.GetMask("Default")});
+            Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.Build)).To<Survival.Activities.Build>().AsSingle().NonLazy();
             Container.Bind<Survival.Activities.Weapon>().AsSingle();
             Container.Bind<Survival.Activities.Swimming>().AsSingle().NonLazy();
             Container.Bind<UiPointer>().AsSingle();
@@ -276,15 +277,20 @@ namespace Installers
             PanelWindow<IHud>("PlayerScreen");
             PanelWindow<IBank>("Bank");
             PanelWindow<IBackpack>("Backpack");
-            PanelWindow<ICrafting>("Crafting");
+            PanelWindow<ICrafting>("Crafting", true);
             PanelWindow<RepairPanelManager>("Repair");
-            PanelWindow<StatusStorageManager>("StatusStorage");
+            PanelWindow<StatusStorageManager>("StatusStorage", true);
         }
 
-        private void PanelWindow<T>(string name) where T : IPanel
+        /// <summary>
+        /// A window made per opening attaches its panels anew, so a station panel reads the station
+        /// it was opened for.
+        /// </summary>
+        private void PanelWindow<T>(string name, bool perOpening = false) where T : IPanel
         {
-            Container.Bind<PanelWindow<T>>()
-                .FromMethod(c => new PanelWindow<T>(Prefabs.View<UIPanelContainer>(name), c.ResolveAll<T>())).AsSingle();
+            var view = Prefabs.View<UIPanelContainer>(name);
+            var binding = Container.Bind<PanelWindow<T>>().FromMethod(c => new PanelWindow<T>(view, c.ResolveAll<T>()));
+            if (!perOpening) binding.AsSingle();
         }
 
         private void BindWindows()

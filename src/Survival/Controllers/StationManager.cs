@@ -1,21 +1,106 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Acme.Gui.Controllers;
+using Acme.Gui.Interfaces;
+using Construct.Controllers;
+using Construct.Models;
 using LocalPushNotification.StationPush;
+using Survival.Components;
+using Survival.Models;
+using Survival.Signals;
+using Survival.Windows;
+using Survival.Windows.Panels;
+using Things.Models;
+using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Survival.Controllers
 {
     /// <summary>
-    /// The player's stations and the one whose window is open.
+    /// The player's stations and the one whose window is open. OpenStation opens the window of
+    /// the station: the status panel for the storages and the canopy, the upgrade panel for any
+    /// other.
     /// </summary>
     public class StationManager
     {
+        private static readonly string[] Storages = {"FoodStorage", "WaterStorage", "Canopy"};
+
+        private readonly Constructions _constructions;
+        private readonly Items _items;
+        private readonly WindowsController _windows;
+
+        public StationManager(Constructions constructions, Items items, WindowsController windows, OpenStation open)
+        {
+            _constructions = constructions;
+            _items = items;
+            _windows = windows;
+            open.Listen(OnOpen);
+        }
+
         public List<StationInstance> Stations { get; } = new List<StationInstance>();
 
         /// <summary>
         /// The station whose window is open.
         /// </summary>
         public StationInstance Current { get; set; }
+
+        /// <summary>
+        /// The stations of a loaded raft, in place of those before.
+        /// </summary>
+        public void Load(IEnumerable<Section> sections)
+        {
+            foreach (var station in Object.FindObjectsOfType<UIStationComponent>())
+            {
+                Object.Destroy(station.gameObject);
+            }
+            Stations.Clear();
+            foreach (var section in sections)
+            {
+                Add(section);
+            }
+        }
+
+        /// <summary>
+        /// Makes the station of a built section from its data, with the object the player aims at;
+        /// nothing for a construction that is no station. The station's values are the section's
+        /// Data, so they are saved with the raft.
+        /// </summary>
+        public void Add(Section section)
+        {
+            var data = _constructions.Stations.FirstOrDefault(s => s.Name == section.Element);
+            if (data == null) return;
+
+            if (section.Data.Count == 0)
+            {
+                section.Data.Add(new LongEntry {Key = "Level"});
+                section.Data.Add(new LongEntry {Key = "ProcessCount"});
+            }
+            foreach (var ingredient in data.Upgrades.SelectMany(u => u.Ingredients))
+            {
+                ingredient.Item = _items.Get(ingredient.Thing);
+            }
+
+            var station = new StationInstance {Name = data.Name, Data = section.Data, Recipes = data.Recipes, Upgrades = data.Upgrades};
+            Stations.Add(station);
+            var go = new GameObject(station.Name);
+            go.transform.position = section.Position;
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<UIStationComponent>().Instance = station;
+        }
+
+        private void OnOpen(UIStationComponent station)
+        {
+            Current = station.Instance;
+            if (Storages.Contains(Current.Name))
+            {
+                _windows.Window<PanelWindow<StatusStorageManager>>().Fire();
+            }
+            else
+            {
+                _windows.Window<PanelWindow<ICrafting>>().Fire();
+            }
+        }
 
         /// <summary>
         /// Stations crafting now, each with the seconds left and the uid of what it makes.

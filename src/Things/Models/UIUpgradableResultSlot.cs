@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Things.Models
 {
     /// <summary>
-    /// One item slot of a panel or shop cell: keeps the item and the amount it shows.
+    /// One item slot of a panel or shop cell: keeps the item and the amount it shows, and shows
+    /// itself when set.
     /// </summary>
     public class UIUpgradableResultSlot : MonoBehaviour
     {
@@ -16,6 +17,7 @@ namespace Things.Models
             Item = item;
             Amount = amount;
             ShowAmountProgress = showAmountProgress;
+            gameObject.SetActive(true);
         }
     }
 }

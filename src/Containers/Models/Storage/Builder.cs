@@ -5,13 +5,14 @@ using Acme.Cloud.DataService.Interfaces;
 using Construct;
 using Construct.Model;
 using Construct.Models;
+using Survival.Controllers;
 using UnityEngine;
 
 namespace Containers.Models.Storage
 {
     /// <summary>
     /// The raft: the sections built on it, saved and loaded through the data service (the raft of
-    /// the tutorial under its own key).
+    /// the tutorial under its own key). Its station sections are the stations of StationManager.
     /// </summary>
     public class Builder
     {
@@ -25,17 +26,32 @@ namespace Containers.Models.Storage
         }
 
         private readonly IDataService _dataService;
+        private readonly StationManager _stationManager;
         private List<Section> _sections = new List<Section>();
 
-        public Builder(IDataService dataService)
+        public Builder(IDataService dataService, StationManager stationManager)
         {
             _dataService = dataService;
+            _stationManager = stationManager;
         }
+
+        public IEnumerable<Section> Sections => _sections;
 
         public void Create(Section section, Construction construction)
         {
             section.Element = construction.Uid;
             _sections.Add(section);
+            _stationManager.Add(section);
+        }
+
+        /// <summary>
+        /// Builds the construction on the centre level of the free ground section (see
+        /// GetFreeSectionAir).
+        /// </summary>
+        public void Build(Construction construction)
+        {
+            var ground = FreeGround(Air.Ground, Air.Center);
+            Create(new Section {Uid = Guid.NewGuid().ToString(), Orientation = Air.Center, Position = ground.Position, X = ground.X, Y = ground.Y}, construction);
         }
 
         /// <summary>
@@ -52,10 +68,15 @@ namespace Containers.Models.Storage
         /// </summary>
         public Vector3 GetFreeSectionAir(Air ground, Air center)
         {
+            var section = FreeGround(ground, center);
+            return section != null ? section.Position : Vector3.zero;
+        }
+
+        private Section FreeGround(Air ground, Air center)
+        {
             var grounds = _sections.Where(s => s.Orientation == ground).ToList();
             var free = grounds.FirstOrDefault(g => !_sections.Any(s => s.Orientation == center && s.X == g.X && s.Y == g.Y));
-            var section = free ?? grounds.FirstOrDefault();
-            return section != null ? section.Position : Vector3.zero;
+            return free ?? grounds.FirstOrDefault();
         }
 
         public void Save()
@@ -66,6 +87,7 @@ namespace Containers.Models.Storage
         public void Load()
         {
             _sections = Read(Key);
+            _stationManager.Load(_sections);
         }
 
         public void SaveTutorial()
@@ -76,6 +98,7 @@ namespace Containers.Models.Storage
         public void LoadTutorial()
         {
             _sections = Read(TutorialKey);
+            _stationManager.Load(_sections);
         }
 
         private List<Section> Read(string key)

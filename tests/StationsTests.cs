@@ -1,0 +1,82 @@
+using Acme.Localization.Controllers;
+using Containers.Controllers;
+using Survival.Activities;
+using Survival.Views;
+using Survival.Views.Panels;
+using Survival.Windows.Panels;
+using Things.Models;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StationsTests : SceneTest
+    {
+        private UIPanels.UIUpgradeStationPanel Upgrade => Get<UIPanels.UIUpgradeStationPanel>();
+        private UIPanels.UIStatusStoragePanel Storage => Get<UIPanels.UIStatusStoragePanel>();
+        private StackContainer Belt => Get<StackContainer>("Belt");
+        private string Loc(string key) => Get<LocalizationManager>().Get(key);
+        private string Level(int level) => string.Format(Loc("Crafting.Level"), level);
+
+        /// <summary>
+        /// The station on the belt: select it, press the activity button.
+        /// </summary>
+        private void Build(string uid)
+        {
+            Belt.Put(new ThingType(uid), 1);
+            Get<HudBeltManager>().PressOnItem(uid);
+            Get<ActivityController>().PressButton(0);
+        }
+
+        /// <summary>
+        /// Stands over the station looking down at it, polls the activity (it casts on every second
+        /// check), presses the activity button.
+        /// </summary>
+        private void Open(string uid)
+        {
+            var eye = Camera.main.transform;
+            var at = GameObject.Find(uid).transform.position;
+            eye.position = Get<Movement>().transform.position = at + Vector3.up * 1.5f;
+            eye.LookAt(at);
+            Get<Station>().Check();
+            Get<Station>().Check();
+            Get<ActivityController>().PressButton(0);
+        }
+
+        [Fact]
+        public void BuiltStationsOpenTheirOwnPanelsAndKeepLevels()
+        {
+            Start();
+            Build("Workbench");
+            Build("FoodStorage");
+            Build("WaterStorage");
+            Open("Workbench");
+            Assert.Equal(Loc("Workbench.Name"), Upgrade.StationName);
+            Upgrade.UpgradeButton.Click();
+            Open("FoodStorage");
+            Assert.Equal(Loc("FoodStorage.Name").ToUpper(), Storage.StationName);
+            Storage.UpgradeButton.Click();
+            Assert.Equal(Level(2), Storage.Level);
+            Open("WaterStorage");
+            Assert.Equal(Loc("WaterStorage.Name").ToUpper(), Storage.StationName);
+            Assert.Equal(Level(1), Storage.Level);
+            FrameDriver.Quit();
+            Restart();
+            Open("Workbench");
+            Assert.Equal(Level(2), Upgrade.Level);
+            Open("FoodStorage");
+            Assert.Equal(Level(2), Storage.Level);
+        }
+
+        [Fact]
+        public void BuildingAStationRaisesTheRating()
+        {
+            Start();
+            var before = Get<UIHudStatusBar>().Rating;
+            Build("Workbench");
+            FrameDriver.Step();
+            Assert.True(Get<UIHudStatusBar>().Rating > before);
+            Assert.Equal(0, Belt.Count("Workbench"));
+        }
+    }
+}
