@@ -13,10 +13,12 @@ using Survival.Islands.ResOnIsland.Model;
 using Survival.Signals;
 using Survival.Ux;
 using Survival.Views;
+using Survival.Views.UIView;
 using Survival.Windows;
 using Things.Enums;
 using Things.Models;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -32,7 +34,6 @@ namespace Game.Tests
     {
         private readonly List<Marker> _markers = new List<Marker>();
         private readonly List<string> _added = new List<string>();
-        private readonly List<string> _alerts = new List<string>();
 
         private StackContainer Belt => Get<StackContainer>("Belt");
         private StackContainer Pack => Get<StackContainer>("Backpack");
@@ -47,7 +48,6 @@ namespace Game.Tests
             Get<ListenMarker>().Listen(_markers.Add);
             Get<UnlistenMarker>().Listen(m => _markers.Remove(m));
             Get<AddItem>().Listen((item, n) => _added.Add(item + n));
-            Get<EventMessage>().Listen((text, type) => _alerts.Add(text + type));
             Box("Ground", "Island", new Vector3(0, -0.5f, 0)).transform.localScale = new Vector3(400, 1, 400);
             Player.position = Vector3.zero;
         }
@@ -89,20 +89,35 @@ namespace Game.Tests
         {
             Begin();
             var copper = Spawn(4, 10)[ResType.Copper];
+            var hud = Field<Text>(Object.FindObjectOfType<UIHudEventMessageView>(), "_text");
             Of(copper).OnClick();
-            Assert.Equal(new[] {"PickAxe" + EventMessageType.Alert}, _alerts);
+            Assert.Equal("You need a pickaxe", hud.text);
             FrameDriver.Run(1);
             Assert.Equal(Vector3.zero, Player.position);
-            Pack.Put(new ThingType("Pickaxe"), 1);
-            Eye.position = copper.transform.position + new Vector3(0, 0, -2);
+            Belt.Put(new ThingType("Pickaxe"), 1);
             Of(copper).OnClick();
-            var cell = Pack.Storage.Cells[Pack.GetFirstIndex("Pickaxe")];
+            var cell = Belt.Storage.Cells[Belt.GetFirstIndex("Pickaxe")];
             FrameDriver.Run(1);
             Assert.Equal(0, cell.Used);
             FrameDriver.Run(20);
             var left = copper.transform.position - Player.position;
             Assert.InRange(new Vector3(left.x, 0, left.z).magnitude, 1.3f, 1.5f);
             Assert.Equal(1, cell.Used);
+        }
+
+        [Fact]
+        public void StartKitAxeFellsATreePressedFromAfar()
+        {
+            Begin();
+            var tree = Spawn(4, 10)[ResType.Tree];
+            Of(tree).OnClick();
+            FrameDriver.Run(15);
+            for (var i = 0; i < 2; i++)
+            {
+                Of(tree).OnClick();
+                FrameDriver.Run(0.5f);
+            }
+            Assert.StartsWith("Wood", Assert.Single(_added));
         }
 
         [Fact]
@@ -193,23 +208,24 @@ namespace Game.Tests
             var res = Spawn(2, 10);
             Assert.Equal(2, _markers.Count);
             var copper = res[ResType.Copper];
-            Eye.position = copper.transform.position + new Vector3(0, 0, -2);
             var button = Get<ActivityController>();
+            var pickaxe = new ThingType("Pickaxe");
+            Pack.Put(pickaxe, 1);
+            Belt.Put(pickaxe, 1);
             Assert.False(Get<PickWithPickaxe>().Check());
-            Pack.Put(new ThingType("Pickaxe"), 1);
-            Assert.True(Get<PickWithPickaxe>().Check());
-            Belt.Put(new ThingType("Pickaxe"), 1);
-            button.PressButton(0);
-            button.PressButton(0);
-            FrameDriver.Run(0.5f);
+            Of(copper).OnClick();
+            FrameDriver.Run(15);
             Assert.Equal(1, Belt.Storage.Cells[Belt.GetFirstIndex("Pickaxe")].Used);
             Assert.Equal(0, Pack.Storage.Cells[Pack.GetFirstIndex("Pickaxe")].Used);
+            button.PressButton(0);
+            button.PressButton(0);
+            FrameDriver.Run(0.4f);
             Assert.Equal("pick_up_01", Get<AudioPlayer>().Last);
             Assert.True(Field<GameObject>(copper.GetComponentInChildren<Spark>(), "_effect").activeSelf);
-            button.PressButton(0);
-            FrameDriver.Run(0.5f);
             Assert.Contains(Assert.Single(_added), new[] {"CopperOre1", "CopperOre2"});
-            Eye.position = new Vector3(0, 0, -50);
+            Belt.Remove(pickaxe, 1);
+            Assert.True(Get<PickWithPickaxe>().Check());
+            Pack.Remove(pickaxe, 1);
             Assert.False(Get<PickWithPickaxe>().Check());
         }
 

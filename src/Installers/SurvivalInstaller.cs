@@ -206,6 +206,7 @@ namespace Installers
             Container.Bind<HelperRaycastForPickRes>().AsSingle();
             Container.Bind<ActivityController>().AsSingle();
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.PickWithPickaxe)).To<Survival.Activities.PickWithPickaxe>().AsSingle();
+            Container.Bind<Survival.Interfaces.IActivityNonThing>().To<Survival.Activities.PickWithAxe>().AsSingle();
             Container.Bind(typeof(Survival.Interfaces.IActivityNonThing), typeof(Survival.Activities.Station)).To<Survival.Activities.Station>().AsSingle();
             Container.BindInstance(new Survival.Activities.Station.Settings {RayCastLayer = LayerMask.GetMask("Default")});
             Container.Bind<Survival.Activities.Weapon>().AsSingle();
@@ -315,7 +316,7 @@ namespace Installers
 
         /// <summary>
         /// The scene's own objects: the camera, the player, a New Year construction, the ground, the
-        /// tutorial, the push listener and the HUD's markers.
+        /// tutorial, the push listener, the HUD's event messages and markers.
         /// </summary>
         private void BuildScene()
         {
@@ -323,7 +324,8 @@ namespace Installers
             camera.tag = "MainCamera";
             var player = new GameObject("Player");
             player.tag = "Player";
-            player.AddComponent<CharacterController>();
+            // The player stands on its pivot, as the enemies do: the capsule rises above it.
+            player.AddComponent<CharacterController>().center = Vector3.up;
             Container.BindInstance(player.AddComponent<Movement>());
             // A construction with an ordinary and a New Year look.
             Prefabs.View<NewYearConstructionChanger>("NewYearConstructionChanger", true);
@@ -335,8 +337,11 @@ namespace Installers
             Container.BindInstance(_tutorial[0].GetComponent<UITutorialView>());
             Container.BindInstance("Quest1");
             new GameObject("StationPushListener").AddComponent<StationPushListener>();
+            var controls = Prefabs.View<UIHudControlsPanel>("UIHudControlsPanel", true);
+            Container.BindInstance(controls);
+            // The HUD's line for event messages (a missing tool, a voyage...), under the controls.
+            Prefabs.View<UIHudEventMessageView>("UIHudEventMessageView", true).transform.SetParent(controls.transform, false);
             // The HUD's markers: a panel per announced marker, cloned from a prefab, under the controls.
-            Container.BindInstance(Prefabs.View<UIHudControlsPanel>("UIHudControlsPanel", true));
             var markers = Prefabs.View<Markers.UIHudMarkerView>("UIHudMarkerView");
             var panel = markers.GetComponentInChildren<Markers.UIMarkerPanel>(true).gameObject;
             panel.AddComponent<InteractableInterface.StandartView.InteractableComponentMarker>();

@@ -7,12 +7,16 @@ namespace Survival.Views
 {
     /// <summary>
     /// The player's body in the world. On AutoMove it walks to the target, stops at the nearer of
-    /// the two distances it is given, then runs the arrival action.
+    /// the two distances it is given, turns to the target with its camera (the eye, carried to the
+    /// player) aimed at it, then runs the arrival action.
     /// </summary>
     public class Movement : MonoBehaviour
     {
         [SerializeField]
         private float _speed = 3f;
+
+        [SerializeField]
+        private float _eyeHeight = 1.6f;
 
         [Inject]
         private AutoMove _autoMove;
@@ -59,6 +63,12 @@ namespace Survival.Views
                     return;
                 }
             }
+
+            Vector3 aim = _target.position;
+            transform.LookAt(new Vector3(aim.x, transform.position.y, aim.z));
+            Transform eye = Camera.main.transform;
+            eye.position = transform.position + Vector3.up * _eyeHeight;
+            eye.LookAt(aim);
 
             Action onArrive = _onArrive;
             _target = null;

@@ -50,6 +50,7 @@ namespace Survival.Islands.ResOnIsland
         private bool _isAnimation = true;
         private ActivityController _activityController;
         private StackContainer _stackContainer;
+        private StackContainer _belt;
         private List<GameObject> _resObjectsOnIslandExisting;
         private Markers.Models.Marker[] _markersForExisting;
         private List<Res> _existingResources;
@@ -101,7 +102,7 @@ namespace Survival.Islands.ResOnIsland
 
         #endregion
 
-        public SpawingResOnIslandManager(ResOnIslandData data, ResOnIslandPrefabs prefabs, ListenMarker listenMarker, UnlistenMarker unlistenMarker, EventMessage eventMessage, AddItem addItem, IDataService dataService, UnloadLevel unloadLevel, PickaxeHit pickaxeHit, Movement movement, StackContainer stackContainer, AutoMove autoMove, ActivityController activityController)
+        public SpawingResOnIslandManager(ResOnIslandData data, ResOnIslandPrefabs prefabs, ListenMarker listenMarker, UnlistenMarker unlistenMarker, EventMessage eventMessage, AddItem addItem, IDataService dataService, UnloadLevel unloadLevel, PickaxeHit pickaxeHit, Movement movement, StackContainer stackContainer, AutoMove autoMove, ActivityController activityController, [Inject(Id = "Belt")] StackContainer belt)
         {
             _data = data;
             _prefabs = prefabs;
@@ -116,6 +117,7 @@ namespace Survival.Islands.ResOnIsland
             _autoMove = autoMove;
             _activityController = activityController;
             _stackContainer = stackContainer;
+            _belt = belt;
         }
 
         public void Create(IslandModel island, EnvironmentModel places)
@@ -337,7 +339,7 @@ namespace Survival.Islands.ResOnIsland
         private bool IsExistingTool(ResType type, bool fromExisting)
         {
             ThingUse thingUse = GetThingUse(type, fromExisting);
-            if (_stackContainer.ContainsThingUse(thingUse))
+            if (_stackContainer.ContainsThingUse(thingUse) || _belt.ContainsThingUse(thingUse))
                 return true;
 
             _eventMessage.Fire(thingUse.ToString(), EventMessageType.Alert);
