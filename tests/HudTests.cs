@@ -241,6 +241,8 @@ namespace Game.Tests
         public void MarkerGetsOnePanelUntilRemoved()
         {
             Start();
+            // The tutorial box of a first launch has its own panel.
+            var panels = View.GetComponentsInChildren<UIMarkerPanel>(true).Length;
             var marker = Mark("Chest", 50);
             Get<ListenMarker>().Fire(marker);
             Mark("Back", -50, always: true, x: 10);
@@ -250,7 +252,7 @@ namespace Game.Tests
             FrameDriver.Step();
             Assert.Equal(new Vector2(960, 540), (Vector2) panel.transform.position);
             Assert.Equal(new Vector2(1870, 540), (Vector2) Panel("Back").transform.position);
-            Assert.Equal(2, View.GetComponentsInChildren<UIMarkerPanel>(true).Length);
+            Assert.Equal(panels + 2, View.GetComponentsInChildren<UIMarkerPanel>(true).Length);
             Assert.True(Field<Image>(panel, "_sprite").enabled);
             Assert.Equal((Color) new Color32(191, 191, 191, 255), Field<Image>(panel, "_romb").color);
             Assert.Equal(Color.red, Field<Image>(panel, "_circleSprite").color);
@@ -259,7 +261,7 @@ namespace Game.Tests
             Assert.NotNull(arrow.GetComponentInParent<Other.UISupport.WaterMove>());
             Get<UnlistenMarker>().Fire(marker);
             FrameDriver.Step();
-            Assert.Single(View.GetComponentsInChildren<UIMarkerPanel>(true));
+            Assert.Equal(panels + 1, View.GetComponentsInChildren<UIMarkerPanel>(true).Length);
             Assert.True(arrow == null);
         }
 

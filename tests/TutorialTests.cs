@@ -1,22 +1,29 @@
 using System.Collections.Generic;
 using System.Linq;
 using Acme.Gui.Controllers;
+using Acme.Gui.Signals;
 using Acme.Joys;
 using DefaultNamespace.Tutorial;
 using InteractableInterface.Signals;
 using LoadLevelManager.Signals;
-using Localization.Signals;
+using Markers;
 using Markers.Signals;
 using Observer;
 using Quests;
 using Quests.Signals;
 using Statistics.Views;
+using Survival.Components;
 using Survival.GlobalMap;
 using Survival.GlobalMap.Data;
 using Survival.Signals;
+using Survival.Views;
+using Survival.Views.Panels;
+using Survival.Widgets.UI.Button;
 using Survival.Windows;
+using Things.Models;
 using Tutorial;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -26,10 +33,6 @@ namespace Game.Tests
     /// </summary>
     public class TutorialTests : SceneTest
     {
-        private UITutorialElement[] Steps => Field<UITutorialElement[]>(Get<UITutorialView>(), "_tutorial");
-
-        private static bool Shown(UITutorialElement step) => Field<GameObject>(step, "_element").activeSelf;
-
         private void Quest(string uid) => Get<QuestStepStart>().Fire(uid, 0);
 
         private List<Vector3> LookAts()
@@ -39,29 +42,52 @@ namespace Game.Tests
             return looks;
         }
 
-        [Fact]
-        public void FirstLaunchRunsTheStepsInOrder()
+        /// <summary>
+        /// Clicks the marker of the first thing to pick up under the named object.
+        /// </summary>
+        private void PickUp(string name)
         {
+            var pickable = GameObject.Find(name).GetComponentInChildren<PickableComponent>();
+            Field<Dictionary<string, UIMarkerPanel>>(Get<UIHudMarkerView>(), "_objects")[pickable.GetInstanceID().ToString()]
+                .GetComponent<UISimpleButton>().Click();
+        }
+
+        [Fact]
+        public void FirstLaunchPlaysThroughByThePlayersActions()
+        {
+            new GameObject("Stray").tag = "Item";
             Start();
-            var texts = new List<string>();
-            Get<TextMessageSignals>().Show.Listen(texts.Add);
-            Get<TextMessageSignals>().Hide.Listen(() => texts.Add("hide"));
-            Assert.True(UITutorialView.IsStart);
-            Assert.Equal("Quest1", Get<QuestManager>().Current.Uid);
-            Assert.True(Shown(Steps[0]));
+            Assert.Null(GameObject.Find("Stray"));
+            var text = Field<Text>(Get<UITutorialView>().GetComponentInChildren<UITutorialText>(), "_text");
+            var finger = Object.FindObjectOfType<TutorMoveFingerRotate>();
+            Assert.Equal("Use the stick to move", text.text);
+            var player = Get<Movement>().transform;
+            var start = player.position;
+            var box = GameObject.Find("TutorialBox(Clone)").transform;
+            Get<AutoMove>().Fire(box, 0f, 0f, null);
+            FrameDriver.Run(1f);
+            var look = box.position - start;
+            look.y = 0f;
+            Assert.Equal(start, player.position);
+            Assert.Equal(0f, (look.normalized - player.forward).magnitude, 3);
 
-            Get<TutorialStepDone>().Fire("Jump");
-            Assert.True(Shown(Steps[0]));
-            Get<TutorialStepDone>().Fire("Look");
-            Assert.False(Shown(Steps[0]));
-            Assert.True(Shown(Steps[1]));
-            Assert.Equal(new[] {"hide", "Tutorial.Move"}, texts);
+            Get<UIStick>().OnPointerDown(null);
+            Assert.Equal((string.Empty, false), (text.text, finger.gameObject.activeSelf));
+            PickUp("TutorialBox(Clone)");
+            Get<Consume>().Fire(Get<Items>().Get(new ThingType("QuestCanned")));
+            Get<Consume>().Fire(Get<Items>().Get(new ThingType("QuestBottle")));
+            Get<GlobalMapSignals>().StartSwim.Fire(0, 1);
+            Field<UISimpleButton[]>(Get<UIHudBeltPanel>(), "_cellButtons")[3].Click();
+            Assert.False(EventQuestStarter.TutorialDone);
+            PickUp("TutorialThatchGroup(Clone)");
+            Assert.True(EventQuestStarter.TutorialDone);
 
-            Get<TutorialStepDone>().Fire("Move");
-            Get<TutorialStepDone>().Fire("Jump");
-            Assert.False(UITutorialView.IsStart);
-            Assert.False(Field<UnityEngine.UI.Image>(Get<UITutorialView>(), "_background").gameObject.activeSelf);
-            Assert.Equal(1, Get<StatisticsManager>().Get("quest.first.start"));
+            Restart();
+            FrameDriver.Run(5f);
+            Assert.True(EventQuestStarter.TutorialDone);
+            Assert.Null(GameObject.Find("TutorialBox(Clone)"));
+            Assert.Null(Object.FindObjectOfType<TutorMoveFingerRotate>());
+            Assert.False(Field<Image>(Get<UITutorialView>(), "_background").gameObject.activeSelf);
         }
 
         [Fact]
@@ -77,33 +103,6 @@ namespace Game.Tests
             Get<UITutorialView>().gameObject.SetActive(true);
             FrameDriver.Step();
             Assert.Equal(1, Get<StatisticsManager>().Get("quest.first.start"));
-        }
-
-        [Fact]
-        public void QuestOneSpawnsTheBoxOnceAndClearsIt()
-        {
-            new GameObject("Stray").tag = "Item";
-            Start();
-            Assert.Null(GameObject.Find("Stray"));
-            Assert.Single(Object.FindObjectsOfType<Survival.Components.PickableComponent>());
-            Quest("Quest1");
-            Assert.Single(Object.FindObjectsOfType<Survival.Components.PickableComponent>());
-            var box = Object.FindObjectOfType<Survival.Components.PickableComponent>();
-            var added = new List<string>();
-            Get<AddItem>().Listen((uid, amount) => added.Add(uid));
-            box.PickUp();
-            Assert.Equal(new[] {"Thatch"}, added);
-
-            FrameDriver.Step();
-            var looks = LookAts();
-            var locks = 0;
-            Get<LockInput>().Listen(delay => locks++);
-            Quest("Quest1");
-            box = Object.FindObjectOfType<Survival.Components.PickableComponent>();
-            Assert.Equal((1, box.transform.position), (locks, looks.Single()));
-            Get<TutorialStepDone>().Fire("PickBox");
-            FrameDriver.Step();
-            Assert.Null(GameObject.Find("TutorialBox(Clone)"));
         }
 
         [Fact]
@@ -159,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FingerCirclesClockwiseUntilTheStickIsTouched()
+        public void FingerCirclesClockwiseAroundTheStick()
         {
             Start();
             var finger = Object.FindObjectOfType<TutorMoveFingerRotate>();
@@ -168,15 +167,6 @@ namespace Game.Tests
             var offset = stick.localPosition - Field<Vector3>(finger, "_localCenterStick");
             Assert.Equal(80f, offset.magnitude, 2);
             Assert.Equal(-0.6, System.Math.Atan2(offset.y, offset.x), 1);
-
-            Field<UIStick>(finger, "_uiStick").OnPointerDown(null);
-            stick.position = new Vector3(7, 8, 0);
-            FrameDriver.Step();
-            Assert.Equal(stick.position, finger.transform.position);
-            finger.gameObject.SetActive(false);
-            finger.gameObject.SetActive(true);
-            FrameDriver.Step();
-            Assert.Equal(80f, (stick.localPosition - Field<Vector3>(finger, "_localCenterStick")).magnitude, 2);
         }
 
         [Theory]

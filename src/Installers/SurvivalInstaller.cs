@@ -174,6 +174,7 @@ namespace Installers
             Container.Bind<QuestManager>().AsSingle();
             Container.Bind<RegionQuestLineManager>().AsSingle();
             Container.Bind<InteractableTutorial.InteractableTutorialManager>().AsSingle();
+            Container.Bind<TutorialActions>().AsSingle().NonLazy();
             Container.Bind<MapEventsManager>().AsSingle();
             Container.Bind<ProcessesManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<WorldTimeManager>().AsSingle();
@@ -333,6 +334,7 @@ namespace Installers
             ground.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
             _tutorial = TutorialPrefabs.Build();
             Container.BindInstance(_tutorial[0].GetComponent<UITutorialView>());
+            Container.BindInstance(_tutorial[2].GetComponent<Acme.Joys.UIStick>());
             Container.BindInstance("Quest1");
             new GameObject("StationPushListener").AddComponent<StationPushListener>();
             // The HUD's markers: a panel per announced marker, cloned from a prefab, under the controls.

@@ -187,6 +187,7 @@ namespace DefaultNamespace.Tutorial
             // The spawned box is built outside the container, so its injections must be filled by
             // hand.
             _di.Inject(box);
+            _pickableSpawner.CreateMarker(box);
             
             var delay = 0.8f;
             _lockInput.Fire(delay);

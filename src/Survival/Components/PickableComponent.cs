@@ -1,3 +1,4 @@
+using Quests.Signals;
 using Survival.Signals;
 using UnityEngine;
 using Zenject;
@@ -14,9 +15,17 @@ namespace Survival.Components
         private string _item;
         [SerializeField]
         private int _amount = 1;
+        /// <summary>
+        /// The tutorial step that picking this up does, if any.
+        /// </summary>
+        [SerializeField]
+        private string _step;
 
         [Inject]
         private AddItem _addItem;
+
+        [Inject]
+        private TutorialStepDone _stepDone;
 
         public string Item
         {
@@ -27,6 +36,7 @@ namespace Survival.Components
         public void PickUp()
         {
             _addItem.Fire(_item, _amount);
+            _stepDone.Fire(_step);
             Destroy(gameObject);
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using InteractableInterface.Signals;
 using Markers.Signals;
 using UnityEngine;
 using Zenject;
@@ -20,6 +22,38 @@ namespace Survival.Views
         private Transform _target;
         private float _stopDistance;
         private Action _onArrive;
+        private float _lockedUntil;
+
+        /// <summary>
+        /// PlayerLookAt turns the player to face a point; while LockInput holds, AutoMove is ignored.
+        /// Listens on injection, so a look fired while the scene starts is not missed.
+        /// </summary>
+        [Inject]
+        private void ListenLook(PlayerLookAt playerLookAt, LockInput lockInput)
+        {
+            playerLookAt.Listen(OnPlayerLookAt);
+            lockInput.Listen(time => _lockedUntil = Time.time + time);
+        }
+
+        private void OnPlayerLookAt(Vector3 point, float time)
+        {
+            StartCoroutine(Turn(point - transform.position, time));
+        }
+
+        /// <summary>
+        /// Turns about the vertical from the current facing to the direction over the time.
+        /// </summary>
+        private IEnumerator Turn(Vector3 direction, float time)
+        {
+            direction.y = 0f;
+            var from = transform.forward;
+            for (var t = 0f; t < time; t += Time.deltaTime)
+            {
+                transform.forward = Vector3.Lerp(from, direction.normalized, t / time);
+                yield return null;
+            }
+            transform.forward = direction;
+        }
 
         private void Start()
         {
@@ -36,6 +70,7 @@ namespace Survival.Views
 
         private void OnAutoMove(Transform target, float distance, float stopDistance, Action onArrive)
         {
+            if (Time.time < _lockedUntil) return;
             _target = target;
             _stopDistance = Mathf.Min(distance, stopDistance);
             _onArrive = onArrive;
