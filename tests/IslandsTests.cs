@@ -44,6 +44,8 @@ namespace Game.Tests
         private void Begin()
         {
             Start();
+            // The first launch's tutorial turns the player to its box with input locked.
+            FrameDriver.Run(1);
             _markers.Clear();
             Get<ListenMarker>().Listen(_markers.Add);
             Get<UnlistenMarker>().Listen(m => _markers.Remove(m));
