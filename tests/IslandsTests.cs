@@ -232,7 +232,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StationOpensWhatIsAimedAtOnEverySecondCheck()
+        public void StationOpensWhatIsAimedAtWithinReach()
         {
             Begin();
             var opened = new List<UIStationComponent>();
@@ -241,13 +241,12 @@ namespace Game.Tests
             var station = Box("Station", "Default", new Vector3(100, 1, 1.5f)).AddComponent<UIStationComponent>();
             station.Instance = new Survival.Controllers.StationInstance {Name = "Canopy", Data = {new Survival.Models.LongEntry {Key = "Level"}}};
             var button = Get<ActivityController>();
-            button.PressButton(0);
-            Assert.Empty(opened);
+            FrameDriver.Step();
             button.PressButton(0);
             station.transform.position = new Vector3(100, 1, 3);
+            FrameDriver.Run(0.1f);
             button.PressButton(0);
-            button.PressButton(0);
-            Assert.Equal(new[] {station, station}, opened);
+            Assert.Equal(new[] {station}, opened);
         }
 
         [Fact]

@@ -30,8 +30,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Stands over the station looking down at it, polls the activity (it casts on every second
-        /// check), presses the activity button.
+        /// Stands over the station looking down at it for a frame, presses the activity button.
         /// </summary>
         private void Open(string uid)
         {
@@ -39,8 +38,7 @@ namespace Game.Tests
             var at = GameObject.Find(uid).transform.position;
             eye.position = Get<Movement>().transform.position = at + Vector3.up * 1.5f;
             eye.LookAt(at);
-            Get<Station>().Check();
-            Get<Station>().Check();
+            FrameDriver.Step();
             Get<ActivityController>().PressButton(0);
         }
 

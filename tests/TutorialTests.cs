@@ -74,9 +74,7 @@ namespace Game.Tests
             Get<UIStick>().OnPointerDown(null);
             Assert.Equal((string.Empty, false), (text.text, finger.gameObject.activeSelf));
             PickUp("TutorialBox(Clone)");
-            Get<Consume>().Fire(Get<Items>().Get(new ThingType("QuestCanned")));
-            Get<Consume>().Fire(Get<Items>().Get(new ThingType("QuestBottle")));
-            Get<GlobalMapSignals>().StartSwim.Fire(0, 1);
+            Get<UIStick>().OnPointerDown(null);
             Field<UISimpleButton[]>(Get<UIHudBeltPanel>(), "_cellButtons")[3].Click();
             Assert.False(EventQuestStarter.TutorialDone);
             PickUp("TutorialThatchGroup(Clone)");

@@ -8,7 +8,8 @@ namespace Containers.Controllers
 {
     /// <summary>
     /// The activity buttons: the activities whose Check passes, highest priority first. Each frame
-    /// it publishes in the "UseActivity" observer whether one of them is in use.
+    /// it checks them, as the buttons are shown, and publishes in the "UseActivity" observer
+    /// whether one of them is in use.
     /// </summary>
     public class ActivityController : ITickable
     {
@@ -23,6 +24,7 @@ namespace Containers.Controllers
 
         public void Tick()
         {
+            _activities.ForEach(a => a.Check());
             _useActivity.Value = _activities.Any(a => a.IsUse());
         }
 
