@@ -27,15 +27,17 @@ namespace Survival.Controllers
         private static readonly string[] Storages = {"FoodStorage", "WaterStorage", "Canopy"};
 
         private readonly Constructions _constructions;
-        private readonly Items _items;
         private readonly WindowsController _windows;
 
         public StationManager(Constructions constructions, Items items, WindowsController windows, OpenStation open)
         {
             _constructions = constructions;
-            _items = items;
             _windows = windows;
             open.Listen(OnOpen);
+            foreach (var ingredient in constructions.Stations.SelectMany(s => s.Upgrades).SelectMany(u => u.Ingredients))
+            {
+                ingredient.Item = items.Get(ingredient.Thing);
+            }
         }
 
         public List<StationInstance> Stations { get; } = new List<StationInstance>();
@@ -75,10 +77,6 @@ namespace Survival.Controllers
             {
                 section.Data.Add(new LongEntry {Key = "Level"});
                 section.Data.Add(new LongEntry {Key = "ProcessCount"});
-            }
-            foreach (var ingredient in data.Upgrades.SelectMany(u => u.Ingredients))
-            {
-                ingredient.Item = _items.Get(ingredient.Thing);
             }
 
             var station = new StationInstance {Name = data.Name, Data = section.Data, Recipes = data.Recipes, Upgrades = data.Upgrades};
