@@ -1,5 +1,6 @@
 using DefaultNamespace.Survival.GameOver;
 using Containers.Controllers;
+using Containers.Models;
 using Save.Models;
 using StandIns;
 using Survival.Controllers;
@@ -21,6 +22,7 @@ namespace Game.Tests
         private GameOverView View => Get<GameOverView>();
         private PlayerJson Player => Get<PlayerManager>().GetPlayerJson();
         private PlayerStatus Vitals => Get<PlayerStatus>();
+        private CellContainer Belt => Get<ContainersFactory>().Cell(new Settings {Uid = "Belt", Size = 5});
 
         private StatusesSettings.Respawn Entry(RespawnType type) => Get<StatusesSettings>().GetRespawn(type);
 
@@ -83,11 +85,16 @@ namespace Game.Tests
             Assert.True(View != null && View.gameObject.activeSelf);
             Assert.Equal((true, RespawnType.None, cost - 1), (Player.IsDie, Player.RespawnType, Player.Dublon));
 
+            // A kept inventory: the Pickaxe in the kit's ThatchFoundation cell stays, the Hook stays one.
+            var foundation = Belt.Storage.Cells[3];
+            foundation.Clear();
+            foundation.Put(Get<Items>().Get("Pickaxe"));
             Player.Dublon = cost;
             Click("_dublonButton");
             Restart();
             Assert.Equal(0, Player.Dublon);
             AssertVitals(RespawnType.Dublon);
+            Assert.Equal(("Pickaxe", 1), (Belt.Storage.Cells[3].Thing.Uid.ToString(), Belt.Storage.Cells[0].Quantity));
         }
     }
 }

@@ -63,8 +63,8 @@ namespace Game.Tests
             Start();
             for (var i = 0; i < 5; i++)
             {
+                Belt.Storage.Cells[i].Clear();
                 if (i < uids.Length) Belt.Put(i, new ThingType(uids[i]), 1);
-                else Belt.Storage.Cells[i].Clear();
             }
         }
 

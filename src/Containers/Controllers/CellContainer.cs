@@ -64,13 +64,14 @@ namespace Containers.Controllers
         }
 
         /// <summary>
-        /// Puts amount of the thing into cell i, replacing another item there; an index past the
-        /// container is ignored.
+        /// Puts amount of the thing into cell i, up to the item's StackSize; another item there stays,
+        /// and an index past the container is ignored.
         /// </summary>
         public void Put(int i, ThingType thing, int amount)
         {
-            if (i >= Storage.Cells.Length) return;
-            Storage.Cells[i].Put(_items.Get(thing), amount);
+            var item = _items.Get(thing);
+            if (i >= Storage.Cells.Length || item == null) return;
+            Storage.Cells[i].Put(item, System.Math.Min(amount, System.Math.Max(item.StackSize, 1)));
         }
     }
 }

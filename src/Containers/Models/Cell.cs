@@ -31,16 +31,17 @@ namespace Containers.Models
         }
 
         /// <summary>
-        /// Adds to the same item; another item replaces the content.
+        /// Fills an empty cell, or adds to the same item up to its StackSize; another item stays.
         /// </summary>
         public void Put(Item item, int quantity = 1)
         {
-            if (Thing == null || item == null || Thing.Uid != item.Uid)
+            if (Thing == null)
             {
                 Set(item, quantity, 0);
                 return;
             }
-            Set(item, Quantity + quantity, Used);
+            if (item == null || Thing.Uid != item.Uid) return;
+            Set(item, Math.Max(Quantity, Math.Min(Quantity + quantity, Math.Max(item.StackSize, 1))), Used);
         }
 
         public void Set(Item item, int quantity, int used)
