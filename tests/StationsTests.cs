@@ -1,6 +1,7 @@
 using Acme.Localization.Controllers;
 using Containers.Controllers;
 using Survival.Activities;
+using Survival.Models;
 using Survival.Views;
 using Survival.Views.Panels;
 using Survival.Widgets.UI.Button;
@@ -65,6 +66,31 @@ namespace Game.Tests
             Assert.Equal(Level(2), Upgrade.Level);
             Open("FoodStorage");
             Assert.Equal(Level(2), Storage.Level);
+        }
+
+        [Fact]
+        public void UpgradedStationsKeepTheirEffectsAfterARestart()
+        {
+            Start();
+            var vitals = Get<PlayerStatus>();
+            Build("FoodStorage");
+            Build("Canopy");
+            Assert.Equal(Get<HealthRegenerationSettings>().GetAmountRegeneration(0), vitals.Health.Regenerate);
+            Open("FoodStorage");
+            Field<UISimpleButton>(Storage, "_upgrade").Click();
+            Open("Canopy");
+            Field<UISimpleButton>(Storage, "_upgrade").Click();
+            vitals.Hunger.SetValue(110);
+            FrameDriver.Quit();
+            Restart();
+            vitals = Get<PlayerStatus>();
+            vitals.Health.SetValue(50);
+            Open("Canopy");
+            var bar = Get<UIHudStatusBar>();
+            Assert.Equal(120f, bar.HungerMaximum);
+            Assert.True(bar.Hunger > 100);
+            Field<UISimpleButton>(Storage, "_videoHealth").Click();
+            Assert.Equal(50 + Get<HealthRegenerationSettings>().GetAmountRegeneration(1), vitals.Health.Value);
         }
 
         [Fact]

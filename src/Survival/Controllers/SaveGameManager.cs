@@ -238,6 +238,7 @@ namespace Survival.Controllers
             // Level indexes the level table directly, so a saved level beyond it throws.
             _playerStatus.Health.Maximum = _levels.Levels[_playerJson.Level].HitPoints;
             _playerStatus.Health.Regenerate = _healthRegenerationSettings.GetAmountRegeneration(-1);
+            _builder.Load();
             // A health of zero in the save counts as unset, and all three vitals reset to their
             // starting values.
             if (_playerJson.Health.Value == 0)
@@ -260,7 +261,6 @@ namespace Survival.Controllers
             // A saved countdown of zero or less restarts from the full period.
             _playerStatus.Hunger.TimerAdv = _playerJson.Hunger.AdvTimer > 0 ? _playerJson.Hunger.AdvTimer : _playerStatus.Hunger.Period;
             _playerStatus.Thirst.TimerAdv = _playerJson.Thirst.AdvTimer > 0 ? _playerJson.Thirst.AdvTimer : _playerStatus.Thirst.Period;
-            _builder.Load();
             _regionQuestLine.Load();
             _interactable.Load();
             // Adds the lottery box when none is built, at the saved player z.

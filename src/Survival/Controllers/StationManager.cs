@@ -28,11 +28,16 @@ namespace Survival.Controllers
 
         private readonly Constructions _constructions;
         private readonly WindowsController _windows;
+        private readonly PlayerStatus _playerStatus;
+        private readonly HealthRegenerationSettings _healthRegenerationSettings;
 
-        public StationManager(Constructions constructions, Items items, WindowsController windows, OpenStation open)
+        public StationManager(Constructions constructions, Items items, WindowsController windows, OpenStation open,
+            PlayerStatus playerStatus, HealthRegenerationSettings healthRegenerationSettings)
         {
             _constructions = constructions;
             _windows = windows;
+            _playerStatus = playerStatus;
+            _healthRegenerationSettings = healthRegenerationSettings;
             open.Listen(OnOpen);
             foreach (var ingredient in constructions.Stations.SelectMany(s => s.Upgrades).SelectMany(u => u.Ingredients))
             {
@@ -48,7 +53,7 @@ namespace Survival.Controllers
         public StationInstance Current { get; set; }
 
         /// <summary>
-        /// The stations of a loaded raft, in place of those before.
+        /// The stations of a loaded raft, in place of those before, whose effects are taken off.
         /// </summary>
         public void Load(IEnumerable<Section> sections)
         {
@@ -56,6 +61,7 @@ namespace Survival.Controllers
             {
                 Object.Destroy(station.gameObject);
             }
+            Stations.ForEach(s => Apply(s, -1));
             Stations.Clear();
             foreach (var section in sections)
             {
@@ -64,9 +70,9 @@ namespace Survival.Controllers
         }
 
         /// <summary>
-        /// Makes the station of a built section from its data, with the object the player aims at;
-        /// nothing for a construction that is no station. The station's values are the section's
-        /// Data, so they are saved with the raft.
+        /// Makes the station of a built section from its data, with the object the player aims at,
+        /// and puts its level's effect in force; nothing for a construction that is no station. The
+        /// station's values are the section's Data, so they are saved with the raft.
         /// </summary>
         public void Add(Section section)
         {
@@ -81,10 +87,33 @@ namespace Survival.Controllers
 
             var station = new StationInstance {Name = data.Name, Data = section.Data, Recipes = data.Recipes, Upgrades = data.Upgrades};
             Stations.Add(station);
+            Apply(station, 1);
             var go = new GameObject(station.Name);
             go.transform.position = section.Position;
             go.AddComponent<BoxCollider>();
             go.AddComponent<UIStationComponent>().Instance = station;
+        }
+
+        /// <summary>
+        /// Puts the effect of a station's level in force (sign 1) or takes it off (sign -1), as
+        /// StatusStorageManager.LevelUp gives it: the Canopy's regeneration of its level, 20 maximum
+        /// a level of a storage.
+        /// </summary>
+        private void Apply(StationInstance station, int sign)
+        {
+            var level = (int) station.Data.First(d => d.Key == "Level").Value;
+            switch (station.Name)
+            {
+                case "Canopy":
+                    _playerStatus.Health.Regenerate = _healthRegenerationSettings.GetAmountRegeneration(sign > 0 ? level : -1);
+                    break;
+                case "FoodStorage":
+                    _playerStatus.Hunger.Maximum += sign * 20 * level;
+                    break;
+                case "WaterStorage":
+                    _playerStatus.Thirst.Maximum += sign * 20 * level;
+                    break;
+            }
         }
 
         private void OnOpen(UIStationComponent station)
