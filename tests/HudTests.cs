@@ -263,6 +263,10 @@ namespace Game.Tests
         public void MarkerGetsOnePanelUntilRemoved()
         {
             Start();
+            // After the tutorial's turn to its box, the camera looks along z from the origin.
+            FrameDriver.Run(1f);
+            Camera.main.transform.position = Vector3.zero;
+            Camera.main.transform.forward = Vector3.forward;
             // The tutorial box of a first launch has its own panel.
             var panels = View.GetComponentsInChildren<UIMarkerPanel>(true).Length;
             var marker = Mark("Chest", 50);

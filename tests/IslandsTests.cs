@@ -44,8 +44,9 @@ namespace Game.Tests
         private void Begin()
         {
             Start();
-            // The first launch's tutorial turns the player to its box with input locked.
+            // The first launch's tutorial turns the player and the camera to its box with input locked.
             FrameDriver.Run(1);
+            Eye.forward = Vector3.forward;
             _markers.Clear();
             Get<ListenMarker>().Listen(_markers.Add);
             Get<UnlistenMarker>().Listen(m => _markers.Remove(m));

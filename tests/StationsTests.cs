@@ -31,10 +31,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Stands over the station looking down at it for a frame, presses the activity button.
+        /// After the tutorial's turn, stands over the station looking down at it for a frame, presses the
+        /// activity button.
         /// </summary>
         private void Open(string uid)
         {
+            FrameDriver.Run(1f);
             var eye = Camera.main.transform;
             var at = GameObject.Find(uid).transform.position;
             eye.position = Get<Movement>().transform.position = at + Vector3.up * 1.5f;

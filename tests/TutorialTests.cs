@@ -52,6 +52,19 @@ namespace Game.Tests
                 .GetComponent<UISimpleButton>().Click();
         }
 
+        /// <summary>
+        /// The player's body, about the vertical, and the camera at its eye face the point.
+        /// </summary>
+        private static void AssertFaces(Vector3 point)
+        {
+            var player = GameObject.Find("Player").transform;
+            var eye = Camera.main.transform;
+            var look = point - player.position;
+            look.y = 0f;
+            Assert.Equal(0f, (look.normalized - player.forward).magnitude, 3);
+            Assert.Equal(0f, ((point - eye.position).normalized - eye.forward).magnitude, 3);
+        }
+
         [Fact]
         public void FirstLaunchPlaysThroughByThePlayersActions()
         {
@@ -66,10 +79,8 @@ namespace Game.Tests
             var box = GameObject.Find("TutorialBox(Clone)").transform;
             Get<AutoMove>().Fire(box, 0f, 0f, null);
             FrameDriver.Run(1f);
-            var look = box.position - start;
-            look.y = 0f;
             Assert.Equal(start, player.position);
-            Assert.Equal(0f, (look.normalized - player.forward).magnitude, 3);
+            AssertFaces(box.position);
 
             Get<UIStick>().OnPointerDown(null);
             Assert.Equal((string.Empty, false), (text.text, finger.gameObject.activeSelf));
@@ -108,13 +119,13 @@ namespace Game.Tests
         {
             Start();
             var looks = LookAts();
-            var island = new GameObject("TutorialIsland");
-            island.transform.position = new Vector3(50, 0, 0);
+            var island = GameObject.Find("TutorialIsland").transform.position;
             Quest("Quest8");
             FrameDriver.Run(0.5f);
             Assert.Empty(looks);
-            FrameDriver.Run(0.6f);
-            Assert.Equal(island.transform.position, looks.Single());
+            FrameDriver.Run(1.5f);
+            Assert.Equal(island, looks.Single());
+            AssertFaces(island);
 
             new GameObject("Arrow(Clone)");
             Quest("Quest12");

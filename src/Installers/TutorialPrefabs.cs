@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Acme.Joys;
 using DefaultNamespace.Tutorial;
 using Survival.Components;
+using Survival.Islands;
 using Tutorial;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,6 +40,8 @@ namespace Installers
             Prefabs.Set(move, "_background", background);
             Prefabs.Set(move, "_elementTouch", stick.transform);
             Prefabs.Set(view, "_tutorial", new[] {move});
+            // The tutorial island that Quest8 turns to, away from the raft, with the exit trigger on it.
+            new GameObject(IslandsGenerator.TUTORIAL_ISLAND).transform.position = new Vector3(0, 0, 40);
             var exit = Prefabs.View<ExitFromScene>("ExitFromScene");
             exit.transform.position = new Vector3(0, 0, 40);
             var trigger = exit.gameObject.AddComponent<BoxCollider>();

@@ -29,7 +29,8 @@ namespace Survival.Views
         private float _lockedUntil;
 
         /// <summary>
-        /// PlayerLookAt turns the player to face a point; while LockInput holds, AutoMove is ignored.
+        /// PlayerLookAt turns the player and its camera to face a point; while LockInput holds, AutoMove
+        /// is ignored.
         /// Listens on injection, so a look fired while the scene starts is not missed.
         /// </summary>
         [Inject]
@@ -41,22 +42,30 @@ namespace Survival.Views
 
         private void OnPlayerLookAt(Vector3 point, float time)
         {
-            StartCoroutine(Turn(point - transform.position, time));
+            StartCoroutine(Turn(point, time));
         }
 
         /// <summary>
-        /// Turns about the vertical from the current facing to the direction over the time.
+        /// Turns the body about the vertical, and the camera carried to the player's eye, from their
+        /// facing to the point over the time.
         /// </summary>
-        private IEnumerator Turn(Vector3 direction, float time)
+        private IEnumerator Turn(Vector3 point, float time)
         {
+            Vector3 direction = point - transform.position;
             direction.y = 0f;
-            var from = transform.forward;
+            Vector3 from = transform.forward;
+            Transform eye = Camera.main.transform;
+            eye.position = transform.position + Vector3.up * _eyeHeight;
+            Vector3 eyeFrom = eye.forward;
+            Vector3 eyeTo = (point - eye.position).normalized;
             for (var t = 0f; t < time; t += Time.deltaTime)
             {
                 transform.forward = Vector3.Lerp(from, direction.normalized, t / time);
+                eye.forward = Vector3.Lerp(eyeFrom, eyeTo, t / time);
                 yield return null;
             }
             transform.forward = direction;
+            eye.forward = eyeTo;
         }
 
         private void Start()
