@@ -41,9 +41,10 @@ namespace Installers
             Prefabs.Set(move, "_elementTouch", stick.transform);
             Prefabs.Set(view, "_tutorial", new[] {move});
             // The tutorial island that Quest8 turns to, away from the raft, with the exit trigger on it.
-            new GameObject(IslandsGenerator.TUTORIAL_ISLAND).transform.position = new Vector3(0, 0, 40);
+            var island = new GameObject(IslandsGenerator.TUTORIAL_ISLAND);
+            island.transform.position = new Vector3(0, 0, 40);
             var exit = Prefabs.View<ExitFromScene>("ExitFromScene");
-            exit.transform.position = new Vector3(0, 0, 40);
+            exit.transform.position = island.transform.position;
             var trigger = exit.gameObject.AddComponent<BoxCollider>();
             trigger.isTrigger = true;
             trigger.size = new Vector3(4, 4, 4);

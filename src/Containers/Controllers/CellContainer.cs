@@ -69,9 +69,8 @@ namespace Containers.Controllers
         /// </summary>
         public void Put(int i, ThingType thing, int amount)
         {
-            var item = _items.Get(thing);
-            if (i >= Storage.Cells.Length || item == null) return;
-            Storage.Cells[i].Put(item, System.Math.Min(amount, System.Math.Max(item.StackSize, 1)));
+            if (i >= Storage.Cells.Length) return;
+            StackContainer.PutInto(new[] {Storage.Cells[i]}, _items.Get(thing), amount);
         }
     }
 }
