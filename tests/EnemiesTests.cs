@@ -91,11 +91,13 @@ namespace Game.Tests
         public void Melee_hits_the_player()
         {
             var crab = Spawn("Crab", 0f, 2f);
-            var hits = new List<Vector3>();
-            Get<DamageWithPosition>().Listen((k, a, p) => hits.Add(p));
+            var hits = new List<float>();
+            Get<DamageWithPosition>().Listen((k, a, p) => hits.Add(Time.time));
             int before = Health;
-            FrameDriver.Run(1.5f);
-            Assert.NotEmpty(hits);
+            FrameDriver.Run(2.5f);
+            Assert.True(hits.Count >= 2);
+            // Attack speed 1: one hit a second, the wind-up included.
+            Assert.All(hits.Zip(hits.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 0.95f, 1.1f));
             Assert.InRange(Dealt("Crab"), 3 * hits.Count, 6 * hits.Count);
             Assert.Equal(before - Dealt("Crab"), Health);
         }
@@ -154,6 +156,8 @@ namespace Game.Tests
             Get<ListenMarker>().Listen(m => marker = m);
             Get<UnlistenMarker>().Listen(m => removed = m == marker);
             Get<DamageManager>().DoDamage(crab.GetComponentInChildren<AttackerBase>().gameObject, 100f);
+            // A hit during the death animation is no second kill.
+            Assert.False(crab.GetComponent<Mortal>().Damage(100f));
             Assert.False(Anim(crab).GetBool("Alive"));
             Assert.False(Field<UIHealthBarPanel>(crab.GetComponent<Mortal>(), "_healthBar").gameObject.activeSelf);
 

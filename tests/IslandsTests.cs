@@ -153,10 +153,10 @@ namespace Game.Tests
                 return go;
             }
             var fern = Existing(ResType.Fern1, new Vector3(0.5f, 0, 0.5f));
+            var unknown = Existing(ResType.Sulfur, new Vector3(0, 0, 30));
             var iron = Existing(ResType.Iron, new Vector3(-30, 0, 0));
             var far = Existing(ResType.Fern1, new Vector3(90, 0, 0));
             var covered = Existing(ResType.Iron, copper.transform.position + Vector3.right);
-            var unknown = Existing(ResType.Sulfur, new Vector3(0, 0, 30));
             Get<SpawingResOnIslandManager>().CreateResFromObjectsOnScene(Vector3.zero);
             FrameDriver.Step();
             Assert.False(covered);

@@ -203,6 +203,9 @@ namespace Game.Tests
             Assert.Equal(2, Count("Wood"));
             Assert.Contains("building.upgrade", AnalyticsService.Sent);
             Assert.True(Shown<CraftUpgradableManager>());
+            station.Data[0].Value = 2;
+            Win.Window<PanelWindow<ICrafting>>().Fire();
+            Assert.False(Field<UISimpleButton>(view, "_upgrade").gameObject.activeSelf);
         }
 
         [Theory]

@@ -70,6 +70,8 @@ namespace Game.Tests
         {
             new GameObject("Stray").tag = "Item";
             Start();
+            var steps = new List<string>();
+            Get<TutorialStepDone>().Listen(steps.Add);
             Assert.Null(GameObject.Find("Stray"));
             var text = Field<Text>(Get<UITutorialView>().GetComponentInChildren<UITutorialText>(), "_text");
             var finger = Object.FindObjectOfType<TutorMoveFingerRotate>();
@@ -81,6 +83,7 @@ namespace Game.Tests
             FrameDriver.Run(1f);
             Assert.Equal(start, player.position);
             AssertFaces(box.position);
+            Assert.Equal(new[] {"Look"}, steps);
 
             Get<UIStick>().OnPointerDown(null);
             Assert.Equal((string.Empty, false), (text.text, finger.gameObject.activeSelf));

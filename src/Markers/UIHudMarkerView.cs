@@ -285,11 +285,11 @@ namespace Markers
         }
 
         /// <summary>
-        /// While an attack is on, pause signals are ignored so attack hiding is not undone.
+        /// While an attack is on, pause signals are only recorded so attack hiding is not undone.
         /// </summary>
         private void Pause(bool pause) {
-            if (_isAttack) return;
             _isPause = pause;
+            if (_isAttack) return;
             foreach (var marker in _markers) {
                 if (pause) DisableMarker(marker.Uid, true);
                 else DrawMarker(marker);
@@ -364,9 +364,9 @@ namespace Markers
             else if (marker.IsAlwaysVisible) {
                 _uiDirection = _vector3 - _uiPointer.UiPosition;
                 _uiDirection.z = 0;
-                // Example: circle 100 and offset 25 (both squared) gives a factor of 4; any offset
+                // Example: circle 100 and offset 25 (both squared) gives a factor of 2; any offset
                 // past the circle keeps factor 1.
-                _vectorLenght = _uiDirection.sqrMagnitude > _circleRad ? 1 : _circleRad / _uiDirection.sqrMagnitude;
+                _vectorLenght = _uiDirection.sqrMagnitude > _circleRad ? 1 : Mathf.Sqrt(_circleRad / _uiDirection.sqrMagnitude);
                 _vector3 = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
                 _vector3 = UiPointer.ClampVector(_vector3, _vector3Min, _vector3Max);
 
@@ -437,7 +437,7 @@ namespace Markers
 
         private string Timer(long time) {
             if (time <= 0) return string.Empty;
-            var result = TimeUtil.GetHMSFromSecons(time);
+            var result = TimeUtil.GetHMSFromSecons(time / System.TimeSpan.TicksPerSecond);
             return result;
         }
 

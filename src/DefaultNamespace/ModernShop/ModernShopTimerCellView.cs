@@ -60,7 +60,7 @@ namespace DefaultNamespace.ModernShop
                     // taken twice.
                     _timer.Activate();
                     _button.Deactivate();
-                    string hms = TimeUtil.GetHMSFromSecons(endTimerDegree);
+                    string hms = TimeUtil.GetHMSFromSecons(endTimerDegree / TimeSpan.TicksPerSecond);
                     _timer.text = hms;
                 }
                 _updateTime = Time.time + 0.5f;

@@ -220,9 +220,9 @@ namespace DefaultNamespace.ModernShop
             if (index < _cells.Count && _cells[index] != null)
             {
                 _cells[index].Unlisten();
+                Destroy(_cells[index].gameObject);
+                _cells.RemoveAt(index);
             }
-            
-            Destroy(_cells[index].gameObject);
         }
 
         public void CreateCell(int line, TypeModernShopCell type, string icon, string name, string description, List<Item> items, List<int> quantity, string price, Action<string> onClick, string marketUid, TypeRibbon typeRibbon, bool forVideo)

@@ -228,7 +228,7 @@ namespace DefaultNamespace.Tutorial
             {
                 var dir = component.transform.position - transform.position;
                 var ray = new Ray(transform.position, dir);
-                var hits = Physics.RaycastAll(ray);
+                var hits = Physics.RaycastAll(ray, dir.magnitude);
                 var allow = true;
                 foreach (var hit in hits)
                 {

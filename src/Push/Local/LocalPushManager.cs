@@ -54,8 +54,7 @@ namespace Push.Local
                 var random = new Random();
                 var pushIndex = random.Next(_settings.PushCount);
                 
-                // Sends an empty title and message; the random index is not used.
-                _controller.SendPushInHour(id, string.Empty, string.Empty, hour);
+                _controller.SendPushInHour(id, Application.productName, _localizationManager.Get("LocalPush", pushIndex.ToString()), hour);
             }
         }
 

@@ -72,15 +72,15 @@ namespace Survival.Activities
 
         protected void Hit(Item item)
         {
-            // A new swing clears a previous Disable, so the pending hit of this swing can apply.
-            _isDisable = false;
-
             // A nonzero timer id means the attack cooldown is running. The timer's end signal
             // resets it through EndAttack.
             if (_timerId != 0 || _isUse)
             {
                 return;
             }
+
+            // A new swing clears a previous Disable, so the pending hit of this swing can apply.
+            _isDisable = false;
 
             DoActual(item);
 

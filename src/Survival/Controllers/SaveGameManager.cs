@@ -114,8 +114,7 @@ namespace Survival.Controllers
             _scoreItemsForGameOver = scoreItemsForGameOver;
             _healthRegenerationSettings = healthRegenerationSettings;
             _items = items;
-            // The static quit event keeps this instance subscribed; Dispose removes the unload and
-            // pause listeners only.
+            // Dispose removes the quit, unload and pause listeners.
             SurvivalInstaller.OnQuit += SurvivalInstallerOnOnQuit;
             _worldTime = _observerManager.GetObserver<float>("WorldTime");
             _totalPlayerTime = _observerManager.GetObserver<float>("TotalPlayerTime");
@@ -134,6 +133,7 @@ namespace Survival.Controllers
             Save();
             _unLoadLevel.Unlisten(Dispose);
             _pause.Unlisten(OnPause);
+            SurvivalInstaller.OnQuit -= SurvivalInstallerOnOnQuit;
         }
 
         private void SurvivalInstallerOnOnQuit()
@@ -503,7 +503,7 @@ namespace Survival.Controllers
                 }
                 
                 var stat = _statisticsManager.GetGlobalEntry("player.gameLaunch");
-                if (stat != null && stat.Count > 0)
+                if (stat == null || stat.Count == 0)
                     DOVirtual.DelayedCall(0.5f, ()=> _tutorialStepDone.Fire("Look"));
             }
             _statisticsInc.Fire("player.gameLaunch");

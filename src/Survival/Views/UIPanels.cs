@@ -168,6 +168,15 @@ namespace Survival.Views
                 BonusNextLevel = nextLevel;
                 Bonuses = bonuses;
             }
+
+            /// <summary>
+            /// The upgrade button, shown while a next level remains.
+            /// </summary>
+            public void ShowUpgrade(bool show)
+            {
+                if (show) _upgrade.Activate();
+                else _upgrade.Deactivate();
+            }
         }
     }
 }

@@ -248,12 +248,13 @@ namespace Survival.Islands.ResOnIsland
 
             var colliders = UnityEngine.Physics.OverlapSphere(islandCenter, 70,
                 UnityEngine.LayerMask.GetMask("ResOnIslandExisting")).ToList();
-            // The arrays are sized before overlapping objects are removed. The filtered list is
-            // never longer, so every index i stays in range.
+            // The arrays and the object list are sized before overlapping objects are removed. The
+            // filtered list is never longer, so every index i stays in range; a skipped object
+            // leaves its index empty.
             _markersForExisting = new Markers.Models.Marker[colliders.Count];
             _clicksForExisting = new int[colliders.Count];
             _remainingResForExisting = new int[colliders.Count];
-            _resObjectsOnIslandExisting = new List<GameObject>();
+            _resObjectsOnIslandExisting = new List<GameObject>(new GameObject[colliders.Count]);
 
             // This must run after Create has spawned its resources. Scene objects within 1.8 of a
             // spawned resource are destroyed, so the two never overlap.
@@ -280,7 +281,7 @@ namespace Survival.Islands.ResOnIsland
                 // Moving the object to the "ResOnIsland" layer makes later overlap checks treat it
                 // as a resource.
                 colliders[i].gameObject.layer = LayerMask.NameToLayer("ResOnIsland");
-                _resObjectsOnIslandExisting.Add(colliders[i].gameObject);
+                _resObjectsOnIslandExisting[i] = colliders[i].gameObject;
                 // Each scene object starts with the full SummaryResForTake on every load.
                 _remainingResForExisting[i] = res.SummaryResForTake;
 

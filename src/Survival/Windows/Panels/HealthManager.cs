@@ -241,8 +241,8 @@ namespace Survival.Windows.Panels
                     break;
 
                 default:
-                    // Any result other than Complete locks a button; every type but Hunger, Health
-                    // included, locks the thirst button.
+                    // Any result other than Complete locks the hunger or thirst button; health has
+                    // none to lock.
                     ButtonLocked(type);
                     break;
             }
@@ -253,7 +253,7 @@ namespace Survival.Windows.Panels
             if (_view == null) return;
             if (type == RestoringType.Hunger)
                 _view.HungerRestoringLocked();
-            else _view.ThirstRestoringLocked();
+            else if (type == RestoringType.Thirst) _view.ThirstRestoringLocked();
         }
     }
 }

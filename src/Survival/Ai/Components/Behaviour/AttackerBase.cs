@@ -61,9 +61,9 @@ namespace Survival.Ai.Components.Behaviour
                     return;
                 }
 
-                // The cooldown is counted in poll ticks, not seconds. For example, speed 1 gives
-                // 1s, and (1 - 0.3) / 0.05 gives 14 ticks. Together with the 0.3s delay, one
-                // attack happens about every second.
+                // The cooldown is counted in poll ticks, not seconds, from the end of the delay.
+                // For example, speed 1 gives 1s, and (1 - 0.3) / 0.05 gives 14 ticks. Together
+                // with the 0.3s delay, one attack happens about every second.
                 _coolDown = (_timeForAttack - _attackDelay) / _timeCheck;
 
                 _inAttack = true;
@@ -129,7 +129,7 @@ namespace Survival.Ai.Components.Behaviour
                 return;
             }
 
-            if (_coolDown > 0)
+            if (_coolDown > 0 && !_inAttack)
             {
                 _coolDown--;
             }

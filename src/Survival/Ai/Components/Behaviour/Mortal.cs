@@ -47,8 +47,8 @@ namespace Survival.Ai.Components.Behaviour
 
         public bool Damage(float damage)
         {
-            // A disabled component ignores damage and reports that it did not kill.
-            if (!enabled)
+            // A disabled or already dying component ignores damage and reports that it did not kill.
+            if (!enabled || _health <= 0)
             {
                 return false;
             }
@@ -58,7 +58,6 @@ namespace Survival.Ai.Components.Behaviour
             _health -= damage;
             _animator.GetHit();
 
-            // Hits after death go below 0 and restart Die, because only enabled is checked.
             if (_health <= 0)
             {
                 _healthBar.Show(false);

@@ -54,10 +54,8 @@ namespace Survival.Ai.Components.Behaviour
                 // place.
                 if (_sqrStopDistance < distance)
                 {
-                    // dir / distance divides by the squared length, so the offset is
-                    // _sqrStopDistance / |dir|. For example, with a stop distance of 0.5 and the
-                    // player 5 away, the point sits 0.05 short of the player, not 0.5.
-                    Vector3 point = target - (dir / distance) * _sqrStopDistance;
+                    // The point sits the stop distance short of the player, e.g. 0.5 short.
+                    Vector3 point = target - dir.normalized * _stopDistance;
                     _controller.Point = point;
                 }
             }

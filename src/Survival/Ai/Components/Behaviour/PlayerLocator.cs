@@ -78,9 +78,8 @@ namespace Survival.Ai.Components.Behaviour
 
             if (allowed)
             {
-                // The same squared-length offset as in Persecutor. With a stop radius of 0.5 and a
-                // distance of 5, the point is 0.05 short of the player.
-                Vector3 point = target - (dir / distance) * _sqrStopRadius;
+                // The same offset as in Persecutor: the point is the stop radius short of the player.
+                Vector3 point = target - dir.normalized * _stopRadius;
                 _locatorController.LocateTarget = point;
             }
 
