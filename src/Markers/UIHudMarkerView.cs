@@ -39,11 +39,11 @@ namespace Markers
         private Transform _player;
         private Vector3 _lookDirection;
         private Vector3 _uiDirection;
-        private Vector3 _vector3;
-        private Vector3 _vector3Max;
-        private Vector3 _vector3Min;
-        private float _vectorLenght;
-        private float _circleRad;
+        private Vector3 _screenPosition;
+        private Vector3 _clampMax;
+        private Vector3 _clampMin;
+        private float _offsetScale;
+        private float _sqrCircleRadius;
         private float _dot;
 
         private bool _update;
@@ -77,13 +77,13 @@ namespace Markers
             // The clamp box and circle radius are derived once from the marker size; a later
             // change to the panel height is not picked up.
             var rad = _marker.Size / 2;
-            _vector3Max = _uiPointer.UiPosition +
+            _clampMax = _uiPointer.UiPosition +
                           new Vector3(_uiPointer.UiPosition.x - rad, _uiPointer.UiPosition.y - rad, 0);
-            _vector3Min = _uiPointer.UiPosition -
+            _clampMin = _uiPointer.UiPosition -
                           new Vector3(_uiPointer.UiPosition.x - rad, _uiPointer.UiPosition.y - rad, 0);
             // Squared length, compared against squared screen offsets in DrawMarker so no square
             // root is needed.
-            _circleRad = (_vector3Max - _uiPointer.UiPosition).sqrMagnitude;
+            _sqrCircleRadius = (_clampMax - _uiPointer.UiPosition).sqrMagnitude;
 
             transform.SetParent(_controlsPanel.transform);
             transform.SetSiblingIndex(2);
@@ -223,7 +223,7 @@ namespace Markers
                 // Island markers ignore draw distance and are shown only while the player is in
                 // free water.
                 if (marker.NewRomb.Contains("island")) {
-                    if ((Position)_playerPosition.Value != Position.FreeWater)
+                    if (_playerPosition.Value != Position.FreeWater)
                         DisableMarker(marker.Uid, false);
                     else
                         DrawMarker(marker);
@@ -242,7 +242,7 @@ namespace Markers
                 else {
                     if (dist > marker.DrawDistance) {
                         if (marker.MarkerType == Marker.Type.Normal || (marker.MarkerType == Marker.Type.Bubble &&
-                                                                        ((Position)_playerPosition.Value !=
+                                                                        (_playerPosition.Value !=
                                                                          Position.FreeWater ||
                                                                          GetTimer(marker) == " "))) {
                             DisableMarker(marker.Uid, false);
@@ -314,68 +314,68 @@ namespace Markers
         /// panel really changes state.
         /// </summary>
         private void DisableMarker(string uid, bool withArrow) {
-            var obj = _objects[uid];
+            var panel = _objects[uid];
 
-            if (obj == null) return;
+            if (panel == null) return;
 
-            if (obj.gameObject.activeSelf) {
-                obj.Deactivate();
+            if (panel.gameObject.activeSelf) {
+                panel.Deactivate();
                 _needUpdateInterface = true;
             }
 
             if (withArrow)
-                obj.ShowArrow(false);
+                panel.ShowArrow(false);
         }
 
         private void DrawMarker(Marker marker) {
             if (marker == null) return;
-            var obj = _objects[marker.Uid];
+            var panel = _objects[marker.Uid];
 
-            if (obj == null) return;
+            if (panel == null) return;
 
             if (_player == null) return;
 
-            obj.ShowArrow(true);
+            panel.ShowArrow(true);
 
-            _vector3 = _uiPointer.WorldToScreenPoint(marker.Position);
+            _screenPosition = _uiPointer.WorldToScreenPoint(marker.Position);
             _lookDirection = marker.Position - _player.position;
             // A positive dot means the marker is in front of the camera.
             _dot = Vector3.Dot(_player.forward, _lookDirection.normalized);
 
             if (_dot > 0) {
-                if (!obj.gameObject.activeSelf) {
-                    obj.Activate();
+                if (!panel.gameObject.activeSelf) {
+                    panel.Activate();
                     _needUpdateInterface = true;
                 }
 
-                obj.SetPosition(_vector3);
+                panel.SetPosition(_screenPosition);
 
                 if (marker.Scale != 1) {
-                    obj.Scale(marker.Scale);
+                    panel.Scale(marker.Scale);
                 }
 
                 if (marker.MarkerType == Marker.Type.Bubble) {
                     var result = GetTimer(marker);
                     if (marker.Uid != _selectedMarker)
                         _objects[marker.Uid].DoFlash(result.Equals(string.Empty));
-                    obj.SetTimer(result, NormalTime(marker));
+                    panel.SetTimer(result, NormalTime(marker));
                 }
             }
             else if (marker.IsAlwaysVisible) {
-                _uiDirection = _vector3 - _uiPointer.UiPosition;
+                _uiDirection = _screenPosition - _uiPointer.UiPosition;
                 _uiDirection.z = 0;
                 // Example: circle 100 and offset 25 (both squared) gives a factor of 2; any offset
                 // past the circle keeps factor 1.
-                _vectorLenght = _uiDirection.sqrMagnitude > _circleRad ? 1 : Mathf.Sqrt(_circleRad / _uiDirection.sqrMagnitude);
-                _vector3 = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
-                _vector3 = UiPointer.ClampVector(_vector3, _vector3Min, _vector3Max);
+                _offsetScale = _uiDirection.sqrMagnitude > _sqrCircleRadius ? 1 : Mathf.Sqrt(_sqrCircleRadius / _uiDirection.sqrMagnitude);
+                _screenPosition = _uiPointer.UiPosition - _uiDirection * _offsetScale;
+                _screenPosition = UiPointer.ClampVector(_screenPosition, _clampMin, _clampMax);
 
-                if (!obj.gameObject.activeSelf) {
-                    obj.Activate();
+                if (!panel.gameObject.activeSelf) {
+                    panel.Activate();
                     _needUpdateInterface = true;
                 }
 
-                obj.SetPosition(_vector3);
+                panel.SetPosition(_screenPosition);
 
                 if (marker.MarkerType == Marker.Type.Bubble) {
                     var result = GetTimer(marker);
@@ -385,8 +385,8 @@ namespace Markers
                 }
             }
             else {
-                if (obj.gameObject.activeSelf) {
-                    obj.Deactivate();
+                if (panel.gameObject.activeSelf) {
+                    panel.Deactivate();
                     _needUpdateInterface = true;
                 }
             }
@@ -437,8 +437,7 @@ namespace Markers
 
         private string Timer(long time) {
             if (time <= 0) return string.Empty;
-            var result = TimeUtil.GetHMSFromSecons(time / System.TimeSpan.TicksPerSecond);
-            return result;
+            return TimeUtil.GetHMSFromSeconds(time / System.TimeSpan.TicksPerSecond);
         }
 
         private class Data {

@@ -132,10 +132,10 @@ namespace Markers
         /// <summary>
         /// Animator parameters are not set on an inactive object, so the call is skipped then.
         /// </summary>
-        public void DoFlash(bool cond)
+        public void DoFlash(bool flash)
         {
             if(!gameObject.activeInHierarchy) return;
-            _animator.SetBool(Flash, cond);
+            _animator.SetBool(Flash, flash);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Acme.Utils
         /// <summary>
         /// "HH:MM:SS" of a time span in seconds; hours are not wrapped at a day.
         /// </summary>
-        public static string GetHMSFromSecons(long time)
+        public static string GetHMSFromSeconds(long time)
         {
             var span = TimeSpan.FromSeconds(time);
             return $"{(int) span.TotalHours:00}:{span.Minutes:00}:{span.Seconds:00}";

@@ -79,8 +79,7 @@ namespace DefaultNamespace.ModernShop
 
         public List<ModernShopCell> GetCells(int indexRubric, int line)
         {
-            var all = _modernShop[indexRubric].Cells;
-            return all.FindAll(x => x.Line == line);
+            return _modernShop[indexRubric].Cells.FindAll(x => x.Line == line);
         }
 
         public List<ModernShopCell> GetCellsInRubric(TypeModernShopRubric rubricType)

@@ -230,30 +230,30 @@ namespace DefaultNamespace.ModernShop
                 List<ModernShopCell> cells = _data.GetCells(index, i);
                 for (int j = 0; j < cells.Count; j++)
                 {
-                    IAPItem cell = _iaPsData.Get(cells[j].Uid);
-                    if (cell == null)
+                    IAPItem iapItem = _iaPsData.Get(cells[j].Uid);
+                    if (iapItem == null)
                     {
                         Debug.LogError($"не найден uid покупки таблицы Iapdatabase {cells[j].Uid}");
                         continue;
                     }
 
-                    List<Item> res = new List<Item>();
+                    List<Item> items = new List<Item>();
                     List<int> quantity = new List<int>();
-                    for (int k = 0; k < cell.Rewards.Length; k++)
+                    for (int k = 0; k < iapItem.Rewards.Length; k++)
                     {
-                        res.Add(_itemsData.Get(cell.Rewards[k].Product.Uid));
-                        quantity.Add(cell.Rewards[k].Amount);
+                        items.Add(_itemsData.Get(iapItem.Rewards[k].Product.Uid));
+                        quantity.Add(iapItem.Rewards[k].Amount);
                     }
 
-                    string price = _market.Price(cell.Uid);
-                    string name = _localization.Get(cell.name_lang_key).ToUpper();
-                    string description = string.IsNullOrEmpty(cell.Text)
+                    string price = _market.Price(iapItem.Uid);
+                    string name = _localization.Get(iapItem.name_lang_key).ToUpper();
+                    string description = string.IsNullOrEmpty(iapItem.Text)
                         ? string.Empty
-                        : _localization.Get(cell.Text);
+                        : _localization.Get(iapItem.Text);
                     // Zero cost marks the watch-a-video offer.
-                    var isFree = cell.inapp_cost == 0;
-                    _view.CreateCell(i, cells[j].Type, cell.Icon_id, name, description, res, quantity, price,
-                        OnCellClick, cell.Uid, cells[j].Ribbon, isFree);
+                    var isFree = iapItem.inapp_cost == 0;
+                    _view.CreateCell(i, cells[j].Type, iapItem.Icon_id, name, description, items, quantity, price,
+                        OnCellClick, iapItem.Uid, cells[j].Ribbon, isFree);
                 }
             }
         }
@@ -328,13 +328,13 @@ namespace DefaultNamespace.ModernShop
         }
 
         /// <summary>
-        /// txt is the popup uid; the video plays only after the player confirms.
+        /// The video plays only after the player confirms the popup named by popupUid.
         /// </summary>
-        private void ForVideo(Goods goods, string txt)
+        private void ForVideo(Goods goods, string popupUid)
         {
             YesNoPopupManager.Data data = new YesNoPopupManager.Data
             {
-                Uid = txt,
+                Uid = popupUid,
                 OnYes = () => { OnVideoOk(goods); }
             };
             _transitions.YesNo.Fire(data);
@@ -391,9 +391,9 @@ namespace DefaultNamespace.ModernShop
         /// <summary>
         /// Any dublon reward also disables advertising, even for free offers.
         /// </summary>
-        private void AddDublonsOnGameOver(Goods obj)
+        private void AddDublonsOnGameOver(Goods goods)
         {
-            foreach (var valuable in obj.Reward)
+            foreach (var valuable in goods.Reward)
             {
                 if (valuable.Product.Uid.Equals("Dublon"))
                 {

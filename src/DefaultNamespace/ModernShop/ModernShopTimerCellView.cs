@@ -45,10 +45,10 @@ namespace DefaultNamespace.ModernShop
                 // The end time is stored in DateTime ticks; the free-dublons click handler in
                 // ModernShopManager writes it.
                 long endTimer = _dataService.GetLong("EndTimer.FreeDublons");
-                long endTimerDegree = endTimer - DateTime.Now.Ticks;
+                long remainingTicks = endTimer - DateTime.Now.Ticks;
                 // Once the stored end time has passed, including when none was ever stored, the
                 // offer shows as free and clickable.
-                if (endTimerDegree < 0)
+                if (remainingTicks < 0)
                 {
                     _timer.Deactivate();
                     _button.Activate();
@@ -60,8 +60,7 @@ namespace DefaultNamespace.ModernShop
                     // taken twice.
                     _timer.Activate();
                     _button.Deactivate();
-                    string hms = TimeUtil.GetHMSFromSecons(endTimerDegree / TimeSpan.TicksPerSecond);
-                    _timer.text = hms;
+                    _timer.text = TimeUtil.GetHMSFromSeconds(remainingTicks / TimeSpan.TicksPerSecond);
                 }
                 _updateTime = Time.time + 0.5f;
             }

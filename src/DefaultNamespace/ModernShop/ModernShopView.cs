@@ -308,8 +308,8 @@ namespace DefaultNamespace.ModernShop
             var cell = Instantiate(_typeAndCells.First(x => x.Type == TypeModernShopCell.Mail).Cell, _placeForLines, false);
             var mailCell = (MailCell) cell;
 
-            var getString = _localization.Get("IslandReward.Take");
-            mailCell.Set(item, quantity, name, getString);
+            var takeText = _localization.Get("IslandReward.Take");
+            mailCell.Set(item, quantity, name, takeText);
 
             // Inactive mail cells are shown but never get a click handler.
             if (isActive)
