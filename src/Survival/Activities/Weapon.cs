@@ -24,7 +24,7 @@ namespace Survival.Activities
     {
         private readonly WeaponModels _weaponsDB;
         private readonly DamageManager _damageManager;
-        protected readonly ArmsDrawer ajm;
+        protected readonly ArmsDrawer _arms;
         private readonly GameTimer _gameTimer;
         private readonly EndGameTimer _endGameTimer;
         private readonly StackContainer _belt;
@@ -46,7 +46,7 @@ namespace Survival.Activities
         {
             _weaponsDB = weaponModels;
             _damageManager = damageManager;
-            ajm = arms;
+            _arms = arms;
             _gameTimer = gameTimer;
             _endGameTimer = endGameTimer;
             _belt = belt;
@@ -88,7 +88,7 @@ namespace Survival.Activities
             // period whether or not anything is hit.
             _timerId = _gameTimer.StartWithoutSave(_timeForAttack, true);
             UpdateAudioData(item.Uid.Uid);
-            ajm.UseWeapon(item.Uid.Uid, HitEnemy, PlayRandomInAudio);
+            _arms.UseWeapon(item.Uid.Uid, HitEnemy, PlayRandomInAudio);
             _useItem = item.Uid.Uid;
             _isUse = true;
         }
@@ -110,9 +110,9 @@ namespace Survival.Activities
             }
 
             // Damage is uniform in [min, max). For example, 5 to 10 gives values such as 7.3.
-            float _damage = UnityEngine.Random.Range(_damageMin, _damageMax);
+            float damage = UnityEngine.Random.Range(_damageMin, _damageMax);
 
-            _damageManager.DoDamage(_coll.gameObject, _damage);
+            _damageManager.DoDamage(_coll.gameObject, damage);
             UseItem();
             PlayRandomActionAudio();
         }

@@ -70,10 +70,10 @@ namespace Survival.Ai.Enemy
                 _mover.Pause = value;
                 _locator.Pause = value;
                 // A ranged attacker's own Pause also reaches its bullets.
-                var range = _attacker as RangeAttacker;
-                if (range != null)
+                var rangeAttacker = _attacker as RangeAttacker;
+                if (rangeAttacker != null)
                 {
-                    range.Pause = value;
+                    rangeAttacker.Pause = value;
                 }
                 else
                 {
@@ -86,7 +86,7 @@ namespace Survival.Ai.Enemy
         /// Polled by the mover every frame: switches between the random walk and the chase when
         /// the locator's answer changed.
         /// </summary>
-        public void CheckMoveActity()
+        public void CheckMoveActivity()
         {
             bool chase = _alive && _locate;
             if (chase == _chasing)

@@ -23,7 +23,7 @@ namespace Survival.Ai.Components.Behaviour
         [SerializeField]
         private float _range = 2f;
 
-        private float _sqrDistance;
+        private float _sqrRange;
         private float _reaction;
         private IAlive _alive;
 
@@ -96,7 +96,7 @@ namespace Survival.Ai.Components.Behaviour
         {
             // Requires a scene object named "Player". Start throws if it is absent.
             _player = GameObject.Find("Player").GetComponent<Transform>();
-            _sqrDistance = _range * _range;
+            _sqrRange = _range * _range;
         }
 
         public void SetEnable(bool enable)
@@ -106,7 +106,7 @@ namespace Survival.Ai.Components.Behaviour
 
         private void OnEnable()
         {
-            _sqrDistance = _range * _range;
+            _sqrRange = _range * _range;
             // The first poll waits _reaction seconds, which gives a delay before a freshly enabled
             // enemy attacks.
             InvokeRepeating("CanAttack", _reaction, _timeCheck);
@@ -136,10 +136,9 @@ namespace Survival.Ai.Components.Behaviour
 
             if (_player != null)
             {
-                float distance = (_player.position - transform.position).sqrMagnitude;
-                // Squared distances avoid a square root. _sqrDistance is range squared.
-                bool attack = _sqrDistance > distance;
-                Attacking = attack;
+                float sqrDistance = (_player.position - transform.position).sqrMagnitude;
+                // Squared distances avoid a square root.
+                Attacking = _sqrRange > sqrDistance;
             }
             else
             {

@@ -67,7 +67,7 @@ namespace Survival.Ai.Components.Behaviour
         {
             // This is polled every frame before the pause checks, so the controller keeps running
             // while movement is paused.
-            _controller.CheckMoveActity();
+            _controller.CheckMoveActivity();
 
             if (_pause || !_inMove || !_character.enabled)
             {
@@ -85,15 +85,15 @@ namespace Survival.Ai.Components.Behaviour
 
         private void Move()
         {
-            Vector3 hit = _point;
-            Vector3 dir = hit - transform.position;
+            Vector3 target = _point;
+            Vector3 dir = target - transform.position;
 
             // Squared distance against _minDistance squared. Arrival stops motion without moving
             // this frame.
-            bool allowed = Vector3.SqrMagnitude(dir) < _minSqrDistance;
-            SetMotion(!allowed);
+            bool arrived = Vector3.SqrMagnitude(dir) < _minSqrDistance;
+            SetMotion(!arrived);
 
-            if (allowed)
+            if (arrived)
             {
                 return;
             }
@@ -103,7 +103,7 @@ namespace Survival.Ai.Components.Behaviour
             dir = (dir.normalized * _speed + Vector3.down * GRAVITY);
             // Looking at a point at the enemy's own height keeps it upright when the target is
             // above or below it.
-            transform.LookAt(new Vector3(hit.x, transform.position.y, hit.z));
+            transform.LookAt(new Vector3(target.x, transform.position.y, target.z));
             _character.Move(dir * Time.deltaTime);
         }
 

@@ -48,11 +48,11 @@ namespace Survival.Ai.Components.Behaviour
             {
                 Vector3 target = _player.position;
                 Vector3 dir = target - transform.position;
-                float distance = dir.sqrMagnitude;
+                float sqrDistance = dir.sqrMagnitude;
 
                 // No new point is set inside the stop distance, so the previous target stays in
                 // place.
-                if (_sqrStopDistance < distance)
+                if (_sqrStopDistance < sqrDistance)
                 {
                     // The point sits the stop distance short of the player, e.g. 0.5 short.
                     Vector3 point = target - dir.normalized * _stopDistance;

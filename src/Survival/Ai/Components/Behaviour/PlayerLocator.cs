@@ -70,20 +70,20 @@ namespace Survival.Ai.Components.Behaviour
 
             Vector3 target = _player.position;
             Vector3 dir = target - transform.position;
-            float distance = dir.sqrMagnitude;
+            float sqrDistance = dir.sqrMagnitude;
 
             // Inside the stop radius Locate becomes false, the same as when the player is out of
             // range.
-            bool allowed = _sqrStartRadius > distance && _sqrStopRadius < distance;
+            bool inRange = _sqrStartRadius > sqrDistance && _sqrStopRadius < sqrDistance;
 
-            if (allowed)
+            if (inRange)
             {
                 // The same offset as in Persecutor: the point is the stop radius short of the player.
                 Vector3 point = target - dir.normalized * _stopRadius;
                 _locatorController.LocateTarget = point;
             }
 
-            _locatorController.Locate = allowed;
+            _locatorController.Locate = inRange;
         }
     }
 }

@@ -7,6 +7,6 @@ namespace Survival.Ai.Components.Interfaces
     {
         bool InMove { set; }
 
-        void CheckMoveActity();
+        void CheckMoveActivity();
     }
 }
