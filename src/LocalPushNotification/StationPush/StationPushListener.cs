@@ -30,7 +30,7 @@ namespace LocalPushNotification.StationPush
 
         [Inject] private JourneyManager _journeyManager;
 
-        [Inject] private PushManager _pushController;
+        [Inject] private PushManager _pushManager;
         [Inject] private LocalizationManager _localization;
         [Inject] private AdvertiseShow _advertiseShow;
 
@@ -44,7 +44,7 @@ namespace LocalPushNotification.StationPush
                 OnPause();
             else
             {
-                _pushController.Controller.CancelAllPush();
+                _pushManager.Controller.CancelAllPush();
                 _advertiseShow.IsAdvertiseShowNow = false;
             }
         }
@@ -68,7 +68,7 @@ namespace LocalPushNotification.StationPush
         private void OnPause()
         {
             Debug.Log($"[Raft] IS ADV SHOW= {_advertiseShow.IsAdvertiseShowNow}");
-            _pushController.Controller.CancelAllPush();
+            _pushManager.Controller.CancelAllPush();
             if (_advertiseShow.IsAdvertiseShowNow)
             {
                 return;
@@ -88,14 +88,14 @@ namespace LocalPushNotification.StationPush
 
         private void CreateStationsPush()
         {
-            if (_stationManager == null || _pushController == null) return;
+            if (_stationManager == null || _pushManager == null) return;
             var times = _stationManager.GetStationTimes();
             if (times == null || times.Count == 0) return;
             var id = STATION_PUSH_ID;
             // At most 10 stations are handled; radar entries use their own id and do not advance
             // the station id, so ids 100 to 109 stay below STUDY_PUSH_ID.
-            var counter = Mathf.Min(10, times.Count);
-            for (var i = 0; i < counter; i++)
+            var count = Mathf.Min(10, times.Count);
+            for (var i = 0; i < count; i++)
             {
                 if (times[i].StationName == "Radar")
                 {
@@ -107,14 +107,14 @@ namespace LocalPushNotification.StationPush
                 Debug.Log($"[Raft] push station time = {times[i].Time}");
                 Debug.Log($"[Raft] push station item = {times[i].Receipt}");
                 
-                var str = _localization.Get("StationPush." + times[i].StationName, "1", true);
+                var message = _localization.Get("StationPush." + times[i].StationName, "1", true);
 
                 // Treats the literal "Exception" as the sign that the key has no localization and
                 // falls back to the recipe name.
-                if (str != "Exception")
+                if (message != "Exception")
                 {
-                    _pushController.Controller.CancelPush(id);
-                    _pushController.Controller.SendPush(id, _localization.Get("Station.Manufacture", times[i].StationName), str, times[i].Time);
+                    _pushManager.Controller.CancelPush(id);
+                    _pushManager.Controller.SendPush(id, _localization.Get("Station.Manufacture", times[i].StationName), message, times[i].Time);
                     id++;
                 }
                 else
@@ -122,10 +122,10 @@ namespace LocalPushNotification.StationPush
                     var receipt = times[i].Receipt;
                     if (string.IsNullOrEmpty(receipt)) continue;
 
-                    var stationName = _localization.Get(receipt, "Name");
-                    if (stationName == "Exception") continue;
-                    _pushController.Controller.CancelPush(id);
-                    _pushController.Controller.SendPush(id, _localization.Get("Station.Manufacture", times[i].StationName), stationName + " - " + _localization.Get("StationPush.Other"), times[i].Time);
+                    var recipeName = _localization.Get(receipt, "Name");
+                    if (recipeName == "Exception") continue;
+                    _pushManager.Controller.CancelPush(id);
+                    _pushManager.Controller.SendPush(id, _localization.Get("Station.Manufacture", times[i].StationName), recipeName + " - " + _localization.Get("StationPush.Other"), times[i].Time);
                     id++;
                 }
             }
@@ -133,20 +133,20 @@ namespace LocalPushNotification.StationPush
 
         private void CreateStudyPush()
         {
-            var studyTimers = _craftStudied.GetStudyTimer();
-            if (studyTimers == null) return;
-            _pushController.Controller.CancelPush(STUDY_PUSH_ID);
-            Debug.Log($"[Raft] push study name = {_localization.Get(studyTimers.Receipt, "Name")}");
-            Debug.Log($"[Raft] push study time = {studyTimers.Time}");
-            _pushController.Controller.SendPush(STUDY_PUSH_ID, _localization.Get("Craft", "StudyInProgress"),  _localization.Get(studyTimers.Receipt, "Name") + " - " + _localization.Get("StudyPush"), studyTimers.Time);
+            var studyTimer = _craftStudied.GetStudyTimer();
+            if (studyTimer == null) return;
+            _pushManager.Controller.CancelPush(STUDY_PUSH_ID);
+            Debug.Log($"[Raft] push study name = {_localization.Get(studyTimer.Receipt, "Name")}");
+            Debug.Log($"[Raft] push study time = {studyTimer.Time}");
+            _pushManager.Controller.SendPush(STUDY_PUSH_ID, _localization.Get("Craft", "StudyInProgress"),  _localization.Get(studyTimer.Receipt, "Name") + " - " + _localization.Get("StudyPush"), studyTimer.Time);
         }
 
         private void CreateRadarPush(long time)
         {
             Debug.Log($"[Raft] push radar time = {time}");
             Debug.Log($"[Raft] push radar string = {_localization.Get("Map", "Name")}, {_localization.Get("MapResearchPush")}");
-            _pushController.Controller.CancelPush(RADAR_PUSH_ID);
-            _pushController.Controller.SendPush(RADAR_PUSH_ID, _localization.Get("Map","Name"),
+            _pushManager.Controller.CancelPush(RADAR_PUSH_ID);
+            _pushManager.Controller.SendPush(RADAR_PUSH_ID, _localization.Get("Map","Name"),
                 _localization.Get("MapResearchPush"), time);
         }
 
@@ -156,8 +156,8 @@ namespace LocalPushNotification.StationPush
             // A remaining time of zero or less means no trip is underway, so no push is sent.
             if (time <= 0) return;
             Debug.Log($"[Raft] push journey time = {time}");
-            _pushController.Controller.CancelPush(JOURNEY_PUSH_ID);
-            _pushController.Controller.SendPush(JOURNEY_PUSH_ID, _localization.Get("MapWindow", "SwimAnchorWindow"),
+            _pushManager.Controller.CancelPush(JOURNEY_PUSH_ID);
+            _pushManager.Controller.SendPush(JOURNEY_PUSH_ID, _localization.Get("MapWindow", "SwimAnchorWindow"),
                 _localization.Get("TripFinishPush"), time);
         }
 
@@ -166,8 +166,8 @@ namespace LocalPushNotification.StationPush
             // Ids 114, 116, 118, 120 and 122 fire at 19:00 on each of the next five days.
             for (var i = 0; i < 5; i++)
             {
-                _pushController.Controller.CancelPush(FREE_COINS_PUSH_ID + i * 2);
-                _pushController.Controller.SendPush(FREE_COINS_PUSH_ID + i * 2, Application.productName,  _localization.Get("LocalPush", "FreeCoins"), GetTime(i + 1, 19));
+                _pushManager.Controller.CancelPush(FREE_COINS_PUSH_ID + i * 2);
+                _pushManager.Controller.SendPush(FREE_COINS_PUSH_ID + i * 2, Application.productName,  _localization.Get("LocalPush", "FreeCoins"), GetTime(i + 1, 19));
             }
         }
 
@@ -183,8 +183,8 @@ namespace LocalPushNotification.StationPush
                     // 11, with the four texts repeating every four days; on day 0 the time may
                     // already be past, which gives a negative delay.
                     var counter = i + 4 * j;
-                    _pushController.Controller.CancelPush(BACK_PUSH_ID + counter);
-                    _pushController.Controller.SendPush(BACK_PUSH_ID + counter, title, message, GetTime(counter, 18));
+                    _pushManager.Controller.CancelPush(BACK_PUSH_ID + counter);
+                    _pushManager.Controller.SendPush(BACK_PUSH_ID + counter, title, message, GetTime(counter, 18));
                 }
             }
         }
@@ -196,10 +196,10 @@ namespace LocalPushNotification.StationPush
         private long GetTime(int day, float hour)
         {
             var currentDate = System.DateTime.Today;
-            var longDate = currentDate.AddDays(day).AddHours(hour);
-            var dt = longDate.Ticks - System.DateTime.Now.Ticks;
-            dt /= 10000000;
-            return dt;
+            var pushDate = currentDate.AddDays(day).AddHours(hour);
+            var delay = pushDate.Ticks - System.DateTime.Now.Ticks;
+            delay /= System.TimeSpan.TicksPerSecond;
+            return delay;
         }
     }
 }

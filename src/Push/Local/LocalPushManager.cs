@@ -93,8 +93,8 @@ namespace Push.Local
         
         private bool CheckPrimeTimeInHour()
         {
-            var pushTime = DateTime.Now.Hour;
-            return pushTime <= _settings.MaxHour && pushTime >= _settings.MinHour;
+            var currentHour = DateTime.Now.Hour;
+            return currentHour <= _settings.MaxHour && currentHour >= _settings.MinHour;
         }
     }
 }
