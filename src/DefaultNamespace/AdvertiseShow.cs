@@ -27,17 +27,17 @@ namespace DefaultNamespace
         public bool IsAdvertiseShowNow { get; set; }
 
         /// <summary>
-        /// Plays a rewarded video at the placement given in options; reward gets Success when
+        /// Plays a rewarded video at the given placement; reward gets Success when
         /// it was watched to the end, otherwise Failed. onStart runs just before it plays.
         /// </summary>
-        public void ShowVideo(string options, Action<Result> reward, Action onStart = null)
+        public void ShowVideo(string placement, Action<Result> reward, Action onStart = null)
         {
             IsAdvertiseShowNow = true;
             onStart?.Invoke();
-            AdNetwork.ShowRewardedVideo(options, watched =>
+            AdNetwork.ShowRewardedVideo(placement, watched =>
             {
                 IsAdvertiseShowNow = false;
-                Debug.Log($"[Advertise] video {options}: {(watched ? Result.Success : Result.Failed)}");
+                Debug.Log($"[Advertise] video {placement}: {(watched ? Result.Success : Result.Failed)}");
                 reward?.Invoke(watched ? Result.Success : Result.Failed);
             });
         }

@@ -151,28 +151,28 @@ namespace ItemsPurchase
         private void OnTryRemove(IngredientData iData)
         {
             _iData = iData;
-            var items = iData.Ingredients;
+            var ingredients = iData.Ingredients;
             var onEnough = iData.OnEnough; 
             _placement = iData.Placement;
             _cost = 0;
-            _deltas = new int[items.Length];
+            _deltas = new int[ingredients.Length];
             
-            for (var i = 0; i < items.Length; i++)
+            for (var i = 0; i < ingredients.Length; i++)
             {
-                var count = _container.Count(items[i].Thing.Uid);
+                var count = _container.Count(ingredients[i].Thing.Uid);
                 // Delta is the shortfall; for example, needing 5 while holding 2 gives 3, and 3 at
                 // cost 10 adds 30 to the total.
-                var delta = items[i].Amount - count;
+                var delta = ingredients[i].Amount - count;
 
                 if (delta > 0)
                 {
-                    if (items[i].Item.Cost == 0)
+                    if (ingredients[i].Item.Cost == 0)
                     {
                         _transitions.Popup.Fire("NotEnoughProducts");
                         return;
                     }
 
-                    _cost += delta * items[i].Item.Cost;
+                    _cost += delta * ingredients[i].Item.Cost;
                     _deltas[i] = delta;
                 }
                 else
@@ -200,7 +200,7 @@ namespace ItemsPurchase
             {
                 if (_deltas[i] > 0)
                 {
-                    var item = new Ingredient
+                    var ingredient = new Ingredient
                     {
                         Amount = _deltas[i],
                         Item = _iData.Ingredients[i].Item,
@@ -214,7 +214,7 @@ namespace ItemsPurchase
                         isNewYear = true;
                         itemNewYear = _iData.Ingredients[i].Item;
                     }
-                    itemList.Add(item);
+                    itemList.Add(ingredient);
                 }
             }
 

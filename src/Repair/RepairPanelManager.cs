@@ -72,9 +72,9 @@ namespace Repair
             _ingredients = new Ingredient[cell.Thing.IngredientsForRepair.Length];
             for (var i = 0; i < _ingredients.Length; i++)
             {
-                var procent = cell.DurabilityPercent;
+                var durabilityPercent = cell.DurabilityPercent;
                 // The cast truncates, so 10 * 0.75 = 7.5 costs 7.
-                var value = (int)(cell.Thing.IngredientsForRepair[i].Amount * (1 - procent));
+                var value = (int)(cell.Thing.IngredientsForRepair[i].Amount * (1 - durabilityPercent));
                 if (value < 1) value = 1;
                 _ingredients[i] = new Ingredient()
                     {Item = cell.Thing.IngredientsForRepair[i].Item, Thing = cell.Thing.IngredientsForRepair[i].Thing, Amount = value};

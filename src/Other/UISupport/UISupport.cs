@@ -11,9 +11,9 @@ namespace Other.UISupport
     {
         private const string IconsPath = "Icons/";
 
-        public static void SetSprite(Image sprite, string icon)
+        public static void SetSprite(Image image, string icon)
         {
-            sprite.sprite = ResourceLoader.Get<Sprite>(IconsPath + icon);
+            image.sprite = ResourceLoader.Get<Sprite>(IconsPath + icon);
         }
     }
 }

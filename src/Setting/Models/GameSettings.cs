@@ -36,7 +36,7 @@ namespace Setting.Models
         /// <summary>
         /// Toggles vibration and returns the new state.
         /// </summary>
-        public bool SetVibration()
+        public bool ToggleVibration()
         {
             Vibration = !Vibration;
             return Vibration;
@@ -45,7 +45,7 @@ namespace Setting.Models
         /// <summary>
         /// Toggles high/low graphics and returns the new state.
         /// </summary>
-        public bool SetGraphics()
+        public bool ToggleGraphics()
         {
             Graphics = !Graphics;
             return Graphics;

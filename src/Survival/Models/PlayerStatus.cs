@@ -19,9 +19,9 @@ namespace Survival.Models
         /// <summary>
         /// By name: "Health", "Hunger" or "Thirst"; null for any other.
         /// </summary>
-        public Status GetStatus(string currentStatus)
+        public Status GetStatus(string statusName)
         {
-            switch (currentStatus)
+            switch (statusName)
             {
                 case "Health": return _health;
                 case "Hunger": return _hunger;

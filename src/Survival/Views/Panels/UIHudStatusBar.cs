@@ -49,14 +49,14 @@ namespace Survival.Views.Panels
             _thirstButton.Unlisten();
         }
 
-        public void Refresh(PlayerStatus statusPlayer, int currentRating, bool isPaused, bool isPlayerScreen)
+        public void Refresh(PlayerStatus playerStatus, int currentRating, bool isPaused, bool isPlayerScreen)
         {
-            Hunger = statusPlayer.Hunger.Value;
-            Thirst = statusPlayer.Thirst.Value;
-            Health = statusPlayer.Health.Value;
-            HungerMaximum = statusPlayer.Hunger.Maximum;
-            ThirstMaximum = statusPlayer.Thirst.Maximum;
-            HealthMaximum = statusPlayer.Health.Maximum;
+            Hunger = playerStatus.Hunger.Value;
+            Thirst = playerStatus.Thirst.Value;
+            Health = playerStatus.Health.Value;
+            HungerMaximum = playerStatus.Hunger.Maximum;
+            ThirstMaximum = playerStatus.Thirst.Maximum;
+            HealthMaximum = playerStatus.Health.Maximum;
             Rating = currentRating;
             RatingShown = isPlayerScreen;
             IsPaused = isPaused;

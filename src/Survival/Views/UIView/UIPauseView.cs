@@ -69,7 +69,7 @@ namespace Survival.Views.UIView
             _volume.value = volume;
         }
 
-        public void SetSensivity(float sensitivity)
+        public void SetSensitivity(float sensitivity)
         {
             _sensitivity.value = sensitivity;
         }

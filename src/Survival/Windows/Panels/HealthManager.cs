@@ -151,9 +151,9 @@ namespace Survival.Windows.Panels
                 _view.ThirstRestoringActive(false);
         }
 
-        private void OnPause(bool cond)
+        private void OnPause(bool isPaused)
         {
-            _isPaused = cond;
+            _isPaused = isPaused;
         }
 
         private void OnLevelUnload()
@@ -203,7 +203,7 @@ namespace Survival.Windows.Panels
 
         private void OnWatch(RestoringType type)
         {
-            _advertise.ShowVideo(options: "restoring", reward: (result) => { OnCompleteVideo(result, type); });
+            _advertise.ShowVideo(placement: "restoring", reward: (result) => { OnCompleteVideo(result, type); });
         }
 
         private void OnCompleteVideo(Result result, RestoringType type)

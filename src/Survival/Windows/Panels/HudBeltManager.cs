@@ -73,9 +73,9 @@ namespace Survival.Windows.Panels
             _onSwimming.Unlisten(OnSwim);
         }
 
-        private void OnSwim(bool cond)
+        private void OnSwim(bool isSwimming)
         {
-            _isSwim = cond;
+            _isSwim = isSwimming;
         }
 
         public void Attach(Transform parent)
@@ -124,13 +124,13 @@ namespace Survival.Windows.Panels
             _view.Unlisten();
         }
 
-        private void OnHideBeltBar(bool obj)
+        private void OnHideBeltBar(bool hide)
         {
-            if (obj)
+            if (hide)
                 Unlisten();
             else Listen();
-            // Runs after Listen, which itself unhides the bar, so the final state follows obj.
-            _view.OnHideBeltBar(obj);
+            // Runs after Listen, which itself unhides the bar, so the final state follows hide.
+            _view.OnHideBeltBar(hide);
         }
 
         private void Refresh()

@@ -70,9 +70,9 @@ namespace Survival.Widgets.UI.Button
         /// <summary>
         /// While paused the status still changes, but an empty status hurts nobody.
         /// </summary>
-        public void OnPause(bool onPause)
+        public void OnPause(bool isPaused)
         {
-            _paused = onPause;
+            _paused = isPaused;
         }
 
         public void SetValue(int value)

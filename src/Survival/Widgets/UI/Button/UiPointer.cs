@@ -23,12 +23,12 @@ namespace Survival.Widgets.UI.Button
         /// <summary>
         /// Clamps each component between the matching components of min and max.
         /// </summary>
-        public static Vector3 ClampVector(Vector3 vector3, Vector3 vector3Min, Vector3 vector3Max)
+        public static Vector3 ClampVector(Vector3 value, Vector3 min, Vector3 max)
         {
             return new Vector3(
-                Mathf.Clamp(vector3.x, vector3Min.x, vector3Max.x),
-                Mathf.Clamp(vector3.y, vector3Min.y, vector3Max.y),
-                Mathf.Clamp(vector3.z, vector3Min.z, vector3Max.z));
+                Mathf.Clamp(value.x, min.x, max.x),
+                Mathf.Clamp(value.y, min.y, max.y),
+                Mathf.Clamp(value.z, min.z, max.z));
         }
     }
 }
