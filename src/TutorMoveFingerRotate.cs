@@ -6,7 +6,7 @@ using Things.Models;
 public class TutorMoveFingerRotate : MonoBehaviour
 {
     private float _radius = 80;
-    private float _degree = 0;
+    private float _angle = 0;
     [SerializeField]
     private float _speed;
 
@@ -17,7 +17,7 @@ public class TutorMoveFingerRotate : MonoBehaviour
 
     private Vector3 _localCenterFinger;
     private Vector3 _localCenterStick;
-    private Vector3 _localFigerDown = new Vector3(0, -45, 0);
+    private Vector3 _localFingerDown = new Vector3(0, -45, 0);
     private Vector3 _vectTemp;
 
     private bool _move;
@@ -26,7 +26,7 @@ public class TutorMoveFingerRotate : MonoBehaviour
     {
         _localCenterFinger = transform.localPosition;
         _localCenterStick = _stick.localPosition;
-        _degree = 0f;
+        _angle = 0f;
     }
 
     private void Update()
@@ -35,13 +35,13 @@ public class TutorMoveFingerRotate : MonoBehaviour
         {
             // Cos and Sin take radians, so _speed is in radians per second; subtracting turns the
             // circle clockwise.
-            _vectTemp.x = Mathf.Cos(_degree);
-            _vectTemp.y = Mathf.Sin(_degree);
+            _vectTemp.x = Mathf.Cos(_angle);
+            _vectTemp.y = Mathf.Sin(_angle);
             // The finger sits 45 units below the stick, so the hand appears to hold the knob while
             // it circles at radius 80.
-            transform.localPosition = _localCenterFinger + _localFigerDown + _vectTemp * _radius;
+            transform.localPosition = _localCenterFinger + _localFingerDown + _vectTemp * _radius;
             _stick.localPosition = _localCenterStick +  _vectTemp * _radius;
-            _degree -= (_speed * Time.deltaTime);
+            _angle -= (_speed * Time.deltaTime);
         }
         else
         {

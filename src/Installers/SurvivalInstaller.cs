@@ -249,7 +249,7 @@ namespace Installers
             Container.Bind<StackContainer>().WithId("Belt").FromMethod(c => Stack(c, "Belt", 5)).AsSingle();
             Container.Bind<StackContainer>().FromMethod(c => Stack(c, "Backpack", 15)).AsSingle();
             Container.Bind<CellContainer>().FromMethod(c => c.Resolve<ContainersFactory>().Cell(new Settings {Uid = "Belt", Size = 5})).AsSingle();
-            Container.Bind<IStorage>().WithId("backpack").FromMethod(c => (IStorage) c.Resolve<ContainersFactory>().Container(new Settings {Uid = "Backpack", Size = 15})).AsSingle();
+            Container.Bind<IStorage>().WithId("backpack").FromMethod(c => c.Resolve<ContainersFactory>().Container(new Settings {Uid = "Backpack", Size = 15})).AsSingle();
         }
 
         private static StackContainer Stack(DiContainer container, string uid, int size)

@@ -91,13 +91,13 @@ namespace Zenject
             Dictionary<Type, object> cache = shared ? _singles : info.Cache;
             if (info.Scope != BindScope.Transient && cache.TryGetValue(concrete, out object cached)) return cached;
 
-            object obj;
-            if (info.Source == BindSource.Method) obj = info.Method(this);
-            else obj = Construct(concrete);
+            object instance;
+            if (info.Source == BindSource.Method) instance = info.Method(this);
+            else instance = Construct(concrete);
             // Stored before member injection, so circular field injection finds the instance.
-            if (info.Scope != BindScope.Transient) cache[concrete] = obj;
-            if (info.Source == BindSource.New) Inject(obj);
-            return obj;
+            if (info.Scope != BindScope.Transient) cache[concrete] = instance;
+            if (info.Source == BindSource.New) Inject(instance);
+            return instance;
         }
 
         #endregion

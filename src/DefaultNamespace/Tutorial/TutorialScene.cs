@@ -148,9 +148,9 @@ namespace DefaultNamespace.Tutorial
             Destroy(GameObject.Find("Arrow(Clone)"));
         }
 
-        private void OnQuestDone(string obj)
+        private void OnQuestDone(string quest)
         {
-            switch (obj)
+            switch (quest)
             {
                 case "Quest1":
                     ClearScene();
@@ -160,15 +160,15 @@ namespace DefaultNamespace.Tutorial
 
         private void OnTutorial08()
         {
-            var mapisland = _islandsGenerator.GetTutorialIsland().Island;
+            var mapIsland = _islandsGenerator.GetTutorialIsland().Island;
             // Unity's bool check on the object, so a destroyed island also counts as missing.
-            if (mapisland)
+            if (mapIsland)
             {
                 var delay = 0.8f;
                 // Input stays locked for the same time the camera turns, so the player cannot
                 // interrupt the look.
                 _lockInput.Fire(delay);
-                _playerLookAt.Fire(mapisland.transform.position, delay);
+                _playerLookAt.Fire(mapIsland.transform.position, delay);
                 _updateTree.Fire();
             }
         }

@@ -67,8 +67,7 @@ namespace Survival.Controllers
 
         public PlayerJson LoadData()
         {
-            var player = _dataService.GetObject<PlayerJson>(SAVE_KEY);
-            return player;
+            return _dataService.GetObject<PlayerJson>(SAVE_KEY);
         }
 
         public void Save()

@@ -62,7 +62,7 @@ namespace Survival.Controllers
         private readonly ObserverManager _observerManager;
         private readonly WorldTimeManager _worldTimeManager;
         private readonly PlayerManager _playerManager;
-        private readonly UnloadLevel _unLoadLevel;
+        private readonly UnloadLevel _unloadLevel;
         private readonly MapEventsManager _eventsManager;
         private readonly Pause _pause;
         private readonly ProcessesManager _processesManager;
@@ -83,7 +83,7 @@ namespace Survival.Controllers
             StatisticsInc statisticsInc, StatisticsManager statisticsManager, StatusesSettings statusesSettings,
             QuestManager questManager, RegionQuestLineManager regionQuestLine, InteractableTutorial.InteractableTutorialManager interactable, TutorialStepDone tutorialStepDone,
             LevelManager levelManager, ObserverManager observerManager, WorldTimeManager worldTimeManager,
-            PlayerManager playerManager, UnloadLevel unLoadLevel, MapEventsManager eventsManager, Pause pause, PlayerLevels levels, PlayerStatus playerStatus, ProcessesManager processesManager,
+            PlayerManager playerManager, UnloadLevel unloadLevel, MapEventsManager eventsManager, Pause pause, PlayerLevels levels, PlayerStatus playerStatus, ProcessesManager processesManager,
             AnalyticsRaft analytics, ScoreItemsForGameOver scoreItemsForGameOver, Items items, HealthRegenerationSettings healthRegenerationSettings)
         {
             _containers = containers;
@@ -103,7 +103,7 @@ namespace Survival.Controllers
             _observerManager = observerManager;
             _worldTimeManager = worldTimeManager;
             _playerManager = playerManager;
-            _unLoadLevel = unLoadLevel;
+            _unloadLevel = unloadLevel;
             _eventsManager = eventsManager;
             _pause = pause;
             _processesManager = processesManager;
@@ -118,11 +118,11 @@ namespace Survival.Controllers
             SurvivalInstaller.OnQuit += SurvivalInstallerOnOnQuit;
             _worldTime = _observerManager.GetObserver<float>("WorldTime");
             _totalPlayerTime = _observerManager.GetObserver<float>("TotalPlayerTime");
-            _unLoadLevel.Listen(Dispose);
+            _unloadLevel.Listen(Dispose);
             _pause.Listen(OnPause);
         }
 
-        private void OnPause(bool paus)
+        private void OnPause(bool paused)
         {
             // Backdating by 15 seconds makes the next Tick save right away after any pause change.
             _previous = Time.realtimeSinceStartup - 15;
@@ -131,7 +131,7 @@ namespace Survival.Controllers
         private void Dispose()
         {
             Save();
-            _unLoadLevel.Unlisten(Dispose);
+            _unloadLevel.Unlisten(Dispose);
             _pause.Unlisten(OnPause);
             SurvivalInstaller.OnQuit -= SurvivalInstallerOnOnQuit;
         }
@@ -211,8 +211,7 @@ namespace Survival.Controllers
             }
             else
             {
-                var respawnType = _playerJson.RespawnType;
-                switch (respawnType)
+                switch (_playerJson.RespawnType)
                 {
                     // A new-game choice after death opens the game-over scene and skips the world
                     // time set.
@@ -341,16 +340,16 @@ namespace Survival.Controllers
                 break;
             }
             
-            foreach (var bp in _startIngredients.Backpack)
+            foreach (var ingredient in _startIngredients.Backpack)
             {
                 // Backpack indices past the container size are not checked here.
-                backpack.Put(startPos++, bp.Thing, bp.Amount);
+                backpack.Put(startPos++, ingredient.Thing, ingredient.Amount);
             }
             
             for (var i = 0; i < _startIngredients.Belt.Length; i++)
             {
-                var bp = _startIngredients.Belt[i];
-                belt.Put(i, bp.Thing, bp.Amount);
+                var ingredient = _startIngredients.Belt[i];
+                belt.Put(i, ingredient.Thing, ingredient.Amount);
             }
 
             var equipment = _containers.Container(new Settings
@@ -416,19 +415,19 @@ namespace Survival.Controllers
         {
         }
 
-        private void CreateBuilding(Construct.Model.Construction f, int xPos, int zPos, Construct.Air orientation)
+        private void CreateBuilding(Construct.Model.Construction construction, int xPos, int zPos, Construct.Air orientation)
         {
             // Grid coordinates put index 0 at cell 15 with a step of 2: x index 1 gives X = 17.
             _builder.Create(new Section
             {
                 Uid = Guid.NewGuid().ToString(),
-                Element = f.Uid,
+                Element = construction.Uid,
                 X = 15 + 2 * xPos,
                 Y = 15 + 2 * zPos,
                 Z = 0,
                 Position = new Vector3(xPos, 0, zPos),
                 Orientation = orientation
-            }, f);
+            }, construction);
         }
 
         /// <summary>

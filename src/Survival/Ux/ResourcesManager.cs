@@ -27,27 +27,27 @@ namespace Survival.Ux
             _container = container;
         }
 
-        public void Register(ResourcesId uid)
+        public void Register(ResourcesId resourcesId)
         {
-            if (!_resourcesIds.Contains(uid))
+            if (!_resourcesIds.Contains(resourcesId))
             {
-                _resourcesIds.Add(uid);
+                _resourcesIds.Add(resourcesId);
             }
         }
 
-        public void Take(ResourcesId uid, ThingUse use)
+        public void Take(ResourcesId resourcesId, ThingUse use)
         {
             // Instances are keyed by the spot's runtime uid, so a spot with no instance yet has
             // never been hit.
-            var instance = _instances.SingleOrDefault(x => x.Instance == uid.Uid);
-            var resource = _db.Find(uid.Resource);
+            var instance = _instances.SingleOrDefault(x => x.Instance == resourcesId.Uid);
+            var resource = _db.Find(resourcesId.Resource);
 
             if (instance == null)
             {
                 instance = new ResourceInstance
                 {
-                    Instance = uid.Uid,
-                    Resource = uid.Resource,
+                    Instance = resourcesId.Uid,
+                    Resource = resourcesId.Resource,
                     Health = Mathf.Max(resource.Health, 1)
                 };
                 _instances.Add(instance);
@@ -59,7 +59,7 @@ namespace Survival.Ux
                 instance.Health--;
                 if (instance.Health == 0)
                 {
-                    uid.Empty();
+                    resourcesId.Empty();
                     instance.Time = Time.time + resource.Refresh;
                     // Random.Range on ints excludes the upper bound, so +1 makes Max inclusive:
                     // Min 1, Max 4 gives 1 to 4 items.

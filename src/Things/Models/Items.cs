@@ -92,13 +92,13 @@ namespace Things.Models
         /// Returns only the first recipe in list order that uses the ingredient, so sorting changes
         /// which recipe is found.
         /// </summary>
-        public Recipe GetRecipeWithIngridient(string ingridient)
+        public Recipe GetRecipeWithIngredient(string ingredient)
         {
             for (int i = 0; i < Recipes.Count; i++)
             {
                 for (int j = 0; j < Recipes[i].Ingredients.Length; j++)
                 {
-                    if (Recipes[i].Ingredients[j].Thing.Uid == ingridient)
+                    if (Recipes[i].Ingredients[j].Thing.Uid == ingredient)
                     {
                         return Recipes[i];
                     }
@@ -128,14 +128,12 @@ namespace Things.Models
         /// </summary>
         public void SortItems()
         {
-            var items = List.OrderBy(x => x.Uid.Uid).ToList();
-            List = items;
+            List = List.OrderBy(x => x.Uid.Uid).ToList();
         }
 
         public void SortRecipes()
         {
-            var orderedRecipes = Recipes.OrderBy(x => x.Uid).ToList();
-            Recipes = orderedRecipes;
+            Recipes = Recipes.OrderBy(x => x.Uid).ToList();
         }
 
         public void OnBeforeSerialize()

@@ -233,8 +233,7 @@ namespace Survival.Islands.ResOnIsland
 
         private ResOnIslandComponentMarker[] GetResComponents(Transform parent)
         {
-            var components = parent.GetComponentsInChildren<ResOnIslandComponentMarker>();
-            return components;
+            return parent.GetComponentsInChildren<ResOnIslandComponentMarker>();
         }
 
         /// <summary>
@@ -258,7 +257,7 @@ namespace Survival.Islands.ResOnIsland
 
             // This must run after Create has spawned its resources. Scene objects within 1.8 of a
             // spawned resource are destroyed, so the two never overlap.
-            colliders = DeleteOverlayWithRes(colliders);
+            colliders = DeleteOverlapWithRes(colliders);
 
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -289,12 +288,12 @@ namespace Survival.Islands.ResOnIsland
             }
         }
 
-        private List<Collider> DeleteOverlayWithRes(List<Collider> objs)
+        private List<Collider> DeleteOverlapWithRes(List<Collider> objs)
         {
             List<Collider> newObjs = new List<Collider>();
             for (int i = 0; i < objs.Count; i++)
             {
-                if (!CheckOverlayWithRes(objs[i].gameObject))
+                if (!CheckOverlapWithRes(objs[i].gameObject))
                 {
                     newObjs.Add(objs[i]);
                 }
@@ -305,11 +304,11 @@ namespace Survival.Islands.ResOnIsland
         /// <summary>
         /// This destroys the object as a side effect when it returns true.
         /// </summary>
-        private bool CheckOverlayWithRes(GameObject existingObj)
+        private bool CheckOverlapWithRes(GameObject existingObj)
         {
-            var overlocalObjs = UnityEngine.Physics.OverlapSphere(existingObj.transform.position, 1.8f,
+            var overlapping = UnityEngine.Physics.OverlapSphere(existingObj.transform.position, 1.8f,
                 UnityEngine.LayerMask.GetMask("ResOnIsland"));
-            if (overlocalObjs.Length > 0)
+            if (overlapping.Length > 0)
             {
                 GameObject.Destroy(existingObj);
                 return true;
